@@ -1,0 +1,4 @@
+public class SDBuildingStatus
+{
+	public bool isPurchased;
+}

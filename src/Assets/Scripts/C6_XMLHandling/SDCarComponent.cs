@@ -1,0 +1,4 @@
+public class SDCarComponent
+{
+	public SDCarPart[] sdcarpart;
+}

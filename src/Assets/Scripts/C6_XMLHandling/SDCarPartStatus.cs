@@ -1,0 +1,4 @@
+public class SDCarPartStatus
+{
+	public SDCarItemStatus[] carItemStatusArray;
+}

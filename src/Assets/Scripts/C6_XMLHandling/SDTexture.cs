@@ -1,0 +1,6 @@
+public class SDTexture
+{
+	public string texturePath;
+	
+	public string uiFilePath;
+}

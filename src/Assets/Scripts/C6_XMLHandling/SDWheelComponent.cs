@@ -1,0 +1,6 @@
+using System.Collections.Generic;
+
+public class SDWheelComponent
+{
+    public List<SDWheel> components;
+}

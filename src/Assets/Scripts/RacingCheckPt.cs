@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class RacingCheckPt : RacingItem
+{
+	public int checkOrder;
+	public float increaseTime = 20f;
+}

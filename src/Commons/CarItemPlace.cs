@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CarItemPlace : MonoBehaviour
+{
+	public CarSlotType slotType;
+}

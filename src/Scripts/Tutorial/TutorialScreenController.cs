@@ -1,0 +1,88 @@
+using UnityEngine;
+using Holoville.HOTween;
+
+public class TutorialScreenController : MonoBehaviour
+{
+	private static MainClass mainClass;
+	
+    public GameObject[] pageOfTutor;
+    public string preSenceName, gameSenceName;
+    public GameObject previousSence, playGameSence, skipIcon, nextPage, previousPage;
+    public TextMesh backText, playText, skipText, ntPageText, prePageText;
+    private int currentTutorialPage;
+
+    void Start()
+    {
+		mainClass = MainClass.sharedInstance;
+		
+		mainClass.hideProfileBar();
+		
+        for (int i = 0; i < pageOfTutor.Length; i++)
+        {
+            pageOfTutor[i].SetActiveRecursively(false);
+        }
+		
+		AudioController.StopMusic();
+        currentTutorialPage = 0;
+        resetIcon();
+        CheckTutorPageInfo();
+    }
+
+    public void turnToNextPage()
+    {
+        pageOfTutor[currentTutorialPage].SetActiveRecursively(false);
+        currentTutorialPage++;
+        resetIcon();
+        CheckTutorPageInfo();
+    }
+    public void turnToPreviousPage()
+    {
+        pageOfTutor[currentTutorialPage].SetActiveRecursively(false);
+        currentTutorialPage--;
+        resetIcon();
+        CheckTutorPageInfo();
+    }
+    private void CheckTutorPageInfo()
+    {
+        if (currentTutorialPage >= pageOfTutor.Length)
+        {
+            currentTutorialPage = pageOfTutor.Length - 1;
+            Debug.Log("no more next page");
+        }
+
+        TutorialScreen script = pageOfTutor[currentTutorialPage].GetComponent<TutorialScreen>();
+        pageOfTutor[currentTutorialPage].SetActiveRecursively(true);
+
+        if (!script.preSence)
+        {
+            previousSence.SetActiveRecursively(false);
+        }
+        if (!script.playGame)
+        {
+            playGameSence.SetActiveRecursively(false);
+        }
+        if (!script.skip)
+        {
+            skipIcon.SetActiveRecursively(false);
+        }
+        if (!script.ntPage)
+        {
+            nextPage.SetActiveRecursively(false);
+
+        }
+        if (!script.prePage)
+        {
+            previousPage.SetActiveRecursively(false);
+        }
+
+    }
+    private void resetIcon()
+    {
+        previousSence.SetActiveRecursively(true);
+        playGameSence.SetActiveRecursively(true);
+        skipIcon.SetActiveRecursively(true);
+        nextPage.SetActiveRecursively(true);
+        previousPage.SetActiveRecursively(true);
+    }
+
+}
