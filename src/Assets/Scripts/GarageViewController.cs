@@ -538,6 +538,18 @@ public class GarageViewController : UIViewController {
 	}
 	
 	public void goToMarketing () {
+		if (inputMode != InputMode.Normal) return;
+		
+		if (mainClass.getTemplateIndexAt (currentSelectedCar) >= 0) {
+			if (_isInTutorialMaskMode && CurrentTutorialMaskState == TutorialMaskState.ToMarketing) {
+				if (CurrentTutorialMask) {
+					TutorialMask.Destroy (CurrentTutorialMask);
+				}
+				CurrentTutorialMaskState = TutorialMaskState.InMarketing;
+			}
+			
+			showMarketing ();
+		}
 	}
 	
 	public void goToRacing() {

@@ -370,6 +370,20 @@ public class MainClass : MonoBehaviour {
 			currentSaveData=XMLSerializer.DeserializeObject<SaveData>(documentDirectory()+"savedata.xml");
 			currentSdcarcomponent=XMLSerializer.DeserializeObject<SDCarComponent>(documentDirectory()+"cardata.xml");
 		}
+		_previousYearSales = currentSaveData.previousYearSales;
+		_previousYearUnits = currentSaveData.previousYearUnits;
+		_previousYearRanking = currentSaveData.previousYearRanking;
+		_previousYearEmployees = currentSaveData.previousYearEmployees;
+		rankingExp = currentSaveData.rankingExp;
+		_ttSales = currentSaveData.totalSales;
+		_ttUnitsSold = currentSaveData.totalUnitsSold;
+		annualMarketingIncome = currentSaveData.annualMarketingIncome;
+		annualRacingIncome = currentSaveData.annualRacingIncome;
+		annualMarketingCost = currentSaveData.annualMarketingCost;
+		marketingPlanCountForSlot = new int[slotCountMax()];
+		for(int mct = 0; mct < marketingChoiceCount(); mct++)
+			if(getMarketingChoiceCarIndex(mct) != -1)
+				marketingPlanCountForSlot[getMarketingChoiceCarIndex(mct)]++;
 	}
 
 	public void saveUserDataFile() {
@@ -569,6 +583,7 @@ public class MainClass : MonoBehaviour {
 		playDamage (damage);
 		addCarPoint (coin);
 		addAnnualRacingIncome (coin);
+		playerLevelExp (exp);
 		saveUserDataFile ();
 	}
 
@@ -1051,7 +1066,7 @@ public class MainClass : MonoBehaviour {
 
 	void checkPopup()
 	{
-		isShowingPopup = checkTapjoyPopup();
+		isShowingPopup = checkMarketingPopup() || checkLevelUpPopup() || checkTapjoyPopup();
 	}
 
 	public void Popup3D_OkBtn_Clicked() {

@@ -94,6 +94,7 @@ public class Racing_GameScene : MonoBehaviour
 	//Result tool
 	private MG_Result _mgResult;
 	private float[] lapTimeArray;
+	private float lapEndTime;
 	
 	//Car control
 	private TouchCarControl touchCarControl;
@@ -534,10 +535,8 @@ public class Racing_GameScene : MonoBehaviour
 					nextCheckPt = (++nextCheckPt) % totalCheckPt;
 					if(cp.checkOrder == 0){					
 						//Save best time
-						if(curLap == 1)
-							lapTimeArray[curLap-1] = curTime;
-						else
-							lapTimeArray[curLap-1] = curTime - lapTimeArray[curLap-2];
+						lapTimeArray[curLap-1] = curTime - lapEndTime;
+						lapEndTime = curTime;
 						
 						showLastLapTime();
 						
@@ -556,7 +555,7 @@ public class Racing_GameScene : MonoBehaviour
 							topScoreBtn3D.lapIndex = (int)racingTrackType;	
 							endGame();
 						}else
-							lapShadowMesh.text = lapMesh.text = s = curLap + "/" + totalLap;
+							lapShadowMesh.text = lapMesh.text = curLap + "/" + totalLap;
 						
 					}
 					checkPtMesh.text = "Next CheckPt:" + nextCheckPt;					

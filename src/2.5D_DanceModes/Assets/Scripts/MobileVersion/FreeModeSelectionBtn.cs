@@ -17,10 +17,10 @@ public class FreeModeSelectionBtn : MonoBehaviour {
 	
 	//button behaviors
 	void selectGame() {
+		Racing_GameScene.setRacingTrack(racingTrackType);
 		if(FreeModeSelectionBtn_Clicked != null) {
 			FreeModeSelectionBtn_Clicked();
 		}
-		Racing_GameScene.setRacingTrack(racingTrackType);
 
 		MainClass mainClass = MainClass.sharedInstance;
 		mainClass.currentSaveData.totalPlayRace++;

@@ -112,6 +112,7 @@ public class OptionScreenManager : MonoBehaviour
 	
 	public void resetGameConfirm()
 	{
+		Time.timeScale = _previousTimeScale;
 		mainClass.resetGame();
 	}
 }

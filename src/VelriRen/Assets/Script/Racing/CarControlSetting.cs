@@ -9,7 +9,7 @@ public class CarControlSetting: MonoBehaviour {
 
     public static CarControlMode GetControlMode()
     {
-        return PlayerPrefs.GetInt("ControlID", 1) == 1 ? CarControlMode.Touch : CarControlMode.Keyboard;
+        return PlayerPrefs.GetInt("ControlID", 1) == 1 ? CarControlMode.Touch : CarControlMode.Acc;
     }
 
     public static void SetControlMode(CarControlMode ccm)

@@ -1368,7 +1368,7 @@ public class CreateCarViewController : UIViewController
 					this.currentColor = num;
 					this.currentCar.setItemColor(this.currentCarPartType, num);
 					this.pvc.transaction.setItemColor(num);
-					this.updatePreviousData(this.currentCarPartType, this.currentItemIndex, this.currentColor, this.restoringTextureIndex);
+					this.updatePreviousData(this.currentCarPartType, this.currentItemIndex, this.currentColor, this.currentCar.itemTextures[(int)this.currentCarPartType]);
 					if (this._isInTutorialMaskMode && CreateCarViewController.CurrentTutorialMaskState == TutorialMaskState.Color && num > 0)
 					{
 						CreateCarViewController.OnTutorialMaskStateEnd();
