@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public enum WheelPosition
+{
+	FL,
+	FR,
+	RL,
+	RR
+}

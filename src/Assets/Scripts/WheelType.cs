@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public enum WheelType
+{
+	YRotatable,
+	PowerProvider,
+	YRotatablePowerProvider,
+	OnlyXRotatable
+}

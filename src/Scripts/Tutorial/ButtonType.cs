@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public enum ButtonType
+{
+	exit,
+	playGame,
+	skip,
+	nextPage,
+	prePage
+}

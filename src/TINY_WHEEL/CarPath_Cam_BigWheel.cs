@@ -1,0 +1,6 @@
+using UnityEngine;
+
+// Marks, in a car path prefab, the commercial camera mount for a car on big wheels.
+public class CarPath_Cam_BigWheel : MonoBehaviour
+{
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+// Normal first: a new CarControl starts in it.
+public enum CarDriftState
+{
+	Normal,
+	Drift
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+// Added to a drivable car body (CarControl.registerCrashAudio): the crash effect hook.
+public class CollisionEffect : MonoBehaviour
+{
+}

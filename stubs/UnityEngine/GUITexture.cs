@@ -1,0 +1,26 @@
+// Stand-in for Unity's GUITexture (UnityEngine): plain state, nothing drawn. Its screen rectangle is its position in
+// viewport units plus pixelInset (scale ignored). HitTest at the pointer's position is true only for the object the
+// pointer is on; elsewhere it tests the rectangle.
+namespace UnityEngine
+{
+	public class GUITexture : Behaviour
+	{
+		public Texture texture;
+		public Color color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
+		public Rect pixelInset;
+
+		public Rect GetScreenRect()
+		{
+			Vector3 p = transform.position;
+			return new Rect(p.x * Screen.width + pixelInset.x, p.y * Screen.height + pixelInset.y, pixelInset.width, pixelInset.height);
+		}
+
+		public bool HitTest(Vector3 screenPosition) { return HitTest(screenPosition, null); }
+		public bool HitTest(Vector3 screenPosition, Camera camera)
+		{
+			GameObject target = EngineHost.PointerTarget(screenPosition);
+			if (target != null) return target == gameObject;
+			return enabled && gameObject.activeInHierarchy && GetScreenRect().Contains(screenPosition);
+		}
+	}
+}

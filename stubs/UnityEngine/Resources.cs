@@ -1,0 +1,63 @@
+// Stand-in for Unity's Resources (UnityEngine). Load(path), matched without case:
+// a prefab the host registered for that path → its asset GameObject; else <base dir>/Assets/Resources/<path>.xml|.txt → a TextAsset;
+// else a path under "prefab…", "XML" or "text" → null (nothing there, as in Unity); else a blank Texture2D (the art is missing).
+// Load(path, type) gives a prefab or TextAsset only if the type takes it, and a blank object for Texture/Texture2D/Material/AudioClip.
+using System;
+using System.IO;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public sealed class Resources
+	{
+		public static Object Load(string path)
+		{
+			var found = LoadData(path);
+			if ((object)found != null) return found;
+			var first = path.TrimStart('/').Split('/')[0].ToLowerInvariant();
+			return first.StartsWith("prefab") || first == "xml" || first == "text" ? null : Blank(path, typeof(Texture2D));
+		}
+
+		public static Object Load(string path, Type systemTypeInstance)
+		{
+			var found = LoadData(path);
+			if ((object)found != null && systemTypeInstance.IsInstanceOfType(found)) return found;
+			return Blank(path, systemTypeInstance);
+		}
+
+		static Object LoadData(string path)
+		{
+			var prefab = EngineHost.LoadPrefab(path);
+			if ((object)prefab != null) return prefab;
+			var file = FindFile(Path.Combine(AppContext.BaseDirectory, "Assets", "Resources"), path.Replace('\\', '/').Trim('/').Split('/'), 0);
+			return file == null ? null : new TextAsset(File.ReadAllText(file)) { name = Path.GetFileNameWithoutExtension(file) };
+		}
+
+		// Each path segment matched without case; the last one as <name>.xml or <name>.txt.
+		static string FindFile(string dir, string[] parts, int i)
+		{
+			if (!Directory.Exists(dir)) return null;
+			if (i == parts.Length - 1)
+				return Directory.GetFiles(dir).FirstOrDefault(f =>
+					string.Equals(Path.GetFileNameWithoutExtension(f), parts[i], StringComparison.OrdinalIgnoreCase) &&
+					(f.EndsWith(".xml", StringComparison.OrdinalIgnoreCase) || f.EndsWith(".txt", StringComparison.OrdinalIgnoreCase)));
+			foreach (var d in Directory.GetDirectories(dir))
+				if (string.Equals(Path.GetFileName(d), parts[i], StringComparison.OrdinalIgnoreCase))
+				{
+					var f = FindFile(d, parts, i + 1);
+					if (f != null) return f;
+				}
+			return null;
+		}
+
+		static Object Blank(string path, Type type)
+		{
+			Object blank = null;
+			if (type == typeof(Texture) || type == typeof(Texture2D)) blank = new Texture2D(1, 1);
+			else if (type == typeof(Material)) blank = new Material((Shader)null);
+			else if (type == typeof(AudioClip)) blank = new AudioClip();
+			if ((object)blank != null) blank.name = path.Substring(path.LastIndexOf('/') + 1);
+			return blank;
+		}
+	}
+}
