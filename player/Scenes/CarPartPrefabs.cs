@@ -17,15 +17,14 @@ public static class CarPartPrefabs
 			doc.LoadXml(data.text);
 			XmlNodeList items = doc.GetElementsByTagName("SDItem");
 			for (int index = 0; index < items.Count; index++) {
-				XmlNode path = items[index]["itempath"];
-				if (path == null || path.InnerText.Trim() == "") {
-					continue;
+				XmlNode node = items[index]["itempath"];
+				string path = node == null ? "" : node.InnerText.Trim();
+				if (path != "") {
+					CarPartType cpt = (CarPartType)type;
+					int itemIndex = index;
+					string name = path.Substring(path.LastIndexOf('/') + 1);
+					EngineHost.RegisterPrefab(path, () => Build(cpt, itemIndex, name));
 				}
-				CarPartType cpt = (CarPartType)type;
-				int itemIndex = index;
-				string name = path.InnerText.Trim();
-				name = name.Substring(name.LastIndexOf('/') + 1);
-				EngineHost.RegisterPrefab(path.InnerText.Trim(), () => Build(cpt, itemIndex, name));
 			}
 		}
 	}
@@ -71,11 +70,9 @@ public static class CarPartPrefabs
 		root.AddComponent<MassControl>().massCenter = new Vector3(0f, -0.2f, 0f);
 		root.AddComponent<CarAudioController>();
 		root.AddComponent<ChangeTexture>();
-		BoxCollider box = root.AddComponent<BoxCollider>();
-		box.center = new Vector3(0f, 0.7f, 0f);
-		box.size = new Vector3(1.8f, 0.8f, 4f);
+		SceneKit.Box(root, new Vector3(1.8f, 0.8f, 4f)).center = new Vector3(0f, 0.7f, 0f);
 		Mesh(root);
-		Child(root, "pt_rear", new Vector3(0f, 0.5f, -2.1f)).AddComponent<CarRearPoint>();
+		SceneKit.Make("pt_rear", root.transform, new Vector3(0f, 0.5f, -2.1f)).AddComponent<CarRearPoint>();
 
 		Place(root, CarSlotType.FLWheel, new Vector3(-0.85f, 0.4f, 1.3f));
 		Place(root, CarSlotType.FRWheel, new Vector3(0.85f, 0.4f, 1.3f));
@@ -98,11 +95,11 @@ public static class CarPartPrefabs
 	static void BuildWheel(GameObject root, float radius)
 	{
 		Wheel wheel = root.AddComponent<Wheel>();
-		wheel.wc = Child(root, "collider", Vector3.zero).AddComponent<WheelCollider>();
+		wheel.wc = SceneKit.Make("collider", root.transform, Vector3.zero).AddComponent<WheelCollider>();
 		wheel.wc.radius = radius;
 		wheel.wc.suspensionDistance = 0.2f;
 		wheel.wheelBodyTransform = Mesh(root).transform;
-		wheel.pt_skidRenderer = Child(root, "pt_skid", new Vector3(0f, -radius, 0f)).transform;
+		wheel.pt_skidRenderer = SceneKit.Make("pt_skid", root.transform, new Vector3(0f, -radius, 0f)).transform;
 		wheel.skidSmoke = Emitter(root, "skidSmoke", new Vector3(0f, -radius, 0f));
 		wheel.flame = Emitter(root, "flame", Vector3.zero);
 
@@ -112,31 +109,23 @@ public static class CarPartPrefabs
 		wheel.prefab_skidRenderer = skid;
 	}
 
-	static GameObject Child(GameObject parent, string name, Vector3 localPosition)
-	{
-		GameObject go = new GameObject(name);
-		go.transform.parent = parent.transform;
-		go.transform.localPosition = localPosition;
-		return go;
-	}
-
 	static GameObject Mesh(GameObject parent)
 	{
-		GameObject go = Child(parent, "mesh", Vector3.zero);
+		GameObject go = SceneKit.Make("mesh", parent.transform, Vector3.zero);
 		go.AddComponent<MeshRenderer>();
 		return go;
 	}
 
 	static ParticleEmitter Emitter(GameObject parent, string name, Vector3 localPosition)
 	{
-		ParticleEmitter emitter = Child(parent, name, localPosition).AddComponent<ParticleEmitter>();
+		ParticleEmitter emitter = SceneKit.Make(name, parent.transform, localPosition).AddComponent<ParticleEmitter>();
 		emitter.emit = false;
 		return emitter;
 	}
 
 	static void Place(GameObject body, CarSlotType slotType, Vector3 localPosition)
 	{
-		GameObject go = Child(body, slotType.ToString(), localPosition);
+		GameObject go = SceneKit.Make(slotType.ToString(), body.transform, localPosition);
 		go.AddComponent<CarItemPlace>().slotType = slotType;
 	}
 }
