@@ -82,6 +82,7 @@ namespace UnityEngine
 			CallAll("Update");
 			Coroutine.ResumeAll();
 			CallAll("LateUpdate");
+			CallAll("OnGUI");
 			RunInvokes();
 
 			foreach (var d in delayedDestroys.ToArray())

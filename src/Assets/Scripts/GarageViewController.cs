@@ -629,6 +629,8 @@ public class GarageViewController : UIViewController {
 	}
 
 	public void goToCommerical () {
+		if (inputMode != InputMode.Normal) return;
+		if (mainClass.getTemplateIndexAt (currentSelectedCar) >= 0)
         loadLevel("Tour");
 	}
 	

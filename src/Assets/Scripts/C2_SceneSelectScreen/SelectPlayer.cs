@@ -114,6 +114,7 @@ public class SelectPlayer : MonoBehaviour
     #region PrivateMethod
     void loadname()
 	{
+		_tempPlayerName = PlayerPrefs.GetString("player" + 1);
 		if (_tempPlayerName == string.Empty) { 
 		//if player has no name					
 			_tempPlayerName = "Empty";

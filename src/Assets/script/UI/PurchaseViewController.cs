@@ -365,6 +365,7 @@ public class PurchaseViewController : MonoBehaviour
 	
 	// Purchase	
 	private void initPurchase() {
+		mainClass.purchaseReturn -= purchaseReturn;
 		mainClass.purchaseReturn += purchaseReturn;
 		mainClass.updateProfileBar();
 		

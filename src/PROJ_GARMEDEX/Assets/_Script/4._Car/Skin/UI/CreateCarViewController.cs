@@ -1095,7 +1095,7 @@ public class CreateCarViewController : UIViewController
 				this.pvc.showDialog(this.pvc.messageDialog);
 			}
 		}
-		CarItemButton carItemButton = this.itemButtons[this.currentItemIndex];
+		CarItemButton carItemButton = (this.currentItemIndex == -1) ? this.deleteButton : this.itemButtons[this.currentItemIndex];
 		carItemButton.enabledIcon();
 		carItemButton.enabledNum(this.currentItemPlaceIndex);
 		if (this._isInTutorialMaskMode && CreateCarViewController.CurrentTutorialMaskState == TutorialMaskState.Body)

@@ -1,0 +1,99 @@
+// The purchase kit of every scene that buys (Garage, CreateCar, TitleScreen): a PurchaseViewController with all its
+// dialogs (each inactive at the start), their buttons (GUI3DButton + collider + label, named after the controller's
+// field) and texts, the CP-pack panel and the pause panel. Add(parent) puts it under parent (a UI root in front of the
+// camera) and returns the controller's object.
+using UnityEngine;
+using static SceneKit;
+
+public static class PurchaseDialogs
+{
+	public static GameObject Add(Transform parent)
+	{
+		GameObject root = Make("PurchaseViewController", parent, new Vector3(0f, 0f, -2f));
+		Transform t = root.transform;
+
+		GameObject pause = Dialog("pauseDialogPanel", t, "Connecting to the store...");
+
+		GameObject buy = Dialog("buyDialog", t, "Buy with coins or CP?");
+		GameObject buyByCoin = Button("buyByCoinButton", buy.transform, new Vector3(-2.5f, 0f, -0.1f), "Coins");
+		GameObject buyByCP = Button("buyByCPButton", buy.transform, new Vector3(0f, 0f, -0.1f), "CP");
+		GameObject buyCancel = Button("buyCancelButton", buy.transform, new Vector3(2.5f, 0f, -0.1f), "Cancel");
+
+		GameObject buyCP = Dialog("buyCPDialog", t, "Buy CP");
+		GameObject cp4 = Button("buyCPButton4", buyCP.transform, new Vector3(-3f, 1f, -0.1f), "100 CP");
+		GameObject cp1 = Button("buyCPButton1", buyCP.transform, new Vector3(0f, 1f, -0.1f), "210 CP");
+		GameObject cp2 = Button("buyCPButton2", buyCP.transform, new Vector3(3f, 1f, -0.1f), "460 CP");
+		GameObject cp3 = Button("buyCPButton3", buyCP.transform, new Vector3(-1.5f, -0.5f, -0.1f), "10000 CP");
+		GameObject cpCancel = Button("buyCPCancelButton", buyCP.transform, new Vector3(1.5f, -0.5f, -0.1f), "Cancel");
+
+		GameObject warning = Dialog("buyWarningDialog", t, null);
+		GameObject warningTitle = Make("buyWarningTitle", warning.transform, new Vector3(0f, 2f, -0.1f));
+		Text(warningTitle, "You don't have enough coins!");
+		GameObject warningCP = Button("buyWarningCPButton", warning.transform, new Vector3(-2f, -0.5f, -0.1f), "Buy CP");
+		GameObject warningCancel = Button("buyWarningCancelButton", warning.transform, new Vector3(2f, -2f, -0.1f), "Cancel");
+		GameObject earnFree = Make("buyWarningGetFreeCoinButton", warning.transform, new Vector3(2f, -0.5f, -0.1f));
+		earnFree.AddComponent<MeshRenderer>().enabled = false;
+		earnFree.AddComponent<EarnFreeCPButton>();
+		earnFree.AddComponent<GUI3DButton>();
+
+		GameObject confirm = Dialog("buyConfirmationDialog", t, "Confirm the purchase");
+		Text(Make("buyConfirmationCurrentLabel", confirm.transform, new Vector3(-2f, 1f, -0.1f)), "You have");
+		TextMesh current = Text(Make("buyConfirmationCurrent", confirm.transform, new Vector3(0f, 1f, -0.1f)), "");
+		Text(Make("buyConfirmationPriceLabel", confirm.transform, new Vector3(-2f, 0.3f, -0.1f)), "Price");
+		TextMesh price = Text(Make("buyConfirmationPrice", confirm.transform, new Vector3(0f, 0.3f, -0.1f)), "");
+		GameObject coinIcon = Make("buyConfirmationCoinIcon", confirm.transform, new Vector3(1.5f, 0.65f, -0.1f));
+		Text(coinIcon, "Coins");
+		GameObject cpIcon = Make("buyConfirmationCPIcon", confirm.transform, new Vector3(1.5f, 0.65f, -0.1f));
+		Text(cpIcon, "CP");
+		GameObject confirmOK = Button("buyConfirmationConfirmButton", confirm.transform, new Vector3(-1.5f, -1.5f, -0.1f), "Confirm");
+		GameObject confirmCancel = Button("buyConfirmationCancelButton", confirm.transform, new Vector3(1.5f, -1.5f, -0.1f), "Cancel");
+
+		GameObject noCoin = Dialog("noCoinDialog", t, "You don't have enough coins!");
+		GameObject toMarketing = Button("gotoMarketingButton", noCoin.transform, new Vector3(-3f, 0f, -0.1f), "Go to marketing");
+		GameObject toLapMode = Button("gotoLapModeButton", noCoin.transform, new Vector3(0f, 0f, -0.1f), "Go to lap mode");
+		GameObject noCoinOK = Button("noCoinOKButton", noCoin.transform, new Vector3(3f, 0f, -0.1f), "OK");
+
+		GameObject thank = Dialog("thankDialog", t, null);
+		TextMesh thankMsg = Text(Make("thankDialogMsg", thank.transform, new Vector3(0f, 1.5f, -0.1f)), "Thank you!");
+		GameObject thankOK = Button("thankConfirmButton", thank.transform, new Vector3(0f, -1.5f, -0.1f), "OK");
+
+		GameObject message = Dialog("messageDialog", t, null);
+		TextMesh messageTitle = Text(Make("messageDialogTitle", message.transform, new Vector3(0f, 2f, -0.1f)), "");
+		TextMesh messageLabel = Text(Make("messageDialogLabel", message.transform, new Vector3(0f, 0.5f, -0.1f)), "");
+		GameObject messageOK = Button("messageConfirmButton", message.transform, new Vector3(0f, -1.5f, -0.1f), "OK");
+
+		Add<PurchaseViewController>(root, new {
+			pauseDialogPanel = pause,
+			buyDialog = buy, buyByCoinButton = buyByCoin, buyByCPButton = buyByCP, buyCancelButton = buyCancel,
+			buyCPDialog = buyCP, buyCPButton4 = cp4, buyCPButton1 = cp1, buyCPButton2 = cp2, buyCPButton3 = cp3, buyCPCancelButton = cpCancel,
+			buyWarningDialog = warning, buyWarningCPButton = warningCP, buyWarningCancelButton = warningCancel,
+			buyWarningGetFreeCoinButton = earnFree, buyWarningTitle = warningTitle,
+			buyConfirmationDialog = confirm, buyConfirmationConfirmButton = confirmOK, buyConfirmationCancelButton = confirmCancel,
+			buyConfirmationCoinIcon = coinIcon, buyConfirmationCPIcon = cpIcon, buyConfirmationPrice = price, buyConfirmationCurrent = current,
+			noCoinDialog = noCoin, gotoMarketingButton = toMarketing, gotoLapModeButton = toLapMode, noCoinOKButton = noCoinOK,
+			thankDialog = thank, thankConfirmButton = thankOK, thankDialogMsg = thankMsg,
+			messageDialog = message, messageConfirmButton = messageOK, messageDialogTitle = messageTitle, messageDialogLabel = messageLabel,
+			yPos_enableFreeEarnFreeBtn_buyCP = -0.5f, yPos_disableFreeEarnFreeBtn_buyCP = -0.5f
+		});
+		return root;
+	}
+
+	// A dialog: an inactive panel with a title ("<name>Title").
+	public static GameObject Dialog(string name, Transform parent, string title, Vector3 localPosition = default)
+	{
+		GameObject d = Make(name, parent, localPosition);
+		if (title != null) Text(Make(name + "Title", d.transform, new Vector3(0f, 2f, -0.1f)), title);
+		d.active = false;
+		return d;
+	}
+
+	// A view controller's 3-D button: collider, label and GUI3DButton (its presses go to GUI3DButton.buttonDelegate).
+	public static GameObject Button(string name, Transform parent, Vector3 localPosition, string label)
+	{
+		GameObject b = Make(name, parent, localPosition);
+		SceneKit.Box(b, new Vector3(2.4f, 0.8f, 0.2f));
+		Text(b, label);
+		b.AddComponent<GUI3DButton>();
+		return b;
+	}
+}

@@ -1,0 +1,122 @@
+// Buying (issue 7) in the factory: with coins, with too little CP (the warning, then a CP pack that the store can't
+// sell), with too few coins (the no-coin dialog); in the process, InGameTransaction's price rules and the free-CP offer.
+using System;
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
+using UnityEngine;
+using Xunit;
+
+public class PurchaseTests
+{
+	static XElement Save(PlayerRun run) { return XDocument.Parse(run.ReadFile("savedata.xml")).Root; }
+
+	[Fact]
+	public void BuyAWheelWithCoins()
+	{
+		using var run = new PlayerRun();
+		string o = run.Run("tap btn_create", "tap pageicon#2", "tap icon#2", "tap buyButton", "show", "tap buyByCoinButton", "show",
+			"tap buyConfirmationConfirmButton", "show", "tap thankConfirmButton", "show");
+		string[] shows = o.Split("> show").Skip(1).ToArray();
+		Assert.Equal(new[] { "300", "15" }, new[] { PlayerRun.TextOf(shows[0], "priceLabelCoin"), PlayerRun.TextOf(shows[0], "priceLabelCP") });
+		Assert.Contains("touch: buyByCPButton", shows[0]);
+		Assert.Equal(new[] { "1985", "300" }, new[] { PlayerRun.TextOf(shows[1], "buyConfirmationCurrent"), PlayerRun.TextOf(shows[1], "buyConfirmationPrice") });
+		Assert.Contains("touch: thankConfirmButton", shows[2]);
+		Func<string, bool> tag300 = l => l.StartsWith("text: coinText") && l.TrimEnd().EndsWith("| 300");
+		Assert.Contains(shows[0].Split('\n'), l => tag300(l));
+		Assert.DoesNotContain(shows[3].Split('\n'), l => tag300(l));
+		Assert.DoesNotContain("buyButton", shows[3]);
+		XElement save = Save(run);
+		Assert.Equal(new[] { "1685", "400" }, new[] { save.Element("coins").Value, save.Element("carPoint").Value });
+		Assert.Equal("true", save.Element("carPartStatusArray").Elements().ElementAt(1).Element("carItemStatusArray").Elements().ElementAt(1)
+			.Element("isPurchased").Value);
+	}
+
+	// Front item 2 costs 500 CP only: the warning, Buy CP, a pack; the store answers unpaid once (no time-out later).
+	[Fact]
+	public void TooLittleCPWarnsAndACPPackCannotBeProcessed()
+	{
+		using var run = new PlayerRun();
+		string o = run.Run("tap btn_create", "tap pageicon#3", "tap icon#4", "tap buyButton", "show", "tap buyWarningCPButton",
+			"tap buyCPButton2", "wait 6", "show");
+		string[] shows = o.Split("> show").Skip(1).ToArray();
+		Assert.Equal("You don't have enough coins!", PlayerRun.TextOf(shows[0], "buyWarningTitle"));
+		Assert.Contains("touch: buyWarningCPButton", shows[0]);
+		Assert.Equal(new[] { "Cannot Process", "Fail to connect to iTunes Store" },
+			new[] { PlayerRun.TextOf(shows[1], "messageDialogTitle"), PlayerRun.TextOf(shows[1], "messageDialogLabel") });
+		Assert.DoesNotContain("storeKitTimeOut", o);
+		Assert.Equal("400", Save(run).Element("carPoint").Value);
+	}
+
+	// Wheel 2 costs 2500 coins only: the no-coin dialog, whose "go to lap mode" opens the track menu.
+	[Fact]
+	public void TooFewCoinsLeadToTheNoCoinDialog()
+	{
+		using var run = new PlayerRun();
+		string o = run.Run("tap btn_create", "tap pageicon#2", "tap icon#3", "tap buyButton", "show", "tap gotoLapModeButton", "show");
+		string[] shows = o.Split("> show").Skip(1).ToArray();
+		Assert.Contains("touch: gotoMarketingButton", shows[0]);
+		Assert.Contains("touch: noCoinOKButton", shows[0]);
+		Assert.Contains("scene: FreeModeSelection", shows[1]);
+	}
+
+	// -1: not with this currency; the item's price stands in for its colour's; an owned item's colour and sticker are charged.
+	[Fact]
+	public void PriceRules()
+	{
+		using var run = new InProcessRun(null);
+		InGameTransaction t = new InGameTransaction();
+		t.setCarItem(CarPartType.Wheel, 2);
+		Assert.Equal(new[] { 2500, -1 }, new[] { t.totalCoinPrice(), t.totalCPPrice() });
+		Assert.False(t.canBePurchasedWithCP());
+		t.setCarItem(CarPartType.FItem, 2);
+		Assert.False(t.canBePurchasedWithCoin());
+		Assert.False(MainClass.sharedInstance.canIssuePurchase(t, CurrencyType.CarPoint));
+		t.setCarItem(CarPartType.Body, 1);
+		t.setItemColor(2);
+		Assert.Equal(new[] { -1, 30 }, new[] { t.totalCoinPrice(), t.totalCPPrice() });
+		t.setCarItem(CarPartType.Body, 0);
+		t.setItemColor(2);
+		Assert.Equal(6, t.totalCPPrice());
+		t.setItemTexture(0);
+		Assert.Equal(12, t.totalCPPrice());
+	}
+
+	// The earn-free button is there only with the offer wall on (a remote switch that stays off here).
+	[Fact]
+	public void EarnFreeCPCannotReachTapjoy()
+	{
+		ComponentController.IsOn_OfferWall = true;
+		try {
+			using var run = new InProcessRun("CreateCar");
+			Program.Command("tap addCPButton");
+			Program.Command("tap buyWarningGetFreeCoinButton");
+			Assert.Equal("Fail to connect to TapJoy", GameObject.Find("messageDialogLabel").GetComponent<TextMesh>().text);
+		} finally {
+			ComponentController.IsOn_OfferWall = false;
+		}
+	}
+}
+
+// The game in this process, booted as the start does in a fresh working folder (saves, PlayerPrefs), then the scene.
+public sealed class InProcessRun : IDisposable
+{
+	readonly string folder = Path.Combine(Path.GetTempPath(), "carcreator-" + Guid.NewGuid().ToString("N"));
+	readonly string previous = Directory.GetCurrentDirectory();
+
+	public InProcessRun(string scene)
+	{
+		Directory.CreateDirectory(folder);
+		Directory.SetCurrentDirectory(folder);
+		EngineHost.Reset();
+		Program.Boot();
+		if (scene != null) Program.Command("load " + scene);
+	}
+
+	public void Dispose()
+	{
+		EngineHost.Reset();
+		Directory.SetCurrentDirectory(previous);
+		Directory.Delete(folder, true);
+	}
+}
