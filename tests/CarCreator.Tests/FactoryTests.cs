@@ -71,7 +71,8 @@ public class FactoryTests
 	[Fact]
 	public void DoubleTapShowsFullScreenAndBackAndADragTurnsTheCar()
 	{
-		using var run = new InProcessRun("CreateCar");
+		using var run = new InProcess();
+		run.Run("load CreateCar");
 		GameObject rotateCar = GameObject.Find("rotateCar");
 		Vector3 center = Camera.main.transform.position;
 		for (int k = 0; k < 2; k++) {

@@ -61,7 +61,8 @@ public class OptionTests
 	[Fact]
 	public void OptionsStopTimeUntilBackOrReset()
 	{
-		using var run = new InProcessRun("TitleScreen");
+		using var run = new InProcess();
+		run.Run("load TitleScreen");
 		Program.Command("tap btn_options");
 		Assert.Equal(0f, Time.timeScale);
 		Assert.Null(GameObject.Find("gui3D_btn_resetGame"));

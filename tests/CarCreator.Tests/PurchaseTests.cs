@@ -64,7 +64,7 @@ public class PurchaseTests
 	[Fact]
 	public void PriceRules()
 	{
-		using var run = new InProcessRun(null);
+		using var run = new InProcess();
 		InGameTransaction t = new InGameTransaction();
 		t.setCarItem(CarPartType.Wheel, 2);
 		Assert.Equal(new[] { 2500, -1 }, new[] { t.totalCoinPrice(), t.totalCPPrice() });
@@ -86,37 +86,9 @@ public class PurchaseTests
 	[Fact]
 	public void EarnFreeCPCannotReachTapjoy()
 	{
+		using var run = new InProcess();
 		ComponentController.IsOn_OfferWall = true;
-		try {
-			using var run = new InProcessRun("CreateCar");
-			Program.Command("tap addCPButton");
-			Program.Command("tap buyWarningGetFreeCoinButton");
-			Assert.Equal("Fail to connect to TapJoy", GameObject.Find("messageDialogLabel").GetComponent<TextMesh>().text);
-		} finally {
-			ComponentController.IsOn_OfferWall = false;
-		}
-	}
-}
-
-// The game in this process, booted as the start does in a fresh working folder (saves, PlayerPrefs), then the scene.
-public sealed class InProcessRun : IDisposable
-{
-	readonly string folder = Path.Combine(Path.GetTempPath(), "carcreator-" + Guid.NewGuid().ToString("N"));
-	readonly string previous = Directory.GetCurrentDirectory();
-
-	public InProcessRun(string scene)
-	{
-		Directory.CreateDirectory(folder);
-		Directory.SetCurrentDirectory(folder);
-		EngineHost.Reset();
-		Program.Boot();
-		if (scene != null) Program.Command("load " + scene);
-	}
-
-	public void Dispose()
-	{
-		EngineHost.Reset();
-		Directory.SetCurrentDirectory(previous);
-		Directory.Delete(folder, true);
+		run.Run("load CreateCar", "tap addCPButton", "tap buyWarningGetFreeCoinButton");
+		Assert.Equal("Fail to connect to TapJoy", GameObject.Find("messageDialogLabel").GetComponent<TextMesh>().text);
 	}
 }

@@ -62,7 +62,7 @@ public class SpeedTestTests
 	[Fact]
 	public void FreeDriveTiltWheelBrakeResetPauseAndQuit()
 	{
-		using var game = new InProcessRun(null);
+		using var game = new InProcess();
 		foreach (string c in Cmds("load FreeDrive", "tilt 0 0.8 -1")) Program.Command(c);
 		CarControl car = (CarControl)UnityEngine.Object.FindObjectOfType(typeof(CarControl));
 		WheelCollider front = car.getWheel(WheelPosition.FL);
