@@ -15,7 +15,7 @@ public static class Program
 	{
 		Boot();
 		string line;
-		while (!EngineHost.QuitRequested && (line = Console.ReadLine()) != null)
+		while ((line = Console.ReadLine()) != null)
 		{
 			if (line.Trim() == "quit") { Console.WriteLine("> quit"); break; }
 			Command(line);

@@ -1,10 +1,13 @@
-// Small helpers for the scene and prefab builders: objects, box colliders, texts, and components with inspector values.
+// Small helpers for the scene and prefab builders: objects, box colliders, texts, buttons, dialogs, the UI camera and the
+// FingerManager, and components with inspector values.
 using System;
 using System.Reflection;
 using UnityEngine;
 
 public static class SceneKit
 {
+	public const int UiLayer = 5;
+
 	// A new object under parent (null: a root) at a local position; layer -1 takes the parent's layer (0 for a root).
 	public static GameObject Make(string name, Transform parent = null, Vector3 localPosition = default, string tag = null, int layer = -1)
 	{
@@ -29,6 +32,53 @@ public static class SceneKit
 		var tm = go.AddComponent<TextMesh>();
 		tm.text = text;
 		return tm;
+	}
+
+	// A text with a MeshRenderer (iTween fades a text through its renderer's material).
+	public static TextMesh FadingText(string name, Transform parent, Vector3 localPosition, string text)
+	{
+		GameObject go = Make(name, parent, localPosition);
+		go.AddComponent<MeshRenderer>();
+		return Text(go, text);
+	}
+
+	// A button: a collider (1.6 × 0.8 × 0.2 unless sized) and its label (null: none) on one object.
+	public static GameObject Button(string name, Transform parent, Vector3 localPosition, string label, float width = 1.6f, float height = 0.8f, float depth = 0.2f)
+	{
+		GameObject go = Make(name, parent, localPosition);
+		Box(go, new Vector3(width, height, depth));
+		if (label != null) Text(go, label);
+		return go;
+	}
+
+	// A view controller's 3-D button (2.4 × 0.8 × 0.2 unless sized): its presses go to GUI3DButton.buttonDelegate.
+	public static GameObject Gui3DButton(string name, Transform parent, Vector3 localPosition, string label, float width = 2.4f, float height = 0.8f, float depth = 0.2f)
+	{
+		GameObject b = Button(name, parent, localPosition, label, width, height, depth);
+		b.AddComponent<GUI3DButton>();
+		return b;
+	}
+
+	// A dialog: an inactive panel with a title ("<name>Title").
+	public static GameObject Dialog(string name, Transform parent, string title, Vector3 localPosition = default)
+	{
+		GameObject d = Make(name, parent, localPosition);
+		if (title != null) Text(Make(name + "Title", d.transform, new Vector3(0f, 2f, -0.1f)), title);
+		d.active = false;
+		return d;
+	}
+
+	// An orthographic camera for the buttons and texts (layer 5), drawn over the scene.
+	public static Camera UiCamera()
+	{
+		GameObject go = Make("UICamera", null, new Vector3(1000f, 0f, 0f), null, UiLayer);
+		return Add<Camera>(go, new { orthographic = true, depth = 1f, cullingMask = 1 << UiLayer });
+	}
+
+	// The scene's FingerManager (tagged "fingerManager"): touches as cam sees them.
+	public static FingerManager AddFingerManager(Camera cam)
+	{
+		return Add<FingerManager>(Make("FingerManager", null, default, "fingerManager"), new { cam });
 	}
 
 	// Adds T and sets its fields (any access level, base classes too) from an anonymous object, as the inspector would:
@@ -64,20 +114,5 @@ public static class SceneKit
 	static object Fit(object value, Type type)
 	{
 		return value is IConvertible && !type.IsInstanceOfType(value) && type.IsPrimitive ? Convert.ChangeType(value, type) : value;
-	}
-
-	// The object at path "a/b/c" below root (null: among the scene's root objects), made where missing.
-	public static GameObject FindOrMake(string path, Transform root = null)
-	{
-		Transform t = root;
-		foreach (string part in path.Split('/'))
-		{
-			Transform next = t != null ? t.Find(part) : null;
-			if (t == null)
-				foreach (GameObject g in EngineHost.SceneObjects)
-					if (g.transform.parent == null && g.name == part) { next = g.transform; break; }
-			t = next != null ? next : Make(part, t).transform;
-		}
-		return t.gameObject;
 	}
 }

@@ -30,10 +30,7 @@ public static class BuildingPrefabs
 	static GameObject Button()
 	{
 		GameObject root = SceneKit.Make("BuildingButton");
-		GameObject icon = SceneKit.Make("icon", root.transform);
-		icon.AddComponent<MeshRenderer>();
-		SceneKit.Box(icon, new Vector3(3f, 3f, 0.2f));
-		icon.AddComponent<GUI3DButton>();
+		SceneKit.Gui3DButton("icon", root.transform, default, null, 3f, 3f).AddComponent<MeshRenderer>();
 		Transform price = SceneKit.Make("price", root.transform, new Vector3(0f, -1.2f, -0.1f)).transform;
 		SceneKit.Text(SceneKit.Make("coin", SceneKit.Make("coin icon", price, new Vector3(-0.6f, 0f, 0f)).transform), "");
 		SceneKit.Text(SceneKit.Make("cp", SceneKit.Make("cp icon", price, new Vector3(0.6f, 0f, 0f)).transform), "");

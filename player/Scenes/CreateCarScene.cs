@@ -7,7 +7,6 @@
 // pages after Wheel the first item is the empty one, which removes the part); colours and stickers "btn".
 using UnityEngine;
 using static SceneKit;
-using static PurchaseDialogs;
 
 public static class CreateCarScene
 {
@@ -22,7 +21,7 @@ public static class CreateCarScene
 		Make("Main Camera", null, center, "MainCamera").AddComponent<Camera>();
 		Camera uiCam = Make("UICamera", null, new Vector3(1000f, 0f, -10f)).AddComponent<Camera>();
 		Set(uiCam, new { orthographic = true, orthographicSize = 5f, depth = 1f });
-		Add<FingerManager>(Make("FingerManager", null, default, "fingerManager"), new { cam = uiCam });
+		AddFingerManager(uiCam);
 		Make("Building", null, new Vector3(0f, 0f, 15f)).AddComponent<CreatePlayerBuilding>();
 		GameObject stage = Make("stage");
 
@@ -41,15 +40,15 @@ public static class CreateCarScene
 		Add<FactoryRightPanel>(panels[1].gameObject);
 
 		Transform left = panels[0];
-		GameObject backButton = Button("backButton", left, new Vector3(-6.4f, 4.3f, 0f), "Back");
+		GameObject backButton = Gui3DButton("backButton", left, new Vector3(-6.4f, 4.3f, 0f), "Back");
 		Transform itemInfo = Make("itemInfo", left, new Vector3(-6f, -0.6f, 0f)).transform;
 
 		Transform right = panels[1];
-		GameObject paintButton = Button("paintButton", right, new Vector3(0.5f, 0f, 0f), "Paint");
+		GameObject paintButton = Gui3DButton("paintButton", right, new Vector3(0.5f, 0f, 0f), "Paint");
 		GameObject paintButtonIcon = Make("paintButtonIcon", paintButton.transform, new Vector3(0f, 0.6f, 0f));
 		paintButtonIcon.AddComponent<MeshRenderer>();
-		GameObject colorTabButton = Button("colorTabButton", right, new Vector3(2f, 4.3f, 0f), "Colour");
-		GameObject textureTabButton = Button("textureTabButton", right, new Vector3(4.2f, 4.3f, 0f), "Sticker");
+		GameObject colorTabButton = Gui3DButton("colorTabButton", right, new Vector3(2f, 4.3f, 0f), "Colour");
+		GameObject textureTabButton = Gui3DButton("textureTabButton", right, new Vector3(4.2f, 4.3f, 0f), "Sticker");
 		Transform colorScrollBar = Make("colorScrollBar", right, new Vector3(3.2f, 3.6f, 0f)).transform;
 
 		Transform bottom = panels[2];
@@ -60,21 +59,21 @@ public static class CreateCarScene
 
 		Transform centerPanel = panels[3];
 		GameObject buyPanel = Make("buyPanel", centerPanel, new Vector3(5.6f, -0.2f, 0f));
-		GameObject buyButton = Button("buyButton", buyPanel.transform, Vector3.zero, "Buy");
+		GameObject buyButton = Gui3DButton("buyButton", buyPanel.transform, Vector3.zero, "Buy");
 		GameObject totalBar = Make("totalBar", centerPanel, new Vector3(5.6f, 0.8f, 0f));
 		GameObject totalCoin = Make("totalCoin", totalBar.transform, new Vector3(-0.8f, 0f, 0f));
 		GameObject totalCP = Make("totalCP", totalBar.transform, new Vector3(0.8f, 0f, 0f));
 
-		GameObject addCPButton = Button("addCPButton", panels[5], new Vector3(3.6f, 4.3f, 0f), "+CP");
+		GameObject addCPButton = Gui3DButton("addCPButton", panels[5], new Vector3(3.6f, 4.3f, 0f), "+CP");
 
 		GameObject rotateCar = Make("rotateCar", ui, new Vector3(-1.5f, 1f, 1f));
 		Box(rotateCar, new Vector3(9f, 5.5f, 0.1f));
 
 		GameObject backDialog = Make("backDialog", ui, new Vector3(0f, 0f, -2f));
 		Text(Make("title", backDialog.transform, new Vector3(0f, 1.5f, 0f)), "Save your car?");
-		GameObject backSaveButton = Button("backSaveButton", backDialog.transform, new Vector3(-2.5f, 0f, 0f), "Save");
-		GameObject backWithoutSaveButton = Button("backWithoutSaveButton", backDialog.transform, new Vector3(0f, 0f, 0f), "Without save");
-		GameObject backCancelButton = Button("backCancelButton", backDialog.transform, new Vector3(2.5f, 0f, 0f), "Cancel");
+		GameObject backSaveButton = Gui3DButton("backSaveButton", backDialog.transform, new Vector3(-2.5f, 0f, 0f), "Save");
+		GameObject backWithoutSaveButton = Gui3DButton("backWithoutSaveButton", backDialog.transform, new Vector3(0f, 0f, 0f), "Without save");
+		GameObject backCancelButton = Gui3DButton("backCancelButton", backDialog.transform, new Vector3(2.5f, 0f, 0f), "Cancel");
 		backDialog.SetActiveRecursively(false);
 
 		Add<CreateCarViewController>(Make("CreateCarViewController"), new {

@@ -15,19 +15,11 @@ public static class FactoryPrefabs
 		EngineHost.RegisterPrefab("prefab/icon/StickerMenuButton", () => PaintButton("StickerMenuButton"));
 	}
 
-	static GameObject Button(string name, Transform parent, Vector3 size, Vector3 localPosition = default)
-	{
-		GameObject go = Make(name, parent, localPosition);
-		go.AddComponent<MeshRenderer>();
-		Box(go, size);
-		go.AddComponent<GUI3DButton>();
-		return go;
-	}
-
 	static GameObject PageButton()
 	{
 		GameObject root = Make("CarItemPageButton");
-		GameObject pageicon = Button("pageicon", root.transform, new Vector3(1.6f, 1f, 0.1f));
+		GameObject pageicon = Gui3DButton("pageicon", root.transform, default, null, 1.6f, 1f, 0.1f);
+		pageicon.AddComponent<MeshRenderer>();
 		Add<CarItemPageButton>(root, new { pageicon, typeIconOff = new Texture2D[8], typeIconOn = new Texture2D[8] });
 		return root;
 	}
@@ -35,8 +27,10 @@ public static class FactoryPrefabs
 	static GameObject ItemButton()
 	{
 		GameObject root = Make("CarItemButton");
-		GameObject background = Button("background", root.transform, new Vector3(3.6f, 3.6f, 0.1f), new Vector3(0f, 0f, 0.1f));
-		GameObject icon = Button("icon", root.transform, new Vector3(2.4f, 2.4f, 0.1f));
+		GameObject background = Gui3DButton("background", root.transform, new Vector3(0f, 0f, 0.1f), null, 3.6f, 3.6f, 0.1f);
+		background.AddComponent<MeshRenderer>();
+		GameObject icon = Gui3DButton("icon", root.transform, default, null, 2.4f, 2.4f, 0.1f);
+		icon.AddComponent<MeshRenderer>();
 		GameObject lockIcon = Make("lockIcon", root.transform, new Vector3(0f, 0f, -0.1f));
 		Text(lockIcon, "Locked");
 		GameObject[] slots = new GameObject[5];
@@ -59,7 +53,7 @@ public static class FactoryPrefabs
 	static GameObject PaintButton(string name)
 	{
 		GameObject root = Make(name);
-		Button("btn", root.transform, new Vector3(1.8f, 1.8f, 0.1f));
+		Gui3DButton("btn", root.transform, default, null, 1.8f, 1.8f, 0.1f).AddComponent<MeshRenderer>();
 		GameObject coin3d = Make("coin3d", root.transform, new Vector3(-0.5f, -0.8f, -0.1f));
 		GameObject cp3d = Make("cp3d", root.transform, new Vector3(0.5f, -0.8f, -0.1f));
 		Add<ColorIconType>(root, new {

@@ -4,7 +4,6 @@
 // coin (the coin is a prefab asset of its own, prefab/FreeDrive/coin).
 using UnityEngine;
 using static SceneKit;
-using static TourScene;
 
 public static class FreeDriveScene
 {
@@ -27,7 +26,7 @@ public static class FreeDriveScene
 		Add<Camera>(mainCam, new { cullingMask = ~(1 << UiLayer) });
 		Add<SmoothFollow>(mainCam, new { target = camFocus.transform });
 		Camera ui = UiCamera();
-		Add<FingerManager>(Make("FingerManager", null, default, "fingerManager"), new { cam = ui });
+		AddFingerManager(ui);
 		Transform u = ui.transform;
 		Box(Make("ground", null, new Vector3(0f, -0.5f, 0f), null, LayerMask.NameToLayer("Ground")), new Vector3(400f, 1f, 400f));
 		Transform spots = Make("coinSpots").transform;

@@ -20,7 +20,7 @@ public static class GarageScene
 		GameObject camObject = Make("Main Camera", null, new Vector3(0f, 1.5f, -8f), "MainCamera");
 		Camera camera = camObject.AddComponent<Camera>();
 		Transform ui = Make("UI", camObject.transform, new Vector3(0f, 0f, 10f)).transform;
-		Add<FingerManager>(Make("FingerManager", null, default, "fingerManager"), new { cam = camera });
+		AddFingerManager(camera);
 		// the marketing view's controller starts first (its Start hides the view that the Garage's Start may show)
 		MarketingViewController mvc = Make("MarketingViewController").AddComponent<MarketingViewController>();
 		GarageViewController gvc = Make("GarageViewController").AddComponent<GarageViewController>();
@@ -28,18 +28,18 @@ public static class GarageScene
 		// marketing view: the plan list (normalUI) and, apart from it, the dialog of a running plan
 		GameObject normalUI = Make("marketingView", ui, new Vector3(0f, 0f, -1f));
 		Text(Make("marketingTitle", normalUI.transform, new Vector3(-4f, 4.6f, 0f)), "Marketing");
-		GameObject quit = PurchaseDialogs.Button("quitButton", normalUI.transform, new Vector3(7f, 4.6f, -0.1f), "Quit");
+		GameObject quit = Gui3DButton("quitButton", normalUI.transform, new Vector3(7f, 4.6f, -0.1f), "Quit");
 		GameObject scrollBar = Make("scrollBar", normalUI.transform, new Vector3(0f, 5f, 0f));
 		GameObject up = Make("scrollUpIcon", normalUI.transform, new Vector3(7f, 2f, 0f));
 		Text(up, "More above");
 		GameObject down = Make("scrollDownIcon", normalUI.transform, new Vector3(7f, -4f, 0f));
 		Text(down, "More below");
-		GameObject cancel = PurchaseDialogs.Dialog("cancelDialog", ui, "This plan is running: cancel it, or finish it now?", new Vector3(0f, 0f, -1.5f));
-		GameObject cancelConfirm = PurchaseDialogs.Button("cancelConfirmButton", cancel.transform, new Vector3(-3f, 0f, -0.1f), "Cancel plan");
-		GameObject speedUp = PurchaseDialogs.Button("speedUpMarketingButton", cancel.transform, new Vector3(0f, 0f, -0.1f), "Speed up");
+		GameObject cancel = Dialog("cancelDialog", ui, "This plan is running: cancel it, or finish it now?", new Vector3(0f, 0f, -1.5f));
+		GameObject cancelConfirm = Gui3DButton("cancelConfirmButton", cancel.transform, new Vector3(-3f, 0f, -0.1f), "Cancel plan");
+		GameObject speedUp = Gui3DButton("speedUpMarketingButton", cancel.transform, new Vector3(0f, 0f, -0.1f), "Speed up");
 		Text(Make("speedUpCPLabel", cancel.transform, new Vector3(-0.5f, -1f, -0.1f)), "CP:");
 		TextMesh speedUpCP = Text(Make("tm_speedUpMarketingCoinNeeded", cancel.transform, new Vector3(0.5f, -1f, -0.1f)), "");
-		GameObject cancelBack = PurchaseDialogs.Button("cancelCanelButton", cancel.transform, new Vector3(3f, 0f, -0.1f), "Back");
+		GameObject cancelBack = Gui3DButton("cancelCanelButton", cancel.transform, new Vector3(3f, 0f, -0.1f), "Back");
 		Set(mvc, new {
 			controllerDelegate = gvc, quitButton = quit, normalUI, scrollUpIcon = up, scrollDownIcon = down, scrollBar,
 			cancelDialog = cancel, cancelConfirmButton = cancelConfirm, cancelCanelButton = cancelBack,
@@ -60,8 +60,10 @@ public static class GarageScene
 		};
 		GarageButton("btn_back", ui, new Vector3(-7f, 4.6f, 0f), "Back", GarageBtnType.Back, gvc);
 		GameObject buyCP = GarageButton("btn_buyCP", ui, new Vector3(7f, 3.6f, 0f), "Buy CP", GarageBtnType.buyCP, gvc);
-		GameObject options = TitleButton("btn_options", ui, new Vector3(7f, 2.6f, 0f), "Options", TitleBtnType.Option, gvc.gameObject);
-		GameObject gc = TitleButton("btn_GC", ui, new Vector3(7f, 1.6f, 0f), "Game Center", TitleBtnType.GameCenter, gvc.gameObject);
+		GameObject options = Button("btn_options", ui, new Vector3(7f, 2.6f, 0f), "Options", 2.2f);
+		Add<TitleScreen_Btn>(options, new { titleBtnType = TitleBtnType.Option, messagee = gvc.gameObject });
+		GameObject gc = Button("btn_GC", ui, new Vector3(7f, 1.6f, 0f), "Game Center", 2.2f);
+		Add<TitleScreen_Btn>(gc, new { titleBtnType = TitleBtnType.GameCenter, messagee = gvc.gameObject });
 		GameObject[] covers = new GameObject[4];
 		for (int i = 0; i < 4; i++) {
 			Vector3 p = b[i + 1].transform.localPosition;
@@ -71,16 +73,16 @@ public static class GarageScene
 		TextMesh unlock = Text(Make("unlockByLevel", ui, new Vector3(0f, 0f, -0.2f)), "");
 
 		// the Garage's dialogs: delete (GarageBtn_controller buttons), name and warning (GUI3DButtons)
-		GameObject delete = PurchaseDialogs.Dialog("deleteCarDialog", ui, "Delete this car?", new Vector3(0f, 0f, -1.5f));
+		GameObject delete = Dialog("deleteCarDialog", ui, "Delete this car?", new Vector3(0f, 0f, -1.5f));
 		GameObject delConfirm = GarageButton("deleteCarConfirmButton", delete.transform, new Vector3(-1.5f, 0f, -0.1f), "Delete", GarageBtnType.goToDelConfirm, gvc);
 		GameObject delCancel = GarageButton("deleteCarCancelButton", delete.transform, new Vector3(1.5f, 0f, -0.1f), "Cancel", GarageBtnType.goToDelCancel, gvc);
-		GameObject enterName = PurchaseDialogs.Dialog("enterNameDialog", ui, "Name your car", new Vector3(0f, 0f, -1.5f));
-		GameObject enterNameBtn = PurchaseDialogs.Button("enterNameBtn", enterName.transform, new Vector3(0f, 0.8f, -0.1f), "");
+		GameObject enterName = Dialog("enterNameDialog", ui, "Name your car", new Vector3(0f, 0f, -1.5f));
+		GameObject enterNameBtn = Gui3DButton("enterNameBtn", enterName.transform, new Vector3(0f, 0.8f, -0.1f), "");
 		TextMesh enterNameLabel = Text(Make("enterNameLabel", enterNameBtn.transform, new Vector3(0f, 0f, -0.1f)), "");
-		GameObject nameOK = PurchaseDialogs.Button("enterNameConfirmButton", enterName.transform, new Vector3(-1.5f, -1f, -0.1f), "OK");
-		GameObject nameCancel = PurchaseDialogs.Button("enterNameCancelButton", enterName.transform, new Vector3(1.5f, -1f, -0.1f), "Cancel");
-		GameObject warning = PurchaseDialogs.Dialog("warningDialog", ui, "Please enter a name for your car", new Vector3(0f, 0f, -1.5f));
-		GameObject warningOK = PurchaseDialogs.Button("warningConfirmButton", warning.transform, new Vector3(0f, -1f, -0.1f), "OK");
+		GameObject nameOK = Gui3DButton("enterNameConfirmButton", enterName.transform, new Vector3(-1.5f, -1f, -0.1f), "OK");
+		GameObject nameCancel = Gui3DButton("enterNameCancelButton", enterName.transform, new Vector3(1.5f, -1f, -0.1f), "Cancel");
+		GameObject warning = Dialog("warningDialog", ui, "Please enter a name for your car", new Vector3(0f, 0f, -1.5f));
+		GameObject warningOK = Gui3DButton("warningConfirmButton", warning.transform, new Vector3(0f, -1f, -0.1f), "OK");
 
 		PurchaseDialogs.Add(ui);
 		CreatePlayerBuilding cpb = Add<CreatePlayerBuilding>(Make("CreatePlayerBuilding", null, new Vector3(0f, 0f, 12f)));
@@ -98,20 +100,7 @@ public static class GarageScene
 
 	static GameObject GarageButton(string name, Transform parent, Vector3 p, string label, GarageBtnType type, GarageViewController gvc)
 	{
-		GameObject g = Make(name, parent, p);
-		Box(g, new Vector3(2.2f, 0.8f, 0.2f));
-		Text(g, label);
-		Add<GarageBtn_controller>(g, new { gvc, gbt = type });
-		return g;
-	}
-
-	static GameObject TitleButton(string name, Transform parent, Vector3 p, string label, TitleBtnType type, GameObject messagee)
-	{
-		GameObject g = Make(name, parent, p);
-		Box(g, new Vector3(2.2f, 0.8f, 0.2f));
-		Text(g, label);
-		Add<TitleScreen_Btn>(g, new { titleBtnType = type, messagee });
-		return g;
+		return Add<GarageBtn_controller>(Button(name, parent, p, label, 2.2f), new { gvc, gbt = type }).gameObject;
 	}
 
 	// One plan of the marketing list: "btn" (the GUI3DButton, a direct child) holds the texts, price, profit and the icons
@@ -119,10 +108,8 @@ public static class GarageScene
 	static GameObject MarketingChoiceButton()
 	{
 		GameObject root = Make("MarketingChoiceButton");
-		GameObject btn = Make("btn", root.transform);
+		GameObject btn = Gui3DButton("btn", root.transform, default, null, 13f, 3.8f);
 		btn.AddComponent<MeshRenderer>();
-		Box(btn, new Vector3(13f, 3.8f, 0.2f));
-		btn.AddComponent<GUI3DButton>();
 		Text(Make("title", btn.transform, new Vector3(-5f, 1.4f, -0.1f)), "");
 		Text(Make("descriptions", btn.transform, new Vector3(-5f, 0.6f, -0.1f)), "");
 		Text(Make("time", btn.transform, new Vector3(-5f, -1.2f, -0.1f)), "");

@@ -49,28 +49,22 @@ public static class OptionPrefab
 
 	static void Button(string name, Transform parent, Vector3 pos, OptionScreenButtonType type, string label)
 	{
-		GameObject go = Make(name, parent, pos);
-		Box(go, new Vector3(2.5f, 0.6f, 0.1f));
-		Text(go, label);
-		Add<OptionScreen_Btn>(go, new { optionBtnType = type });
+		Add<OptionScreen_Btn>(SceneKit.Button(name, parent, pos, label, 2.5f, 0.6f, 0.1f), new { optionBtnType = type });
 	}
 
 	// The toggle's TextMesh shows its state (On/Off, Simple/Fastest, Touch/Acc); the caption beside it names it.
 	static GUI3D_ToggleButton Toggle(string name, Transform parent, float y, OptionScreenButtonType type, string on, string off)
 	{
 		Text(Make(name + "_caption", parent, new Vector3(-2.5f, y, 0f)), name);
-		GameObject go = Make(name, parent, new Vector3(1f, y, 0f));
-		Box(go, new Vector3(2f, 0.6f, 0.1f));
-		GUI3D_ToggleButton t = Add<GUI3D_ToggleButton>(go, new { text = Text(go, on), onLabel = on, offLabel = off });
+		GameObject go = SceneKit.Button(name, parent, new Vector3(1f, y, 0f), on, 2f, 0.6f, 0.1f);
+		GUI3D_ToggleButton t = Add<GUI3D_ToggleButton>(go, new { text = go.GetComponent<TextMesh>(), onLabel = on, offLabel = off });
 		Add<OptionScreen_Btn>(go, new { optionBtnType = type });
 		return t;
 	}
 
 	static void ModeButton(string name, Transform panel, float x, CarControlMode mode, OptionScreen_Btn modeBtn)
 	{
-		GameObject go = Make(name, panel, new Vector3(x, 1f, 0f));
-		Box(go, new Vector3(2.5f, 1f, 0.1f));
-		Text(go, name);
+		GameObject go = SceneKit.Button(name, panel, new Vector3(x, 1f, 0f), name, 2.5f, 1f, 0.1f);
 		Add<ControlSelectBtn_3D>(go, new { btn_optionScreen = modeBtn, sceneName = "", carControlMode = mode });
 	}
 }

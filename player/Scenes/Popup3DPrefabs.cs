@@ -39,10 +39,7 @@ public static class Popup3DPrefabs
 			}
 			contents[i] = SceneKit.Text(SceneKit.Make("content" + i, content, new Vector3(1f, y, 0f)), "");
 		}
-		GameObject ok = SceneKit.Make("OK", content, new Vector3(0f, -3f, -0.1f));
-		SceneKit.Box(ok, new Vector3(2f, 0.8f, 0.2f));
-		SceneKit.Text(ok, "OK");
-		ok.AddComponent<Popup3D_OkBtn>();
+		SceneKit.Button("OK", content, new Vector3(0f, -3f, -0.1f), "OK", 2f).AddComponent<Popup3D_OkBtn>();
 
 		Popup3DTemplate template = SceneKit.Add<Popup3DTemplate>(root, new { type = type, content = content, contents = contents });
 		SceneKit.Add<Popup3D>(root, new { template = template });

@@ -15,22 +15,22 @@ public static class PurchaseDialogs
 		GameObject pause = Dialog("pauseDialogPanel", t, "Connecting to the store...");
 
 		GameObject buy = Dialog("buyDialog", t, "Buy with coins or CP?");
-		GameObject buyByCoin = Button("buyByCoinButton", buy.transform, new Vector3(-2.5f, 0f, -0.1f), "Coins");
-		GameObject buyByCP = Button("buyByCPButton", buy.transform, new Vector3(0f, 0f, -0.1f), "CP");
-		GameObject buyCancel = Button("buyCancelButton", buy.transform, new Vector3(2.5f, 0f, -0.1f), "Cancel");
+		GameObject buyByCoin = Gui3DButton("buyByCoinButton", buy.transform, new Vector3(-2.5f, 0f, -0.1f), "Coins");
+		GameObject buyByCP = Gui3DButton("buyByCPButton", buy.transform, new Vector3(0f, 0f, -0.1f), "CP");
+		GameObject buyCancel = Gui3DButton("buyCancelButton", buy.transform, new Vector3(2.5f, 0f, -0.1f), "Cancel");
 
 		GameObject buyCP = Dialog("buyCPDialog", t, "Buy CP");
-		GameObject cp4 = Button("buyCPButton4", buyCP.transform, new Vector3(-3f, 1f, -0.1f), "100 CP");
-		GameObject cp1 = Button("buyCPButton1", buyCP.transform, new Vector3(0f, 1f, -0.1f), "210 CP");
-		GameObject cp2 = Button("buyCPButton2", buyCP.transform, new Vector3(3f, 1f, -0.1f), "460 CP");
-		GameObject cp3 = Button("buyCPButton3", buyCP.transform, new Vector3(-1.5f, -0.5f, -0.1f), "10000 CP");
-		GameObject cpCancel = Button("buyCPCancelButton", buyCP.transform, new Vector3(1.5f, -0.5f, -0.1f), "Cancel");
+		GameObject cp4 = Gui3DButton("buyCPButton4", buyCP.transform, new Vector3(-3f, 1f, -0.1f), "100 CP");
+		GameObject cp1 = Gui3DButton("buyCPButton1", buyCP.transform, new Vector3(0f, 1f, -0.1f), "210 CP");
+		GameObject cp2 = Gui3DButton("buyCPButton2", buyCP.transform, new Vector3(3f, 1f, -0.1f), "460 CP");
+		GameObject cp3 = Gui3DButton("buyCPButton3", buyCP.transform, new Vector3(-1.5f, -0.5f, -0.1f), "10000 CP");
+		GameObject cpCancel = Gui3DButton("buyCPCancelButton", buyCP.transform, new Vector3(1.5f, -0.5f, -0.1f), "Cancel");
 
 		GameObject warning = Dialog("buyWarningDialog", t, null);
 		GameObject warningTitle = Make("buyWarningTitle", warning.transform, new Vector3(0f, 2f, -0.1f));
 		Text(warningTitle, "You don't have enough coins!");
-		GameObject warningCP = Button("buyWarningCPButton", warning.transform, new Vector3(-2f, -0.5f, -0.1f), "Buy CP");
-		GameObject warningCancel = Button("buyWarningCancelButton", warning.transform, new Vector3(2f, -2f, -0.1f), "Cancel");
+		GameObject warningCP = Gui3DButton("buyWarningCPButton", warning.transform, new Vector3(-2f, -0.5f, -0.1f), "Buy CP");
+		GameObject warningCancel = Gui3DButton("buyWarningCancelButton", warning.transform, new Vector3(2f, -2f, -0.1f), "Cancel");
 		GameObject earnFree = Make("buyWarningGetFreeCoinButton", warning.transform, new Vector3(2f, -0.5f, -0.1f));
 		earnFree.AddComponent<MeshRenderer>().enabled = false;
 		earnFree.AddComponent<EarnFreeCPButton>();
@@ -45,22 +45,22 @@ public static class PurchaseDialogs
 		Text(coinIcon, "Coins");
 		GameObject cpIcon = Make("buyConfirmationCPIcon", confirm.transform, new Vector3(1.5f, 0.65f, -0.1f));
 		Text(cpIcon, "CP");
-		GameObject confirmOK = Button("buyConfirmationConfirmButton", confirm.transform, new Vector3(-1.5f, -1.5f, -0.1f), "Confirm");
-		GameObject confirmCancel = Button("buyConfirmationCancelButton", confirm.transform, new Vector3(1.5f, -1.5f, -0.1f), "Cancel");
+		GameObject confirmOK = Gui3DButton("buyConfirmationConfirmButton", confirm.transform, new Vector3(-1.5f, -1.5f, -0.1f), "Confirm");
+		GameObject confirmCancel = Gui3DButton("buyConfirmationCancelButton", confirm.transform, new Vector3(1.5f, -1.5f, -0.1f), "Cancel");
 
 		GameObject noCoin = Dialog("noCoinDialog", t, "You don't have enough coins!");
-		GameObject toMarketing = Button("gotoMarketingButton", noCoin.transform, new Vector3(-3f, 0f, -0.1f), "Go to marketing");
-		GameObject toLapMode = Button("gotoLapModeButton", noCoin.transform, new Vector3(0f, 0f, -0.1f), "Go to lap mode");
-		GameObject noCoinOK = Button("noCoinOKButton", noCoin.transform, new Vector3(3f, 0f, -0.1f), "OK");
+		GameObject toMarketing = Gui3DButton("gotoMarketingButton", noCoin.transform, new Vector3(-3f, 0f, -0.1f), "Go to marketing");
+		GameObject toLapMode = Gui3DButton("gotoLapModeButton", noCoin.transform, new Vector3(0f, 0f, -0.1f), "Go to lap mode");
+		GameObject noCoinOK = Gui3DButton("noCoinOKButton", noCoin.transform, new Vector3(3f, 0f, -0.1f), "OK");
 
 		GameObject thank = Dialog("thankDialog", t, null);
 		TextMesh thankMsg = Text(Make("thankDialogMsg", thank.transform, new Vector3(0f, 1.5f, -0.1f)), "Thank you!");
-		GameObject thankOK = Button("thankConfirmButton", thank.transform, new Vector3(0f, -1.5f, -0.1f), "OK");
+		GameObject thankOK = Gui3DButton("thankConfirmButton", thank.transform, new Vector3(0f, -1.5f, -0.1f), "OK");
 
 		GameObject message = Dialog("messageDialog", t, null);
 		TextMesh messageTitle = Text(Make("messageDialogTitle", message.transform, new Vector3(0f, 2f, -0.1f)), "");
 		TextMesh messageLabel = Text(Make("messageDialogLabel", message.transform, new Vector3(0f, 0.5f, -0.1f)), "");
-		GameObject messageOK = Button("messageConfirmButton", message.transform, new Vector3(0f, -1.5f, -0.1f), "OK");
+		GameObject messageOK = Gui3DButton("messageConfirmButton", message.transform, new Vector3(0f, -1.5f, -0.1f), "OK");
 
 		Add<PurchaseViewController>(root, new {
 			pauseDialogPanel = pause,
@@ -76,24 +76,5 @@ public static class PurchaseDialogs
 			yPos_enableFreeEarnFreeBtn_buyCP = -0.5f, yPos_disableFreeEarnFreeBtn_buyCP = -0.5f
 		});
 		return root;
-	}
-
-	// A dialog: an inactive panel with a title ("<name>Title").
-	public static GameObject Dialog(string name, Transform parent, string title, Vector3 localPosition = default)
-	{
-		GameObject d = Make(name, parent, localPosition);
-		if (title != null) Text(Make(name + "Title", d.transform, new Vector3(0f, 2f, -0.1f)), title);
-		d.active = false;
-		return d;
-	}
-
-	// A view controller's 3-D button: collider, label and GUI3DButton (its presses go to GUI3DButton.buttonDelegate).
-	public static GameObject Button(string name, Transform parent, Vector3 localPosition, string label)
-	{
-		GameObject b = Make(name, parent, localPosition);
-		SceneKit.Box(b, new Vector3(2.4f, 0.8f, 0.2f));
-		Text(b, label);
-		b.AddComponent<GUI3DButton>();
-		return b;
 	}
 }

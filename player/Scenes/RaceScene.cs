@@ -37,7 +37,7 @@ public static class RaceScene
 		SceneKit.Add<SmoothFollow>(mainCam, new { target = camFocus, distance = 5 });
 
 		Camera hudCam = MakeCamera("HUDCamera", 1000f, HudLayer, 1, true);
-		SceneKit.Add<FingerManager>(SceneKit.Make("FingerManager", null, Vector3.zero, "fingerManager"), new { cam = hudCam });
+		SceneKit.AddFingerManager(hudCam);
 		AccelerometerCarControl acc = SceneKit.Add<AccelerometerCarControl>(SceneKit.Make("AccControl"), new { MAX_ACC = 1 });
 
 		// HUD
@@ -179,9 +179,7 @@ public static class RaceScene
 
 	static TextMesh Text(string name, Transform parent, float x, float y, string text)
 	{
-		GameObject go = SceneKit.Make(name, parent, new Vector3(x, y, 0f));
-		go.AddComponent<MeshRenderer>();
-		return SceneKit.Text(go, text);
+		return SceneKit.FadingText(name, parent, new Vector3(x, y, 0f), text);
 	}
 
 	static GameObject Button(string name, Transform parent, float x, float y, string label)

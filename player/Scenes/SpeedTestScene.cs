@@ -5,7 +5,6 @@
 // 1 (too early) Poor, 2 OK, 3-5 Good, 6 Excellent, 7 (at the top) Poor.
 using UnityEngine;
 using static SceneKit;
-using static TourScene;
 
 public static class SpeedTestScene
 {
@@ -28,7 +27,7 @@ public static class SpeedTestScene
 		Add<Camera>(main, new { cullingMask = ~(1 << UiLayer) });
 		Add<SmoothFollow>(main, new { target = camFocus.transform });
 		Camera ui = UiCamera();
-		Add<FingerManager>(Make("FingerManager", null, default, "fingerManager"), new { cam = ui });
+		AddFingerManager(ui);
 		Transform u = ui.transform;
 
 		SpeedTest speedTest = Make("SpeedTest").AddComponent<SpeedTest>();
@@ -113,9 +112,6 @@ public static class SpeedTestScene
 
 	static GameObject Icon(string name, GameObject parent, string text)
 	{
-		GameObject go = Make(name, parent.transform);
-		go.AddComponent<MeshRenderer>();
-		Text(go, text);
-		return go;
+		return FadingText(name, parent.transform, default, text).gameObject;
 	}
 }

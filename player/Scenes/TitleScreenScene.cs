@@ -21,9 +21,8 @@ public static class TitleScreenScene
 
 	static void Build()
 	{
-		GameObject cam = Make("Main Camera", null, new Vector3(0f, 0f, -10f), "MainCamera");
-		Add<Camera>(cam, new { orthographic = true, orthographicSize = 5f });
-		Add<FingerManager>(Make("FingerManager", null, default, "fingerManager"), new { cam = cam.GetComponent<Camera>() });
+		Camera cam = Add<Camera>(Make("Main Camera", null, new Vector3(0f, 0f, -10f), "MainCamera"), new { orthographic = true, orthographicSize = 5f });
+		AddFingerManager(cam);
 		GameObject ui = Make("UI");
 		Transform building = Make("PlayerBuilding", null, new Vector3(0f, -1f, 10f)).transform;
 		building.gameObject.AddComponent<CreatePlayerBuilding>();
@@ -43,15 +42,13 @@ public static class TitleScreenScene
 		TitleButton("btn_buyCP", top, new Vector3(3f, 4.2f, 0f), TitleBtnType.BuyCP, "Buy CP", manager);
 
 		// The name dialog (the label is the field: tapping it opens the keyboard again) and its warning.
-		GameObject nameDialog = PurchaseDialogs.Dialog("enterNameDialog", ui.transform, "Enter your name", new Vector3(0f, 0f, -2f));
-		GameObject nameField = Make("enterNameBtn", nameDialog.transform, new Vector3(0f, 0.5f, -0.1f));
-		Box(nameField, new Vector3(5f, 0.8f, 0.2f));
-		nameField.AddComponent<GUI3DButton>();
+		GameObject nameDialog = Dialog("enterNameDialog", ui.transform, "Enter your name", new Vector3(0f, 0f, -2f));
+		GameObject nameField = Gui3DButton("enterNameBtn", nameDialog.transform, new Vector3(0f, 0.5f, -0.1f), null, 5f);
 		TextMesh nameLabel = Text(Make("enterNameLabel", nameField.transform, new Vector3(0f, 0f, -0.1f)), "");
-		GameObject nameConfirm = PurchaseDialogs.Button("enterNameConfirmButton", nameDialog.transform, new Vector3(-1.5f, -1.5f, -0.1f), "Confirm");
-		GameObject nameCancel = PurchaseDialogs.Button("enterNameCancelButton", nameDialog.transform, new Vector3(1.5f, -1.5f, -0.1f), "Cancel");
-		GameObject warning = PurchaseDialogs.Dialog("warningDialog", ui.transform, "Please enter your name.", new Vector3(0f, 0f, -2f));
-		GameObject warningOK = PurchaseDialogs.Button("warningConfirmButton", warning.transform, new Vector3(0f, -1.5f, -0.1f), "OK");
+		GameObject nameConfirm = Gui3DButton("enterNameConfirmButton", nameDialog.transform, new Vector3(-1.5f, -1.5f, -0.1f), "Confirm");
+		GameObject nameCancel = Gui3DButton("enterNameCancelButton", nameDialog.transform, new Vector3(1.5f, -1.5f, -0.1f), "Cancel");
+		GameObject warning = Dialog("warningDialog", ui.transform, "Please enter your name.", new Vector3(0f, 0f, -2f));
+		GameObject warningOK = Gui3DButton("warningConfirmButton", warning.transform, new Vector3(0f, -1.5f, -0.1f), "OK");
 
 		Add<TitleScreen_Manager>(manager, new {
 			carContainer = carContainer, p_carPaths = new[] { (GameObject)Resources.Load(CarPath) }, playText = playText,
@@ -65,11 +62,11 @@ public static class TitleScreenScene
 		Vector3 shopAway = new Vector3(0f, -10f, 0f);
 		Transform shop = Make("BuildingPanel", ui.transform, shopAway).transform;
 		GameObject scrollBar = Make("scrollBar", shop, new Vector3(-7.5f, -3.3f, 0f));
-		GameObject done = PurchaseDialogs.Button("doneButton", shop, new Vector3(6f, 4.2f, -0.1f), "Done");
+		GameObject done = Gui3DButton("doneButton", shop, new Vector3(6f, 4.2f, -0.1f), "Done");
 		GameObject buyPanel = Make("buyPanel", shop, new Vector3(4.5f, 1f, 0f));
 		TextMesh priceCoin = Text(Make("priceLabelCoin", buyPanel.transform, new Vector3(0f, 1.2f, 0f)), "");
 		TextMesh priceCP = Text(Make("priceLabelCP", buyPanel.transform, new Vector3(0f, 0.6f, 0f)), "");
-		GameObject buy = PurchaseDialogs.Button("buyButton", buyPanel.transform, new Vector3(0f, -0.5f, -0.1f), "Buy");
+		GameObject buy = Gui3DButton("buyButton", buyPanel.transform, new Vector3(0f, -0.5f, -0.1f), "Buy");
 		buyPanel.active = false;
 		GameObject touchBlock = Make("touchBlock", ui.transform, new Vector3(0f, 0f, 1f));
 		touchBlock.active = false;
@@ -82,10 +79,6 @@ public static class TitleScreenScene
 
 	static GameObject TitleButton(string name, Transform parent, Vector3 localPosition, TitleBtnType type, string label, GameObject messagee)
 	{
-		GameObject b = Make(name, parent, localPosition);
-		Box(b, new Vector3(2.6f, 1f, 0.2f));
-		if (label != null) Text(b, label);
-		Add<TitleScreen_Btn>(b, new { titleBtnType = type, messagee = messagee });
-		return b;
+		return Add<TitleScreen_Btn>(Button(name, parent, localPosition, label, 2.6f, 1f), new { titleBtnType = type, messagee = messagee }).gameObject;
 	}
 }

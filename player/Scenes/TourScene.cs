@@ -7,8 +7,6 @@ using static SceneKit;
 
 public static class TourScene
 {
-	public const int UiLayer = 5;
-
 	public static void Register()
 	{
 		EngineHost.RegisterScene("Tour", Build);
@@ -25,7 +23,7 @@ public static class TourScene
 		Add<Camera>(main, new { cullingMask = ~(1 << UiLayer) });
 		TouchOrbit orbit = Add<TouchOrbit>(main);
 		Camera ui = UiCamera();
-		Add<FingerManager>(Make("FingerManager", null, default, "fingerManager"), new { cam = ui });
+		AddFingerManager(ui);
 
 		GameObject credit = Make("credit", ui.transform, new Vector3(0f, -3f, 10f));
 		GameObject background = Make("background", credit.transform, new Vector3(0f, 0f, 0.5f));
@@ -34,8 +32,8 @@ public static class TourScene
 		Tour_Credit tourCredit = Add<Tour_Credit>(credit, new
 		{
 			background, container_texts = texts,
-			tm_companyName = FadingText("creditCompanyName", texts.transform, new Vector3(0f, 0.6f, 0f)),
-			tm_carName = FadingText("creditCarName", texts.transform, new Vector3(0f, -0.4f, 0f))
+			tm_companyName = FadingText("creditCompanyName", texts.transform, new Vector3(0f, 0.6f, 0f), ""),
+			tm_carName = FadingText("creditCarName", texts.transform, new Vector3(0f, -0.4f, 0f), "")
 		});
 		credit.active = false;
 
@@ -45,28 +43,6 @@ public static class TourScene
 		Add<MG_QuitBtn>(Button("btn_quit", ui.transform, new Vector3(6f, -4f, 10f), "Quit"), new { toLevel = "Garage" });
 
 		Add<Tour>(Make("Tour"), new { exitLevel = "Garage", btn_reset = reset, touchOrbit = orbit, tourCredit });
-	}
-
-	// An orthographic camera for the buttons and texts (layer 5), drawn over the scene.
-	public static Camera UiCamera()
-	{
-		GameObject go = Make("UICamera", null, new Vector3(1000f, 0f, 0f), null, UiLayer);
-		return Add<Camera>(go, new { orthographic = true, depth = 1f, cullingMask = 1 << UiLayer });
-	}
-
-	public static GameObject Button(string name, Transform parent, Vector3 localPosition, string label)
-	{
-		GameObject go = Make(name, parent, localPosition);
-		Box(go, new Vector3(1.6f, 0.8f, 0.2f));
-		Text(go, label);
-		return go;
-	}
-
-	static TextMesh FadingText(string name, Transform parent, Vector3 localPosition)
-	{
-		GameObject go = Make(name, parent, localPosition);
-		go.AddComponent<MeshRenderer>();
-		return Text(go, "");
 	}
 
 	// The ground and a billboard to the side (a thing to photograph).

@@ -2,7 +2,6 @@
 // the Exit / Play / Skip / Next / Previous buttons (Exit goes back to "TitleScreen", Play and Skip go on to "Garage");
 // the scene's help button (Btn_SceneTutorial, "Help_Tutorial") and one with its own id on the last page; the ad
 // controller and a Tapjoy banner (the ad switches are off: nothing is shown).
-// AddHelpButton is for any scene builder that wants a help button.
 using UnityEngine;
 using static SceneKit;
 
@@ -23,7 +22,7 @@ public static class TutorialScene
 	static void Build()
 	{
 		Camera cam = Add<Camera>(Make("Main Camera", null, new Vector3(0f, 0f, -10f), "MainCamera"));
-		Add<FingerManager>(Make("FingerManager", null, default, "fingerManager"), new { cam });
+		AddFingerManager(cam);
 		Add<AdController>(Make("AdController"));
 		GameObject banner = Make("TapjoyBanner");
 		Add<TapjoyBanner>(banner, new { tapjoyCamera = Add<Camera>(Make("TapjoyCamera", banner.transform), new { enabled = false }) });
@@ -53,20 +52,16 @@ public static class TutorialScene
 
 	static GameObject Button(string name, ButtonType type, TutorialScreenController c, float x, float y, string label, out TextMesh text)
 	{
-		GameObject go = Make(name, c.transform, new Vector3(x, y, 0f));
-		Box(go, new Vector3(1.8f, 0.8f, 0.1f));
-		text = Text(go, label);
+		GameObject go = SceneKit.Button(name, c.transform, new Vector3(x, y, 0f), label, 1.8f, 0.8f, 0.1f);
+		text = go.GetComponent<TextMesh>();
 		Add<TutorialButton>(go, new { btntype = type, tscontroller = c });
 		return go;
 	}
 
 	// A "?" button that shows the help popup "Help_<scene>" (customId "") or customId; the scene needs a FingerManager.
-	public static GameObject AddHelpButton(Transform parent, Vector3 localPosition, string customId)
+	static GameObject AddHelpButton(Transform parent, Vector3 localPosition, string customId)
 	{
-		GameObject go = Make("btn_help", parent, localPosition);
-		Box(go, new Vector3(0.8f, 0.8f, 0.1f));
-		Text(go, "?");
-		Add<Btn_SceneTutorial>(go, new { customTutorialID = customId, popupTemplateType = Popup3DTemplateType.LANDSCAPE });
-		return go;
+		GameObject go = SceneKit.Button("btn_help", parent, localPosition, "?", 0.8f, 0.8f, 0.1f);
+		return Add<Btn_SceneTutorial>(go, new { customTutorialID = customId, popupTemplateType = Popup3DTemplateType.LANDSCAPE }).gameObject;
 	}
 }

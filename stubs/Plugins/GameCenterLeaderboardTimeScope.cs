@@ -1,2 +1,2 @@
 // Stand-in for Prime31's GameCenterLeaderboardTimeScope.
-public enum GameCenterLeaderboardTimeScope { Today, Week, AllTime }
+public enum GameCenterLeaderboardTimeScope { AllTime }

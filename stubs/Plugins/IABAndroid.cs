@@ -1,7 +1,5 @@
 // Stand-in for Prime31's IABAndroid (Android In-App Billing): every purchase fails, answered on a later frame through
 // IABAndroidManager.purchaseFailedEvent.
-using UnityEngine;
-
 public static class IABAndroid
 {
 	public static void startBillingService() { }

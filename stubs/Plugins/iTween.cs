@@ -7,15 +7,9 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-	public enum EaseType
-	{
-		easeInQuad, easeOutQuad, easeInOutQuad, easeInCubic, easeOutCubic, easeInOutCubic, easeInQuart, easeOutQuart,
-		easeInOutQuart, easeInQuint, easeOutQuint, easeInOutQuint, easeInSine, easeOutSine, easeInOutSine, easeInExpo,
-		easeOutExpo, easeInOutExpo, easeInCirc, easeOutCirc, easeInOutCirc, linear, spring, easeInBounce, easeOutBounce,
-		easeInOutBounce, easeInBack, easeOutBack, easeInOutBack, easeInElastic, easeOutElastic, easeInOutElastic, punch
-	}
+	public enum EaseType { linear }
 
-	public enum LoopType { none, loop, pingPong }
+	public enum LoopType { none, pingPong }
 
 	static readonly List<iTween> tweens = new List<iTween>();
 	static readonly System.Random random = new System.Random();
@@ -59,12 +53,11 @@ public class iTween : MonoBehaviour
 		Launch(target, args, "colorto");
 	}
 
-	// The alpha comes from alpha, amount or to; a from value sets the alpha it starts at.
+	// The alpha comes from to; a from value sets the alpha it starts at.
 	public static void FadeTo(GameObject target, Hashtable args)
 	{
 		args = Clean(args);
-		if (!args.Contains("a")) args["a"] = args["alpha"] ?? args["amount"] ?? args["to"];
-		if (args["a"] == null) args.Remove("a");
+		args["a"] = args["to"];
 		ColorTo(target, args);
 	}
 
@@ -144,7 +137,6 @@ public class iTween : MonoBehaviour
 		float p = time <= 0f ? 1f : elapsed / time;
 		bool end = loopType == LoopType.none && elapsed >= time - 1e-4f;
 		if (end) p = 1f;
-		else if (loopType == LoopType.loop) p -= Mathf.Floor(p);
 		else if (loopType == LoopType.pingPong) { float cycle = Mathf.Floor(p); p -= cycle; if (cycle % 2f == 1f) p = 1f - p; }
 		Apply(p);
 		CallBack("onupdate", kind == "valuefloat" ? (object)Lerp(fromValue, toValue, p) : null);
@@ -180,8 +172,7 @@ public class iTween : MonoBehaviour
 		case "colorto":
 			Renderer r = renderer;
 			fromColor = toColor = r != null ? r.material.GetColor(ColorName) : Color.white;
-			if (args["color"] is Color) toColor = (Color)args["color"];
-			toColor = new Color(Float("r", toColor.r), Float("g", toColor.g), Float("b", toColor.b), Float("a", toColor.a));
+			toColor.a = Float("a", toColor.a);
 			if (args.Contains("from")) fromColor.a = Float("from", fromColor.a);
 			break;
 		case "valuefloat":
@@ -259,12 +250,12 @@ public class iTween : MonoBehaviour
 
 	static float Lerp(float a, float b, float p) { return a + (b - a) * p; }
 
-	// Sent by name to the tweened object or to <name>target, with <name>params (or the value of a ValueTo); never from a child.
+	// Sent by name to the tweened object or to <name>target, with the value of a ValueTo; never from a child.
 	void CallBack(string name, object value)
 	{
 		if (!args.Contains(name) || args.Contains("ischild")) return;
 		GameObject target = args.Contains(name + "target") ? (GameObject)args[name + "target"] : gameObject;
-		if (target != null) target.SendMessage((string)args[name], value ?? args[name + "params"], SendMessageOptions.DontRequireReceiver);
+		if (target != null) target.SendMessage((string)args[name], value, SendMessageOptions.DontRequireReceiver);
 	}
 
 	void Dispose()

@@ -3,13 +3,10 @@ namespace UnityEngine
 {
 	public class Animation : Behaviour
 	{
-		public AnimationState CrossFadeQueued(string animation, float fadeLength) { return new AnimationState { name = animation }; }
+		public AnimationState CrossFadeQueued(string animation, float fadeLength) { return new AnimationState(); }
 		public void Stop() { }
 		public bool IsPlaying(string name) { return false; }
 	}
 
-	public class AnimationState
-	{
-		public string name { get; set; }
-	}
+	public class AnimationState { }
 }

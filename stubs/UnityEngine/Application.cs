@@ -8,15 +8,11 @@ namespace UnityEngine
 		public static string loadedLevelName { get; internal set; } = "";
 		public static int loadedLevel { get; internal set; } = -1;
 		public static bool isEditor { get { return false; } }
-		public static bool isPlaying { get { return true; } }
 		public static RuntimePlatform platform { get { return RuntimePlatform.WindowsPlayer; } }
 		public static string dataPath { get { return Directory.GetCurrentDirectory(); } }
 		public static string persistentDataPath { get { return Directory.GetCurrentDirectory(); } }
-		public static int targetFrameRate { get; set; } = -1;
-		public static bool runInBackground { get; set; }
 
 		public static void LoadLevel(string name) { EngineHost.LoadLevel(name); }
 		public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
-		public static void Quit() { EngineHost.QuitRequested = true; }
 	}
 }

@@ -9,7 +9,6 @@ namespace UnityEngine
 		public float fieldOfView = 60f;
 		public bool orthographic;
 		public float orthographicSize = 5f;
-		public float nearClipPlane = 0.3f, farClipPlane = 1000f;
 		public float depth;
 		public int cullingMask = -1;
 		public Rect rect = new Rect(0f, 0f, 1f, 1f);
@@ -39,19 +38,13 @@ namespace UnityEngine
 		}
 
 		public Rect pixelRect { get { return new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height); } }
-		public float aspect { get { Rect r = pixelRect; return r.width / r.height; } }
 
 		// Half extents of the view at distance 1 (perspective) or of the view box (orthographic).
 		Vector2 HalfView()
 		{
 			float h = orthographic ? orthographicSize : System.MathF.Tan(fieldOfView * 0.5f * System.MathF.PI / 180f);
-			return new Vector2(h * aspect, h);
-		}
-
-		Vector2 ScreenToNormalized(Vector3 p)
-		{
 			Rect r = pixelRect;
-			return new Vector2((p.x - r.x) / r.width * 2f - 1f, (p.y - r.y) / r.height * 2f - 1f);
+			return new Vector2(h * r.width / r.height, h);
 		}
 
 		public Vector3 WorldToScreenPoint(Vector3 position)
@@ -63,17 +56,10 @@ namespace UnityEngine
 			return new Vector3(r.x + (l.x / (h.x * s) + 1f) * 0.5f * r.width, r.y + (l.y / (h.y * s) + 1f) * 0.5f * r.height, l.z);
 		}
 
-		// position.z is the distance in front of the camera.
-		public Vector3 ScreenToWorldPoint(Vector3 position)
-		{
-			Vector2 n = ScreenToNormalized(position), h = HalfView();
-			float s = orthographic ? 1f : position.z;
-			return transform.position + transform.rotation * new Vector3(n.x * h.x * s, n.y * h.y * s, position.z);
-		}
-
 		public Ray ScreenPointToRay(Vector3 position)
 		{
-			Vector2 n = ScreenToNormalized(position), h = HalfView();
+			Rect r = pixelRect;
+			Vector2 n = new Vector2((position.x - r.x) / r.width * 2f - 1f, (position.y - r.y) / r.height * 2f - 1f), h = HalfView();
 			Ray ray = orthographic
 				? new Ray(transform.position + transform.rotation * new Vector3(n.x * h.x, n.y * h.y, 0f), transform.rotation * Vector3.forward)
 				: new Ray(transform.position, transform.rotation * new Vector3(n.x * h.x, n.y * h.y, 1f));

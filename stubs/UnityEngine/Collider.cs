@@ -9,19 +9,6 @@ namespace UnityEngine
 
 		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 
-		public Rigidbody attachedRigidbody
-		{
-			get
-			{
-				for (Transform t = transform; t != null; t = t.parent)
-				{
-					Rigidbody r = t.GetComponent<Rigidbody>();
-					if (r != null) return r;
-				}
-				return null;
-			}
-		}
-
 		// Distance along the ray to the first point where it enters this collider.
 		internal virtual bool Intersect(Ray ray, out float distance) { distance = 0f; return false; }
 	}

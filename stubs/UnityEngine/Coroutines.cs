@@ -26,7 +26,7 @@ namespace UnityEngine
 		internal bool done;
 		int lastFrame;
 		float resumeAt;         // scaled time, for WaitForSeconds
-		object waitFor;         // a Coroutine or a WWW
+		WWW waitFor;
 
 		Coroutine(MonoBehaviour owner, IEnumerator routine) { this.owner = owner; stack.Push(routine); }
 
@@ -60,8 +60,7 @@ namespace UnityEngine
 				if (co.done) continue;
 				if (co.owner.destroyed || !co.owner.m_gameObject.notifiedActive) { co.done = true; continue; }
 				if (co.lastFrame >= Time.frameCount) continue;
-				if (co.waitFor is Coroutine other && !other.done) continue;
-				if (co.waitFor is WWW www && !www.isDone) continue;
+				if (co.waitFor != null && !co.waitFor.isDone) continue;
 				if (co.resumeAt > 0f && Time.time < co.resumeAt) continue;
 				co.Resume();
 			}
@@ -89,7 +88,7 @@ namespace UnityEngine
 				var current = top.Current;
 				if (current is IEnumerator nested) { stack.Push(nested); continue; }
 				if (current is WaitForSeconds wait) resumeAt = Time.time + Math.Max(wait.seconds, 1e-6f);
-				else if (current is Coroutine || current is WWW) waitFor = current;
+				else if (current is WWW www) waitFor = www;
 				return;
 			}
 		}

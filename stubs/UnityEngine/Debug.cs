@@ -5,8 +5,6 @@ namespace UnityEngine
 {
 	public sealed class Debug
 	{
-		public static bool isDebugBuild { get { return false; } }
-
 		static void Write(string line)
 		{
 			if (EngineHost.LogSink != null) EngineHost.LogSink(line);
@@ -14,11 +12,8 @@ namespace UnityEngine
 		}
 
 		public static void Log(object message) { Write(message == null ? "Null" : message.ToString()); }
-		public static void Log(object message, Object context) { Log(message); }
 		public static void LogWarning(object message) { Write("Warning: " + message); }
-		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void LogError(object message) { Write("Error: " + message); }
-		public static void LogError(object message, Object context) { LogError(message); }
 
 		// "Exception: Type: message at <first stack frame>", as one line.
 		public static void LogException(Exception exception)
@@ -28,6 +23,5 @@ namespace UnityEngine
 			var frame = (nl < 0 ? trace : trace.Substring(0, nl)).Trim();
 			Write("Exception: " + exception.GetType().Name + ": " + exception.Message + (frame.Length > 0 ? " " + frame : ""));
 		}
-		public static void LogException(Exception exception, Object context) { LogException(exception); }
 	}
 }

@@ -20,8 +20,6 @@ namespace UnityEngine
 
 		static readonly List<Finger> fingers = new List<Finger>();
 		internal static Touch[] touches = new Touch[0];
-		internal static Vector3 mousePosition;
-		internal static bool mouseDown, mouseHeld, mouseUp;
 		internal static KeyCode keyNow, keyUp;
 		static KeyCode keyNext;
 		static int keyboardDoneIn;
@@ -147,11 +145,7 @@ namespace UnityEngine
 				else { f.phase = TouchPhase.Stationary; f.delta = Vector2.zero; }
 				f.pos += f.delta;
 			}
-			touches = fingers.Select(f => new Touch { fingerId = f.id, position = f.pos, deltaPosition = f.delta, deltaTime = FrameTime, tapCount = 1, phase = f.phase }).ToArray();
-			if (fingers.Count > 0) mousePosition = fingers[fingers.Count - 1].pos;
-			mouseDown = fingers.Any(f => f.phase == TouchPhase.Began);
-			mouseHeld = fingers.Any(f => f.phase != TouchPhase.Ended);
-			mouseUp = !mouseHeld && fingers.Count > 0;
+			touches = fingers.Select(f => new Touch { fingerId = f.id, position = f.pos, deltaPosition = f.delta, phase = f.phase }).ToArray();
 			keyUp = keyNow;
 			keyNow = keyNext;
 			keyNext = KeyCode.None;

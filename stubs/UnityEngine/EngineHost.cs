@@ -12,7 +12,6 @@ namespace UnityEngine
 	{
 		public const float FrameTime = 1f / 30f;
 		public static Action<string> LogSink;                 // every Debug.Log/LogWarning/LogError line; null → standard output
-		public static bool QuitRequested { get; internal set; } // set by Application.Quit
 
 		internal static readonly List<GameObject> objects = new List<GameObject>();        // live scene objects, creation order
 		internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>(); // live MonoBehaviours, creation order
@@ -113,7 +112,7 @@ namespace UnityEngine
 			foreach (var b in behaviours) b.destroyed = true;
 			objects.Clear(); behaviours.Clear(); destroyQueue.Clear(); delayedDestroys.Clear(); invokes.Clear(); awakeQueue.Clear();
 			prefabCache.Clear(); Coroutine.Clear(); PlayerPrefs.Forget(); ResetInput();
-			pendingLevel = null; awakeBatch = 0; buildingPrefab = 0; QuitRequested = false;
+			pendingLevel = null; awakeBatch = 0; buildingPrefab = 0;
 			Time.time = Time.levelLoadTime = Time.realtimeSinceStartup = 0f; Time.frameCount = 0; Time.timeScale = 1f;
 			Application.loadedLevelName = ""; Application.loadedLevel = -1;
 		}
@@ -270,8 +269,6 @@ namespace UnityEngine
 		}
 
 		internal static void CancelInvoke(MonoBehaviour b, string name) { invokes.RemoveAll(i => i.owner == (object)b && (name == null || i.name == name)); }
-
-		internal static bool IsInvoking(MonoBehaviour b, string name) { return invokes.Any(i => i.owner == (object)b && i.name == name); }
 
 		static void RunInvokes()
 		{

@@ -4,7 +4,6 @@ namespace UnityEngine
 {
 	public class GUI
 	{
-		public static string TextField(Rect position, string text) { return TextField(position, text, -1); }
 		public static string TextField(Rect position, string text, int maxLength)
 		{
 			string s = EngineHost.TypedText ?? text;

@@ -6,7 +6,6 @@ namespace UnityEngine
 	public class GUITexture : Behaviour
 	{
 		public Texture texture;
-		public Color color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
 		public Rect pixelInset;
 
 		public Rect GetScreenRect()
@@ -15,8 +14,7 @@ namespace UnityEngine
 			return new Rect(p.x * Screen.width + pixelInset.x, p.y * Screen.height + pixelInset.y, pixelInset.width, pixelInset.height);
 		}
 
-		public bool HitTest(Vector3 screenPosition) { return HitTest(screenPosition, null); }
-		public bool HitTest(Vector3 screenPosition, Camera camera)
+		public bool HitTest(Vector3 screenPosition)
 		{
 			GameObject target = EngineHost.PointerTarget(screenPosition);
 			if (target != null) return target == gameObject;

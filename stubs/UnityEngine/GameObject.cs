@@ -26,19 +26,20 @@ namespace UnityEngine
 		public Transform transform { get { return m_transform; } }
 		public GameObject gameObject { get { return this; } }
 
-		public bool activeSelf { get { return activeSelf_; } }
 		public bool activeInHierarchy
 		{
 			get { var p = m_transform.m_parent; return activeSelf_ && ((object)p == null || p.gameObject.activeInHierarchy); }
 		}
 		// Unity 3's `active`: the object's own flag.
-		public bool active { get { return activeSelf_; } set { SetActive(value); } }
-
-		public void SetActive(bool value)
+		public bool active
 		{
-			if (activeSelf_ == value) return;
-			activeSelf_ = value;
-			EngineHost.RefreshActive(this, false);
+			get { return activeSelf_; }
+			set
+			{
+				if (activeSelf_ == value) return;
+				activeSelf_ = value;
+				EngineHost.RefreshActive(this, false);
+			}
 		}
 
 		public void SetActiveRecursively(bool state)
@@ -69,7 +70,6 @@ namespace UnityEngine
 		}
 
 		public T AddComponent<T>() where T : Component { return (T)Attach(typeof(T), true); }
-		public Component AddComponent(Type componentType) { return Attach(componentType, true); }
 
 		public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
 		public Component GetComponent(Type type)
@@ -90,12 +90,6 @@ namespace UnityEngine
 			foreach (var c in components) if (c is T t && !c.destroyed) list.Add(t);
 			return list.ToArray();
 		}
-		public Component[] GetComponents(Type type)
-		{
-			var list = new List<Component>();
-			foreach (var c in components) if (type.IsInstanceOfType(c) && !c.destroyed) list.Add(c);
-			return list.ToArray();
-		}
 
 		// Depth first, the object itself first, active objects only.
 		public T GetComponentInChildren<T>() where T : Component { return (T)GetComponentInChildren(typeof(T)); }
@@ -111,14 +105,13 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		public T[] GetComponentsInChildren<T>() where T : Component { return GetComponentsInChildren<T>(false); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component
+		public T[] GetComponentsInChildren<T>() where T : Component
 		{
 			var list = new List<T>();
 			var all = new List<GameObject>();
 			Collect(all);
 			foreach (var g in all)
-				if (includeInactive || g.activeInHierarchy)
+				if (g.activeInHierarchy)
 					foreach (var c in g.components) if (c is T t && !c.destroyed) list.Add(t);
 			return list.ToArray();
 		}
@@ -126,14 +119,6 @@ namespace UnityEngine
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-		public GUITexture guiTexture { get { return GetComponent<GUITexture>(); } }
-		public GUIText guiText { get { return GetComponent<GUIText>(); } }
-		public Animation animation { get { return GetComponent<Animation>(); } }
-		public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
-
-		public bool CompareTag(string tag) { return this.tag == tag; }
 
 		public void SendMessage(string methodName) { SendMessage(methodName, null, false, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, true, SendMessageOptions.RequireReceiver); }
@@ -152,22 +137,21 @@ namespace UnityEngine
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
 
-		// Name or path ("a/b", "/root/a"); active objects only.
+		// Name or path ("a/b"); active objects only.
 		public static GameObject Find(string name)
 		{
 			var parts = name.Split('/');
-			bool rooted = name.StartsWith("/");
 			foreach (var go in EngineHost.objects)
 			{
 				if (go.destroyed || go.m_name != parts[parts.Length - 1] || !go.activeInHierarchy) continue;
 				var t = go.m_transform;
 				int i = parts.Length - 2;
-				for (; i >= (rooted ? 1 : 0); i--)
+				for (; i >= 0; i--)
 				{
 					t = t.m_parent;
 					if ((object)t == null || t.gameObject.m_name != parts[i]) break;
 				}
-				if (i < (rooted ? 1 : 0) && (!rooted || (object)t.m_parent == null)) return go;
+				if (i < 0) return go;
 			}
 			return null;
 		}
@@ -177,7 +161,6 @@ namespace UnityEngine
 			var all = FindGameObjectsWithTag(tag);
 			return all.Length > 0 ? all[0] : null;
 		}
-		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
 
 		public static GameObject[] FindGameObjectsWithTag(string tag)
 		{

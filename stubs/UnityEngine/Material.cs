@@ -1,4 +1,4 @@
-// Stand-in for Unity's Material and Shader (UnityEngine): plain named colours and textures; "_Color" and "_MainTex" are color and mainTexture.
+// Stand-in for Unity's Material (UnityEngine): plain named colours and textures; "_Color" and "_MainTex" are color and mainTexture.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -10,7 +10,6 @@ namespace UnityEngine
 		Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
 
 		public Material() { }
-		public Material(Shader shader) { }
 		public Material(Material source)
 		{
 			name = source.name + " (Instance)";
@@ -19,13 +18,10 @@ namespace UnityEngine
 		}
 
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
+		public Texture mainTexture { get { Texture t; return textures.TryGetValue("_MainTex", out t) ? t : null; } set { SetTexture("_MainTex", value); } }
 
 		public void SetColor(string propertyName, Color color) { colors[propertyName] = color; }
 		public Color GetColor(string propertyName) { Color c; return colors.TryGetValue(propertyName, out c) ? c : new Color(0f, 0f, 0f, 0f); }
 		public void SetTexture(string propertyName, Texture texture) { textures[propertyName] = texture; }
-		public Texture GetTexture(string propertyName) { Texture t; return textures.TryGetValue(propertyName, out t) ? t : null; }
 	}
-
-	public class Shader : Object { }
 }

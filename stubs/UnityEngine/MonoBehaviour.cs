@@ -8,13 +8,10 @@ namespace UnityEngine
 		internal bool awoken, started, enabledSent;
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Coroutine.Start(this, routine, null); }
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null, false); }
-		public Coroutine StartCoroutine(string methodName, object value) { return StartCoroutine(methodName, value, true); }
-
-		Coroutine StartCoroutine(string methodName, object value, bool hasValue)
+		public Coroutine StartCoroutine(string methodName)
 		{
 			object result;
-			if (!EngineHost.TryCall(this, methodName, value, hasValue, out result))
+			if (!EngineHost.TryCall(this, methodName, null, false, out result))
 			{
 				Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
 				return null;
@@ -23,14 +20,9 @@ namespace UnityEngine
 		}
 
 		public void StopCoroutine(string methodName) { Coroutine.Stop(this, methodName); }
-		public void StopAllCoroutines() { Coroutine.Stop(this, null); }
 
 		public void Invoke(string methodName, float time) { EngineHost.AddInvoke(this, methodName, time, 0f); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { EngineHost.AddInvoke(this, methodName, time, repeatRate); }
-		public void CancelInvoke() { EngineHost.CancelInvoke(this, null); }
 		public void CancelInvoke(string methodName) { EngineHost.CancelInvoke(this, methodName); }
-		public bool IsInvoking(string methodName) { return EngineHost.IsInvoking(this, methodName); }
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 }

@@ -20,7 +20,6 @@ namespace UnityEngine
 			set { var c = this as Component; if (c != null && (object)c.m_gameObject != null) c.m_gameObject.m_name = value; else m_name = value; }
 		}
 
-		public int GetInstanceID() { return id; }
 		public override int GetHashCode() { return id; }
 		public override bool Equals(object other) { var o = other as Object; return (other == null || (object)o != null) && this == o; }
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }

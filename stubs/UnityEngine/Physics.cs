@@ -11,20 +11,12 @@ namespace UnityEngine
 
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance, int layerMask)
 		{
-			return Raycast(new Ray(origin, direction), out hitInfo, distance, layerMask);
-		}
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, float.PositiveInfinity, DefaultRaycastLayers); }
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) { return Raycast(ray, out hitInfo, distance, DefaultRaycastLayers); }
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask)
-		{
-			List<RaycastHit> hits = Cast(ray, distance, layerMask);
+			List<RaycastHit> hits = Cast(new Ray(origin, direction), distance, layerMask);
 			hitInfo = hits.Count > 0 ? hits[0] : new RaycastHit();
 			return hits.Count > 0;
 		}
 
-		public static RaycastHit[] RaycastAll(Ray ray) { return RaycastAll(ray, float.PositiveInfinity, DefaultRaycastLayers); }
-		public static RaycastHit[] RaycastAll(Ray ray, float distance) { return RaycastAll(ray, distance, DefaultRaycastLayers); }
-		public static RaycastHit[] RaycastAll(Ray ray, float distance, int layerMask) { return Cast(ray, distance, layerMask).ToArray(); }
+		public static RaycastHit[] RaycastAll(Ray ray) { return Cast(ray, float.PositiveInfinity, DefaultRaycastLayers).ToArray(); }
 
 		// No simulation, so there are no collisions to ignore.
 		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore) { }
@@ -62,7 +54,7 @@ namespace UnityEngine
 
 		static RaycastHit Hit(Ray ray, Collider c, float d)
 		{
-			return new RaycastHit { collider = c, distance = d, point = ray.GetPoint(d), normal = -ray.direction };
+			return new RaycastHit { collider = c, distance = d, point = ray.GetPoint(d) };
 		}
 	}
 }

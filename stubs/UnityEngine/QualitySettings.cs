@@ -6,5 +6,5 @@ namespace UnityEngine
 		public static QualityLevel currentLevel { get; set; } = QualityLevel.Simple;
 	}
 
-	public enum QualityLevel { Fastest, Fast, Simple, Good, Beautiful, Fantastic }
+	public enum QualityLevel { Fastest, Simple }
 }

@@ -6,28 +6,16 @@ namespace UnityEngine
 		public bool enabled { get; set; } = true;
 		Material[] shared = new Material[0];
 
-		public Material sharedMaterial
-		{
-			get { return shared.Length > 0 ? shared[0] : null; }
-			set { var a = shared.Length > 0 ? (Material[])shared.Clone() : new Material[1]; a[0] = value; shared = a; }
-		}
-		public Material[] sharedMaterials
-		{
-			get { return (Material[])shared.Clone(); }
-			set { shared = value == null ? new Material[0] : (Material[])value.Clone(); }
-		}
-
 		// As in Unity, reading material(s) gives this renderer its own copy of each shared material, once;
 		// a renderer without a material gets a blank one.
 		public Material material
 		{
-			get { if (shared.Length == 0) sharedMaterial = new Material(); return Own(0); }
-			set { sharedMaterial = value; }
+			get { if (shared.Length == 0) shared = new[] { new Material() }; return Own(0); }
+			set { var a = shared.Length > 0 ? (Material[])shared.Clone() : new Material[1]; a[0] = value; shared = a; }
 		}
 		public Material[] materials
 		{
 			get { var a = new Material[shared.Length]; for (int i = 0; i < a.Length; i++) a[i] = Own(i); return a; }
-			set { sharedMaterials = value; }
 		}
 
 		Material Own(int i)

@@ -1,7 +1,6 @@
 // Stand-in for Unity's Resources (UnityEngine). Load(path), matched without case:
 // a prefab the host registered for that path → its asset GameObject; else <base dir>/Assets/Resources/<path>.xml|.txt → a TextAsset;
 // else a path under "prefab…", "XML" or "text" → null (nothing there, as in Unity); else a blank Texture2D (the art is missing).
-// Load(path, type) gives a prefab or TextAsset only if the type takes it, and a blank object for Texture/Texture2D/Material/AudioClip.
 using System;
 using System.IO;
 using System.Linq;
@@ -15,14 +14,7 @@ namespace UnityEngine
 			var found = LoadData(path);
 			if ((object)found != null) return found;
 			var first = path.TrimStart('/').Split('/')[0].ToLowerInvariant();
-			return first.StartsWith("prefab") || first == "xml" || first == "text" ? null : Blank(path, typeof(Texture2D));
-		}
-
-		public static Object Load(string path, Type systemTypeInstance)
-		{
-			var found = LoadData(path);
-			if ((object)found != null && systemTypeInstance.IsInstanceOfType(found)) return found;
-			return Blank(path, systemTypeInstance);
+			return first.StartsWith("prefab") || first == "xml" || first == "text" ? null : new Texture2D(1, 1) { name = path.Substring(path.LastIndexOf('/') + 1) };
 		}
 
 		static Object LoadData(string path)
@@ -48,16 +40,6 @@ namespace UnityEngine
 					if (f != null) return f;
 				}
 			return null;
-		}
-
-		static Object Blank(string path, Type type)
-		{
-			Object blank = null;
-			if (type == typeof(Texture) || type == typeof(Texture2D)) blank = new Texture2D(1, 1);
-			else if (type == typeof(Material)) blank = new Material((Shader)null);
-			else if (type == typeof(AudioClip)) blank = new AudioClip();
-			if ((object)blank != null) blank.name = path.Substring(path.LastIndexOf('/') + 1);
-			return blank;
 		}
 	}
 }

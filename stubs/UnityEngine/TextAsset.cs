@@ -4,7 +4,6 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		readonly string m_text;
-		public TextAsset() : this("") { }
 		internal TextAsset(string text) { m_text = text; }
 		public string text { get { return m_text; } }
 		public override string ToString() { return m_text; }

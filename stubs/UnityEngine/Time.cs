@@ -7,11 +7,9 @@ namespace UnityEngine
 
 		public static float time { get; internal set; }
 		public static float deltaTime { get { return timeScale == 0f ? 0f : EngineHost.FrameTime * timeScale; } }
-		public static float smoothDeltaTime { get { return deltaTime; } }
 		public static float timeScale { get; set; } = 1f;
 		public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
 		public static float realtimeSinceStartup { get; internal set; }
 		public static int frameCount { get; internal set; }
-		public static float fixedDeltaTime { get; set; } = 0.02f;
 	}
 }

@@ -9,8 +9,6 @@ namespace UnityEngine
 		internal Transform m_parent;
 		internal readonly List<Transform> children = new List<Transform>();
 
-		internal Transform() { }
-
 		public Vector3 localPosition { get; set; } = new Vector3(0f, 0f, 0f);
 		public Quaternion localRotation { get; set; } = Quaternion.identity;
 		public Vector3 localScale { get; set; } = new Vector3(1f, 1f, 1f);
@@ -54,7 +52,6 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public Transform FindChild(string name) { return Find(name); }
 
 		public Vector3 position
 		{
@@ -74,8 +71,6 @@ namespace UnityEngine
 		public Vector3 localEulerAngles { get { return Normalize(localRotation.eulerAngles); } set { localRotation = Quaternion.Euler(value); } }
 
 		public Vector3 up { get { return rotation * new Vector3(0f, 1f, 0f); } }
-		public Vector3 forward { get { return rotation * new Vector3(0f, 0f, 1f); } }
-		public Vector3 right { get { return rotation * new Vector3(1f, 0f, 0f); } }
 
 		public Vector3 TransformPoint(Vector3 position)
 		{
@@ -83,7 +78,6 @@ namespace UnityEngine
 			var p = localPosition + localRotation * new Vector3(position.x * s.x, position.y * s.y, position.z * s.z);
 			return (object)m_parent == null ? p : m_parent.TransformPoint(p);
 		}
-		public Vector3 TransformPoint(float x, float y, float z) { return TransformPoint(new Vector3(x, y, z)); }
 		public Vector3 InverseTransformPoint(Vector3 position)
 		{
 			var p = (object)m_parent == null ? position : m_parent.InverseTransformPoint(position);
@@ -91,16 +85,11 @@ namespace UnityEngine
 			var q = Quaternion.Inverse(localRotation) * (p - localPosition);
 			return new Vector3(Div(q.x, s.x), Div(q.y, s.y), Div(q.z, s.z));
 		}
-		public Vector3 InverseTransformPoint(float x, float y, float z) { return InverseTransformPoint(new Vector3(x, y, z)); }
-		public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
-		public Vector3 TransformDirection(float x, float y, float z) { return TransformDirection(new Vector3(x, y, z)); }
 		public Vector3 InverseTransformDirection(Vector3 direction) { return Quaternion.Inverse(rotation) * direction; }
-		public Vector3 InverseTransformDirection(float x, float y, float z) { return InverseTransformDirection(new Vector3(x, y, z)); }
 
-		public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
 		public void Translate(Vector3 translation, Space relativeTo)
 		{
-			position = position + (relativeTo == Space.Self ? TransformDirection(translation) : translation);
+			position = position + (relativeTo == Space.Self ? rotation * translation : translation);
 		}
 		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
 		public void Translate(float x, float y, float z, Space relativeTo) { Translate(new Vector3(x, y, z), relativeTo); }
@@ -112,8 +101,6 @@ namespace UnityEngine
 			if (relativeTo == Space.Self) localRotation = localRotation * q;
 			else rotation = q * rotation;
 		}
-		public void Rotate(float xAngle, float yAngle, float zAngle) { Rotate(new Vector3(xAngle, yAngle, zAngle), Space.Self); }
-		public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo) { Rotate(new Vector3(xAngle, yAngle, zAngle), relativeTo); }
 
 		static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
 

@@ -8,7 +8,7 @@ namespace UnityEngine
 		public float suspensionDistance = 0.3f;
 		public float mass = 1f;
 		public float motorTorque, brakeTorque, steerAngle;
-		public JointSpring suspensionSpring = new JointSpring { spring = 5500f, damper = 1000f };
+		public JointSpring suspensionSpring = new JointSpring { spring = 5500f };
 		public WheelFrictionCurve forwardFriction = WheelFrictionCurve.Default;
 		public WheelFrictionCurve sidewaysFriction = WheelFrictionCurve.Default;
 
@@ -20,7 +20,6 @@ namespace UnityEngine
 			hit = new WheelHit();
 			if (!EngineHost.Grounded) return false;
 			hit.point = transform.position + Vector3.down * radius;
-			hit.normal = Vector3.up;
 			return true;
 		}
 
@@ -30,28 +29,21 @@ namespace UnityEngine
 	public struct WheelHit
 	{
 		public Vector3 point { get; set; }
-		public Vector3 normal { get; set; }
-		public Collider collider { get; set; }
 	}
 
 	public struct WheelFrictionCurve
 	{
-		public float extremumSlip { get; set; }
 		public float extremumValue { get; set; }
-		public float asymptoteSlip { get; set; }
 		public float asymptoteValue { get; set; }
-		public float stiffness { get; set; }
 
 		internal static WheelFrictionCurve Default
 		{
-			get { return new WheelFrictionCurve { extremumSlip = 1f, extremumValue = 20000f, asymptoteSlip = 2f, asymptoteValue = 10000f, stiffness = 1f }; }
+			get { return new WheelFrictionCurve { extremumValue = 20000f, asymptoteValue = 10000f }; }
 		}
 	}
 
 	public struct JointSpring
 	{
 		public float spring;
-		public float damper;
-		public float targetPosition;
 	}
 }

@@ -61,7 +61,6 @@ public class FingerManager : MonoBehaviour
 	private FingerTouch fingerTouch(Touch touch, Vector3 hitPt)
 	{
 		FingerTouch ft = new FingerTouch();
-		ft.fingerId = touch.fingerId;
 		ft.mousePt = touch.position;
 		ft.hitPt = hitPt;
 		return ft;

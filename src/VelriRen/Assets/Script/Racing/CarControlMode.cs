@@ -4,6 +4,5 @@ using UnityEngine;
 public enum CarControlMode
 {
 	Touch,
-	Acc,
-	Keyboard
+	Acc
 }
