@@ -1,6 +1,6 @@
 // The boot scene "GameInitialization" (GameInitialization, the Prime31/Tapjoy manager objects that MainClass keeps, the
-// quality setting) and the prefab "prefab/GlobalScript" that MainClass.sharedInstance instantiates: MainClass, CheckType,
-// AssignItem, the profile bar (CP) and the car-name bar.
+// quality setting, the ad controller that serves every scene) and the prefab "prefab/GlobalScript" that
+// MainClass.sharedInstance instantiates: MainClass, CheckType, AssignItem, the profile bar (CP) and the car-name bar.
 using UnityEngine;
 using static SceneKit;
 
@@ -15,6 +15,7 @@ public static class BootScene
 	static void Build()
 	{
 		Add<QualityController>(Make("QualityController"));
+		Add<AdController>(Make("AdController"));
 		Add<TapjoyManager>(Make("TapjoyManager"));
 		Add<StoreKitManager>(Make("StoreKitManager"));
 		Add<GameInitialization>(Make("GameInitialization"));

@@ -23,7 +23,6 @@ public static class TutorialScene
 	{
 		Camera cam = Add<Camera>(Make("Main Camera", null, new Vector3(0f, 0f, -10f), "MainCamera"));
 		AddFingerManager(cam);
-		Add<AdController>(Make("AdController"));
 		GameObject banner = Make("TapjoyBanner");
 		Add<TapjoyBanner>(banner, new { tapjoyCamera = Add<Camera>(Make("TapjoyCamera", banner.transform), new { enabled = false }) });
 

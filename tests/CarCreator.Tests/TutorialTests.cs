@@ -53,8 +53,8 @@ public class TutorialTests
 		Assert.Contains("scene: Garage", LastShow(o));
 	}
 
-	// The ad switches are off (no status server): the Garage asks for an ad, the Tutorial's ad controller and banner
-	// start, and nothing shows.
+	// The ad switches are off (no status server): the Garage asks the boot scene's ad controller for an ad each visit,
+	// the Tutorial's Tapjoy banner starts, and nothing shows.
 	[Fact]
 	public void AdsShowNothing()
 	{
