@@ -43,7 +43,7 @@ public class FactoryTests
 	{
 		using var run = new PlayerRun();
 		string o = run.Run("tap btn_create", "tap pageicon#3", "tap icon#3", "show", "tap background#3", "show");
-		string[] shows = o.Split("> show").Skip(1).ToArray();
+		string[] shows = PlayerRun.Shows(o);
 		Assert.Contains("lockIcon | UI/BottomPanel/itemScrollBar/CarItemButton(Clone)/lockIcon | Locked", shows[0]);
 		Assert.DoesNotContain("messageDialog", shows[0]);
 		Assert.Equal("Cannot buy this item", PlayerRun.TextOf(o, "messageDialogTitle"));
@@ -58,7 +58,7 @@ public class FactoryTests
 		using var run = new PlayerRun();
 		string o = run.Run(new[] { "tap btn_create", "show", "tap pageicon#3", "tap icon#2", "show" }.Concat(BuyWithCoins)
 			.Concat(new[] { "tap icon#2" }).Concat(SaveAndName).ToArray());
-		string[] shows = o.Split("> show").Skip(1).ToArray();
+		string[] shows = PlayerRun.Shows(o);
 		Assert.Equal("50", PlayerRun.TextOf(shows[0], "carPower"));
 		Assert.NotEqual("50", PlayerRun.TextOf(shows[1], "carPower"));
 		Assert.Equal(new[] { "0", "1" }, new[] { Car(run, "itemID")[2], Car(run, "slotIndex")[2] });

@@ -8,14 +8,12 @@ using Xunit;
 
 public class GarageTests
 {
-	static readonly string[] MakeCar = { "tap btn_create", "tap backButton", "tap backSaveButton", "wait 1", "type Bolt", "tap enterNameConfirmButton" };
 	static readonly string[] TwoPlans = { "tap btn_marketing", "tap btn#1", "tap buyConfirmationConfirmButton", "tap thankConfirmButton",
 		"tap btn#2", "tap buyByCoinButton", "tap buyConfirmationConfirmButton", "tap thankConfirmButton" };
 
 	static string Save(PlayerRun run, string element) { return XDocument.Parse(run.ReadFile("savedata.xml")).Root.Element(element).Value; }
 	static string[] CarNames(PlayerRun run) { return XDocument.Parse(run.ReadFile("cardata.xml")).Descendants("carName").Select(e => e.Value).ToArray(); }
 	static int[] PlanCars(PlayerRun run) { return XDocument.Parse(run.ReadFile("savedata.xml")).Root.Element("marketingChoiceCarIndexes").Elements().Select(e => (int)e).ToArray(); }
-	static string[] Shows(string o) { return o.Split("> show").Skip(1).ToArray(); }
 
 	[Fact]
 	public void NewPlayerStartsInTheGarageWithDefaultSavesAndASecondStartLoadsThem()
@@ -37,7 +35,7 @@ public class GarageTests
 	public void CreateSaveAndNameACarAfterTheEmptyNameWarning()
 	{
 		using var run = new PlayerRun();
-		string[] s = Shows(run.Run("tap btn_create", "show", "tap backButton", "tap backSaveButton", "wait 1", "type", "tap enterNameConfirmButton", "show",
+		string[] s = PlayerRun.Shows(run.Run("tap btn_create", "show", "tap backButton", "tap backSaveButton", "wait 1", "type", "tap enterNameConfirmButton", "show",
 			"tap warningConfirmButton", "tap enterNameBtn", "wait 1", "type Bolt", "show", "tap enterNameConfirmButton", "show"));
 		Assert.Contains("scene: CreateCar", s[0]);
 		Assert.Contains("touch: warningConfirmButton", s[1]);
@@ -54,8 +52,8 @@ public class GarageTests
 	public void DragToAnotherSlotMakeItsCarAndDragBack()
 	{
 		using var run = new PlayerRun();
-		run.Run(MakeCar);
-		string[] s = Shows(run.Run("drag scroll -100 0", "show", "tap btn_create", "tap backButton", "tap backSaveButton", "wait 1", "type Two",
+		run.Run(PlayerRun.MakeCar);
+		string[] s = PlayerRun.Shows(run.Run("drag scroll -100 0", "show", "tap btn_create", "tap backButton", "tap backSaveButton", "wait 1", "type Two",
 			"tap enterNameConfirmButton", "show", "drag scroll 100 0", "show"));
 		Assert.Equal("", PlayerRun.TextOf(s[0], "carName"));
 		Assert.Equal("Create", PlayerRun.TextOf(s[0], "btn_create"));
@@ -73,8 +71,8 @@ public class GarageTests
 	public void DeleteACarAfterConfirmation()
 	{
 		using var run = new PlayerRun();
-		run.Run(MakeCar);
-		string[] s = Shows(run.Run("tap btn_marketing", "tap btn#1", "tap buyConfirmationConfirmButton", "tap thankConfirmButton", "tap quitButton",
+		run.Run(PlayerRun.MakeCar);
+		string[] s = PlayerRun.Shows(run.Run("tap btn_marketing", "tap btn#1", "tap buyConfirmationConfirmButton", "tap thankConfirmButton", "tap quitButton",
 			"tap btn_delete", "show", "tap deleteCarCancelButton", "show", "tap btn_delete", "tap deleteCarConfirmButton", "show", "tap btn_commercial", "show"));
 		Assert.Contains("touch: deleteCarConfirmButton", s[0]);
 		Assert.Equal("Bolt", PlayerRun.TextOf(s[1], "carName"));
@@ -91,18 +89,18 @@ public class GarageTests
 	public void GarageButtonsOpenTheirScenes()
 	{
 		using var run = new PlayerRun();
-		run.Run(MakeCar);
+		run.Run(PlayerRun.MakeCar);
 		foreach (var (button, scene) in new[] { ("btn_lap", "FreeModeSelection"), ("btn_freeDrive", "MG_3"), ("btn_commercial", "Tour"), ("btn_back", "TitleScreen") })
-			Assert.Contains("scene: " + scene, Shows(run.Run("tap " + button, "show"))[0]);
-		Assert.Contains("Option3D(Clone)/", Shows(run.Run("tap btn_options", "show"))[0]);
+			Assert.Contains("scene: " + scene, PlayerRun.Shows(run.Run("tap " + button, "show"))[0]);
+		Assert.Contains("Option3D(Clone)/", PlayerRun.Shows(run.Run("tap btn_options", "show"))[0]);
 	}
 
 	[Fact]
 	public void AssignAPlanSpeedItUpAndGetPaid()
 	{
 		using var run = new PlayerRun();
-		run.Run(MakeCar);
-		string[] s = Shows(run.Run("tap btn_marketing", "show", "tap btn#1", "tap buyConfirmationConfirmButton", "tap thankConfirmButton", "show",
+		run.Run(PlayerRun.MakeCar);
+		string[] s = PlayerRun.Shows(run.Run("tap btn_marketing", "show", "tap btn#1", "tap buyConfirmationConfirmButton", "tap thankConfirmButton", "show",
 			"tap btn#1", "tap speedUpMarketingButton", "tap buyConfirmationConfirmButton", "tap thankConfirmButton", "wait 1.5", "show", "tap OK", "tap quitButton", "show"));
 		Assert.Contains("/btn/title | Flyers", s[0]);
 		Assert.Contains("/btn/time | 20 sec", s[0]);
@@ -126,8 +124,8 @@ public class GarageTests
 	public void AThirdPlanIsRefusedALockedOneDoesNothingAndCancelFreesOne()
 	{
 		using var run = new PlayerRun();
-		run.Run(MakeCar);
-		string[] s = Shows(run.Run(TwoPlans.Concat(new[] { "tap btn#3", "show", "tap messageConfirmButton", "tap btn#4", "show",
+		run.Run(PlayerRun.MakeCar);
+		string[] s = PlayerRun.Shows(run.Run(TwoPlans.Concat(new[] { "tap btn#3", "show", "tap messageConfirmButton", "tap btn#4", "show",
 			"tap btn#2", "tap cancelConfirmButton", "show" }).ToArray()));
 		Assert.Equal("Too many marketing plans\\nare assigned to this car", PlayerRun.TextOf(s[0], "messageDialogLabel"));
 		Assert.DoesNotContain("PurchaseViewController/", s[1]);
@@ -141,8 +139,8 @@ public class GarageTests
 	public void GoToMarketingFromTheNoCoinDialogOpensTheGarageWithTheList()
 	{
 		using var run = new PlayerRun();
-		run.Run(MakeCar);
-		string[] s = Shows(run.Run("tap btn_create", "tap pageicon#2", "tap icon#3", "tap buyButton", "show", "tap gotoMarketingButton", "show"));
+		run.Run(PlayerRun.MakeCar);
+		string[] s = PlayerRun.Shows(run.Run("tap btn_create", "tap pageicon#2", "tap icon#3", "tap buyButton", "show", "tap gotoMarketingButton", "show"));
 		Assert.Contains("touch: gotoMarketingButton", s[0]);
 		Assert.Contains("scene: Garage", s[1]);
 		Assert.Contains("touch: quitButton", s[1]);

@@ -37,6 +37,12 @@ public sealed class PlayerRun : IDisposable
 	public string ReadFile(string name) { return File.ReadAllText(Path.Combine(Folder, name)); }
 	public bool HasFile(string name) { return File.Exists(Path.Combine(Folder, name)); }
 
+	// A new player's first car, made in the factory and named "Bolt" (slot 0).
+	public static readonly string[] MakeCar = { "tap btn_create", "tap backButton", "tap backSaveButton", "wait 1", "type Bolt", "tap enterNameConfirmButton" };
+
+	// What each `show` in output printed, in order.
+	public static string[] Shows(string output) { return output.Split("> show").Skip(1).ToArray(); }
+
 	// The text that the last `show` in output printed for the object NAME ("text: NAME | path | text"), or null.
 	public static string TextOf(string output, string name)
 	{

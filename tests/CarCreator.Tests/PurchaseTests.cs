@@ -17,7 +17,7 @@ public class PurchaseTests
 		using var run = new PlayerRun();
 		string o = run.Run("tap btn_create", "tap pageicon#2", "tap icon#2", "tap buyButton", "show", "tap buyByCoinButton", "show",
 			"tap buyConfirmationConfirmButton", "show", "tap thankConfirmButton", "show");
-		string[] shows = o.Split("> show").Skip(1).ToArray();
+		string[] shows = PlayerRun.Shows(o);
 		Assert.Equal(new[] { "300", "15" }, new[] { PlayerRun.TextOf(shows[0], "priceLabelCoin"), PlayerRun.TextOf(shows[0], "priceLabelCP") });
 		Assert.Contains("touch: buyByCPButton", shows[0]);
 		Assert.Equal(new[] { "1985", "300" }, new[] { PlayerRun.TextOf(shows[1], "buyConfirmationCurrent"), PlayerRun.TextOf(shows[1], "buyConfirmationPrice") });
@@ -39,7 +39,7 @@ public class PurchaseTests
 		using var run = new PlayerRun();
 		string o = run.Run("tap btn_create", "tap pageicon#3", "tap icon#4", "tap buyButton", "show", "tap buyWarningCPButton",
 			"tap buyCPButton2", "wait 6", "show");
-		string[] shows = o.Split("> show").Skip(1).ToArray();
+		string[] shows = PlayerRun.Shows(o);
 		Assert.Equal("You don't have enough coins!", PlayerRun.TextOf(shows[0], "buyWarningTitle"));
 		Assert.Contains("touch: buyWarningCPButton", shows[0]);
 		Assert.Equal(new[] { "Cannot Process", "Fail to connect to iTunes Store" },
@@ -54,7 +54,7 @@ public class PurchaseTests
 	{
 		using var run = new PlayerRun();
 		string o = run.Run("tap btn_create", "tap pageicon#2", "tap icon#3", "tap buyButton", "show", "tap gotoLapModeButton", "show");
-		string[] shows = o.Split("> show").Skip(1).ToArray();
+		string[] shows = PlayerRun.Shows(o);
 		Assert.Contains("touch: gotoMarketingButton", shows[0]);
 		Assert.Contains("touch: noCoinOKButton", shows[0]);
 		Assert.Contains("scene: FreeModeSelection", shows[1]);

@@ -11,19 +11,17 @@ using Xunit;
 
 public class RaceTests
 {
-	static readonly string[] MakeCar = { "tap btn_create", "tap backButton", "tap backSaveButton", "wait 1", "type Bolt", "tap enterNameConfirmButton" };
 	static readonly string[] Lap = { "contact CheckPt#2", "contact CheckPt#3", "contact CheckPt#1" };   // orders 1, 2, then 0: the lap line
-	static readonly string[] ToTrack1 = MakeCar.Concat(new[] { "tap btn_lap", "tap track_1", "wait 2" }).ToArray();
+	static readonly string[] ToTrack1 = PlayerRun.MakeCar.Concat(new[] { "tap btn_lap", "tap track_1", "wait 2" }).ToArray();
 
 	static string Save(PlayerRun run, string element) { return XDocument.Parse(run.ReadFile("savedata.xml")).Root.Element(element).Value; }
-	static string[] Shows(string o) { return o.Split("> show").Skip(1).ToArray(); }
 	static string[] Cmds(params object[] parts) { return parts.SelectMany(p => p as string[] ?? new[] { (string)p }).ToArray(); }
 
 	[Fact]
 	public void RaceTrack1InOrderToTheFinishForTheRewardAndABestTime()
 	{
 		using var run = new PlayerRun();
-		string[] s = Shows(run.Run(Cmds(MakeCar, "tap btn_lap", "tap btn_info", "show", "tap track_1", "show", "wait 2",
+		string[] s = PlayerRun.Shows(run.Run(Cmds(PlayerRun.MakeCar, "tap btn_lap", "tap btn_info", "show", "tap track_1", "show", "wait 2",
 			"contact CheckPt#3", "contact CheckPt#2", "show", "contact CheckPt#1", "contact CheckPt#2", "show", "contact CheckPt#3", "contact CheckPt#1", "show",
 			Lap, Lap, "wait 3", "show", "tap TopScores", "show", "tap Confirm", "show")));
 		Assert.Contains("touch: lock_2", s[0]);
@@ -52,8 +50,8 @@ public class RaceTests
 	public void ASlowerRaceKeepsTheBestTimeAndReplayRacesAgain()
 	{
 		using var run = new PlayerRun();
-		string first = Shows(run.Run(Cmds(ToTrack1, Lap, Lap, Lap, "wait 3", "show")))[0];
-		string[] s = Shows(run.Run(Cmds("tap btn_lap", "tap track_1", "show", "wait 5", Lap, Lap, Lap, "wait 3", "show", "tap Replay", "show")));
+		string first = PlayerRun.Shows(run.Run(Cmds(ToTrack1, Lap, Lap, Lap, "wait 3", "show")))[0];
+		string[] s = PlayerRun.Shows(run.Run(Cmds("tap btn_lap", "tap track_1", "show", "wait 5", Lap, Lap, Lap, "wait 3", "show", "tap Replay", "show")));
 		Assert.Equal(PlayerRun.TextOf(first, "time"), PlayerRun.TextOf(s[0], "bestTime"));
 		Assert.Null(PlayerRun.TextOf(s[1], "NewRecord"));
 		Assert.Equal("2", PlayerRun.TextOf(s[1], "description"));
@@ -65,7 +63,7 @@ public class RaceTests
 	public void PauseStopsTheTimerHelpShowsTheRaceHelpQuitGoesToTheTracks()
 	{
 		using var run = new PlayerRun();
-		string[] s = Shows(run.Run(Cmds(ToTrack1, "tap pause", "show", "wait 2", "show", "tap Help", "show", "tap OK", "tap Resume", "wait 1", "show",
+		string[] s = PlayerRun.Shows(run.Run(Cmds(ToTrack1, "tap pause", "show", "wait 2", "show", "tap Help", "show", "tap OK", "tap Resume", "wait 1", "show",
 			"tap pause", "tap Quit", "show", "tap btn_back", "show")));
 		foreach (string b in new[] { "Resume", "Help", "Options", "Quit" }) Assert.Contains("touch: " + b + " | PauseMenu/" + b, s[0]);
 		Assert.Equal(PlayerRun.TextOf(s[0], "timer"), PlayerRun.TextOf(s[1], "timer"));
@@ -80,16 +78,16 @@ public class RaceTests
 	public void FreeDriveJumpShowsItsHeightAndLengthAndKeepsThePersonalBest()
 	{
 		using var run = new PlayerRun();
-		string o = run.Run(Cmds(MakeCar, "tap btn_freeDrive", "wait 2", "show", "ground off", "move \"Drivable Body Bone\" 0 3 0", "show",
+		string o = run.Run(Cmds(PlayerRun.MakeCar, "tap btn_freeDrive", "wait 2", "show", "ground off", "move \"Drivable Body Bone\" 0 3 0", "show",
 			"move \"Drivable Body Bone\" 0 4 6", "show", "ground on", "show", "tap pause", "tap Quit", "show"));
-		string[] s = Shows(o);
+		string[] s = PlayerRun.Shows(o);
 		Assert.Equal(new[] { "0m", "0m" }, new[] { PlayerRun.TextOf(s[0], "highJumpBest"), PlayerRun.TextOf(s[0], "longJumpBest") });
 		Assert.Equal("3m", PlayerRun.TextOf(s[1], "highJumpScore"));
 		Assert.Equal(new[] { "7m", "7m", "6m", "6m" }, new[] { "highJumpScore", "highJumpBest", "longJumpScore", "longJumpBest" }.Select(n => PlayerRun.TextOf(s[2], n)));
 		Assert.Contains("Cannot fetch online high score", o);
 		Assert.Contains("scene: Garage", s[4]);
 		Assert.Contains("highestScore_highJumpScore\tfloat\t7", run.ReadFile("playerprefs.txt"));
-		string again = Shows(run.Run("tap btn_freeDrive", "show", "ground off", "move \"Drivable Body Bone\" 0 5 0", "ground on", "show"))[1];
+		string again = PlayerRun.Shows(run.Run("tap btn_freeDrive", "show", "ground off", "move \"Drivable Body Bone\" 0 5 0", "ground on", "show"))[1];
 		Assert.Equal(new[] { "7m", "6m" }, new[] { PlayerRun.TextOf(again, "highJumpBest"), PlayerRun.TextOf(again, "longJumpBest") });   // 5 m: no new best
 	}
 
@@ -98,9 +96,9 @@ public class RaceTests
 	public void AResultPastTheLevel2ThresholdLevelsUpAndOpensTheTrack2Cover()
 	{
 		using var run = new PlayerRun();
-		string o = run.Run(Cmds(MakeCar, "load SpeedTest", "wait 3", "move \"Drivable Body Bone\" 0 0 2000", "wait 25", "show", "tap OK",
+		string o = run.Run(Cmds(PlayerRun.MakeCar, "load SpeedTest", "wait 3", "move \"Drivable Body Bone\" 0 0 2000", "wait 25", "show", "tap OK",
 			"tap Confirm", "wait 1", "show", "tap track_2", "show"));
-		string[] s = Shows(o);
+		string[] s = PlayerRun.Shows(o);
 		Assert.Equal(new[] { "100", "2!", "200" }, new[] { "description", "content0", "content1" }.Select(n => PlayerRun.TextOf(s[0], n)));
 		Assert.Contains("scene: FreeModeSelection", s[1]);
 		Assert.DoesNotContain("lock_2", s[1]);
@@ -115,10 +113,10 @@ public class RaceTests
 	public void LevelUpOpensACoverLiveAndEveryFifthLevelAddsTheDecoratePopup()
 	{
 		using var game = new InProcess();
-		string[] s = Shows(game.Run("load FreeModeSelection", "show"));
+		string[] s = PlayerRun.Shows(game.Run("load FreeModeSelection", "show"));
 		Assert.Contains("touch: lock_2", s[0]);
 		MainClass.sharedInstance.minigameUpdate(0, 0, 0, 1000);
-		s = Shows(game.Run("wait 1.5", "show", "tap OK", "show"));
+		s = PlayerRun.Shows(game.Run("wait 1.5", "show", "tap OK", "show"));
 		Assert.DoesNotContain("lock_2", s[0]);
 		Assert.DoesNotContain("lock_3", s[0]);
 		Assert.Equal(new[] { "5!", "1400", "15" }, new[] { "content0", "content1", "content2" }.Select(n => PlayerRun.TextOf(s[0], n)));
@@ -134,7 +132,7 @@ public class RaceTests
 	public void SteerBrakeDriftTurboBoostPadAndRespawn()
 	{
 		using var made = new PlayerRun();
-		made.Run(MakeCar);
+		made.Run(PlayerRun.MakeCar);
 		using var game = new InProcess(made.Folder);
 		game.Run("load FreeModeSelection", "tap track_1", "wait 2", "tilt 0 0.8 -1");
 		CarControl car = (CarControl)UnityEngine.Object.FindObjectOfType(typeof(CarControl));

@@ -10,7 +10,7 @@ using Xunit;
 
 public class SpeedTestTests
 {
-	static string[] Cmds(params string[] more) { return TourTests.MakeCar.Concat(more).ToArray(); }
+	static string[] Cmds(params string[] more) { return PlayerRun.MakeCar.Concat(more).ToArray(); }
 	static string CP(PlayerRun run) { return XDocument.Parse(run.ReadFile("savedata.xml")).Root.Element("carPoint").Value; }
 
 	// A touch right after GO, then three in the swipe sessions (OK, a swipe at Good, Excellent); the car driven 400 m.
@@ -23,7 +23,7 @@ public class SpeedTestTests
 		string[] lines = o.Split('\n').Select(l => l.TrimEnd('\r')).ToArray();
 		int[] at = new[] { "log: Swipe begins in GO section", "log: OK", "log: Good", "log: Exellent", "log: End game" }.Select(l => Array.IndexOf(lines, l)).ToArray();
 		Assert.True(at[0] > 0 && at.Zip(at.Skip(1), (a, b) => a < b).All(x => x), string.Join(",", at));
-		string[] s = TourTests.Shows(o);
+		string[] s = PlayerRun.Shows(o);
 		Assert.Equal("Excellent!", PlayerRun.TextOf(s[0], "excellent"));
 		Assert.Equal("20", PlayerRun.TextOf(s[1], "description"));
 		Assert.Equal("420", CP(run));
@@ -41,7 +41,7 @@ public class SpeedTestTests
 		Assert.Contains("log: Poor", o);
 		Assert.Contains("> contact finishLine\nno object finishLine (inactive)", o.Replace("\r", ""));
 		Assert.Contains("> contact finishLine\nlog: End game", o.Replace("\r", ""));
-		string[] s = TourTests.Shows(o);
+		string[] s = PlayerRun.Shows(o);
 		Assert.Equal("0", PlayerRun.TextOf(s[0], "description"));
 		Assert.Equal("400", CP(run));
 		Assert.Equal("03", PlayerRun.TextOf(s[1], "boostsLeft"));
@@ -51,7 +51,7 @@ public class SpeedTestTests
 	public void ACoinTouchedInFreeDriveVanishes()
 	{
 		using var run = new PlayerRun();
-		string[] s = TourTests.Shows(run.Run(Cmds("load FreeDrive", "show", "contact coin", "show")));
+		string[] s = PlayerRun.Shows(run.Run(Cmds("load FreeDrive", "show", "contact coin", "show")));
 		string[] before = s[0].Split('\n').Where(l => l.StartsWith("touch: coin |")).ToArray();
 		Assert.Equal(3, before.Length);
 		Assert.Equal(before.Skip(1), s[1].Split('\n').Where(l => l.StartsWith("touch: coin |")));

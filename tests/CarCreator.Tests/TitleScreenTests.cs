@@ -30,7 +30,7 @@ public class TitleScreenTests
 		using var run = new PlayerRun();
 		string o = run.Run("tap btn_back", "tap btn_office", "tap enterNameConfirmButton", "show", "tap warningConfirmButton", "show",
 			"tap enterNameCancelButton", "show");
-		string[] shows = o.Split("> show").Skip(1).ToArray();
+		string[] shows = PlayerRun.Shows(o);
 		Assert.Contains("touch: warningConfirmButton", shows[0]);
 		Assert.DoesNotContain("enterNameConfirmButton", shows[0]);
 		Assert.Contains("touch: enterNameConfirmButton", shows[1]);
@@ -76,7 +76,7 @@ public class TitleScreenTests
 		using var run = new PlayerRun();
 		string o = run.Run(NamePlayer.Concat(new[] { "tap btn_back", "tap buildingButton", "tap \"BuildingButton(Clone)/icon#3\"",
 			"show", "tap doneButton", "show" }).ToArray());
-		string[] shows = o.Split("> show").Skip(1).ToArray();
+		string[] shows = PlayerRun.Shows(o);
 		Assert.Contains("PlayerBuilding/Building_2(Clone)/sign", shows[0]);
 		Assert.Contains("text: priceLabelCP | UI/BuildingPanel/buyPanel/priceLabelCP | 300", shows[0]);
 		Assert.Contains("PlayerBuilding/Building_0(Clone)/sign", shows[1]);

@@ -6,15 +6,13 @@ using Xunit;
 
 public class TourTests
 {
-	public static readonly string[] MakeCar = { "tap btn_create", "tap backButton", "tap backSaveButton", "wait 1", "type Bolt", "tap enterNameConfirmButton" };
 
-	public static string[] Shows(string o) { return o.Split("> show").Skip(1).ToArray(); }
 
 	[Fact]
 	public void CommercialShowsTheCarsNameInTheCreditsAndReturnsToTheGarage()
 	{
 		using var run = new PlayerRun();
-		string[] s = Shows(run.Run(MakeCar.Concat(new[] { "tap btn_commercial", "show", "wait 23.4", "show", "wait 1", "show", "wait 2.6", "show" }).ToArray()));
+		string[] s = PlayerRun.Shows(run.Run(PlayerRun.MakeCar.Concat(new[] { "tap btn_commercial", "show", "wait 23.4", "show", "wait 1", "show", "wait 2.6", "show" }).ToArray()));
 		Assert.Contains("scene: Tour", s[0]);
 		Assert.DoesNotContain("btn_reset", s[0]);
 		Assert.Null(PlayerRun.TextOf(s[1], "creditCarName"));
@@ -28,7 +26,7 @@ public class TourTests
 	public void TourDragTurnsTheCameraResetPutsItBackAndThePhotoIsSaved()
 	{
 		using var run = new PlayerRun();
-		string o = run.Run(MakeCar.Concat(new[] { "load Tour", "tap billboard", "drag billboard 200 50", "tap billboard", "tap btn_reset",
+		string o = run.Run(PlayerRun.MakeCar.Concat(new[] { "load Tour", "tap billboard", "drag billboard 200 50", "tap billboard", "tap btn_reset",
 			"tap billboard", "tap Btn_TakePhoto", "show" }).ToArray());
 		string[] at = o.Split('\n').Where(l => l.StartsWith("pointer: billboard")).ToArray();
 		Assert.NotEqual(at[0], at[2]);
