@@ -65,8 +65,10 @@ public static class Program
 			case "load": EngineHost.LoadLevel(rest); break;
 			case "tap":
 			case "press":
-				if ((go = Find(name)) == null) return;
+				bool twice = cmd == "tap" && a.Count > 2 && a[a.Count - 1] == "2";   // `tap NAME 2`: a double tap
+				if ((go = Find(twice ? Join(a, 1, a.Count - 1) : name)) == null) return;
 				Console.WriteLine("pointer: " + go.name + " at " + (cmd == "tap" ? EngineHost.Tap(go) : EngineHost.Press(go)));
+				if (twice) { while (EngineHost.GesturePending) EngineHost.Step(); EngineHost.Tap(go); }
 				break;
 			case "release":
 				go = null;
@@ -168,7 +170,8 @@ public static class Program
 				Console.WriteLine("touch: " + g.name + " | " + PathOf(g.transform));
 		foreach (GameObject g in objs)
 		{
-			foreach (TextMesh tm in g.GetComponents<TextMesh>()) ShowText(g, tm.text);
+			Renderer r = g.GetComponent<Renderer>();   // a TextMesh is drawn by its object's renderer, when there is one
+			foreach (TextMesh tm in g.GetComponents<TextMesh>()) if (r == null || r.enabled) ShowText(g, tm.text);
 			foreach (GUIText gt in g.GetComponents<GUIText>()) if (gt.enabled) ShowText(g, gt.text);
 		}
 	}

@@ -33,6 +33,7 @@ public static class PurchaseDialogs
 		GameObject warningCancel = Gui3DButton("buyWarningCancelButton", warning.transform, new Vector3(2f, -2f, -0.1f), "Cancel");
 		GameObject earnFree = Make("buyWarningGetFreeCoinButton", warning.transform, new Vector3(2f, -0.5f, -0.1f));
 		earnFree.AddComponent<MeshRenderer>().enabled = false;
+		Text(earnFree, "Earn free CP");
 		earnFree.AddComponent<EarnFreeCPButton>();
 		earnFree.AddComponent<GUI3DButton>();
 

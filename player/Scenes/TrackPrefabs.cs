@@ -34,7 +34,7 @@ public static class TrackPrefabs
 				GameObject boost = SceneKit.Make("Boost", root.transform, new Vector3(0f, 0.1f, 30f + 40f * i));
 				SceneKit.Box(boost, new Vector3(4f, 0.2f, 4f), true);
 				boost.AddComponent<MeshRenderer>();
-				boost.AddComponent<RacingItemBoost>();
+				SceneKit.Add<RacingItemBoost>(boost, new { speed = 2100f });   // as the turbo: the first body's maxWheelTorque × 7
 				boost.AddComponent<ColliderCallback>();
 			}
 			if (number == 4) {

@@ -9,9 +9,8 @@ public class StoreKitManager : MonoBehaviour
 	public static event Action<string> purchaseFailed;                     // error
 	public static event Action<string> purchaseCancelled;                  // error
 
-	internal static void Answer(string productIdentifier, int quantity, bool paid)
+	internal static void Failed()
 	{
-		if (paid) { if (purchaseSuccessful != null) purchaseSuccessful(productIdentifier, string.Empty, quantity); }
-		else if (purchaseFailed != null) purchaseFailed("Cannot connect to iTunes Store");
+		if (purchaseFailed != null) purchaseFailed("Cannot connect to iTunes Store");
 	}
 }

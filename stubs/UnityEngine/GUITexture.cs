@@ -1,6 +1,6 @@
 // Stand-in for Unity's GUITexture (UnityEngine): plain state, nothing drawn. Its screen rectangle is its position in
 // viewport units plus pixelInset (scale ignored). HitTest at the pointer's position is true only for the object the
-// pointer is on; elsewhere it tests the rectangle.
+// pointer is on, where its rectangle holds the point; elsewhere it tests the rectangle.
 namespace UnityEngine
 {
 	public class GUITexture : Behaviour
@@ -17,7 +17,7 @@ namespace UnityEngine
 		public bool HitTest(Vector3 screenPosition)
 		{
 			GameObject target = EngineHost.PointerTarget(screenPosition);
-			if (target != null) return target == gameObject;
+			if (target != null) return target == gameObject && GetScreenRect().Contains(screenPosition);
 			return enabled && gameObject.activeInHierarchy && GetScreenRect().Contains(screenPosition);
 		}
 	}

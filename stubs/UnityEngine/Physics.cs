@@ -1,6 +1,7 @@
 // Stand-in for Unity's Physics (UnityEngine): ray casts only, nothing is simulated. A ray made at the pointer's position
-// (Camera.ScreenPointToRay) hits what the pointer is on: that object's colliders first, then its children's, and nothing
-// else. Other rays test the enabled box colliders of active objects geometrically, nearest first.
+// (Camera.ScreenPointToRay) hits what lies in front of the pointer's object along the ray, nearest first, then that
+// object's colliders, then its children's. Other rays test the enabled box colliders of active objects geometrically,
+// nearest first.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -41,12 +42,14 @@ namespace UnityEngine
 					last = hits.Count == 0 ? d : System.MathF.Max(d, last + 0.001f);
 					hits.Add(Hit(ray, c, last));
 				}
-				if (hits.Count > 0) return hits;
+				// then only what lies in front of it along the ray, which is hit before it
+				if (hits.Count > 0) maxDistance = hits[0].distance - 0.001f;
 			}
+			List<Collider> picked = hits.ConvertAll(h => h.collider);
 			foreach (Collider c in (Collider[])Object.FindObjectsOfType(typeof(Collider)))
 			{
 				float d;
-				if (Usable(c, layerMask) && c.Intersect(ray, out d) && d <= maxDistance) hits.Add(Hit(ray, c, d));
+				if (Usable(c, layerMask) && !picked.Contains(c) && c.Intersect(ray, out d) && d <= maxDistance) hits.Add(Hit(ray, c, d));
 			}
 			hits.Sort((a, b) => a.distance.CompareTo(b.distance));
 			return hits;

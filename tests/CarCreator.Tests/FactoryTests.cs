@@ -67,20 +67,15 @@ public class FactoryTests
 		Assert.Equal("-1", Car(run, "itemID")[2]);
 	}
 
-	// Two taps 2 frames apart (the player's taps are always 1/3 s apart): full screen and back; a drag turns the stage.
+	// A double tap: full screen (the +CP button off) and a second one back; a drag turns the stage.
 	[Fact]
 	public void DoubleTapShowsFullScreenAndBackAndADragTurnsTheCar()
 	{
 		using var run = new InProcess();
 		run.Run("load CreateCar");
-		GameObject rotateCar = GameObject.Find("rotateCar");
 		Vector3 center = Camera.main.transform.position;
 		for (int k = 0; k < 2; k++) {
-			EngineHost.Tap(rotateCar);
-			EngineHost.Step();
-			EngineHost.Step();
-			EngineHost.Tap(rotateCar);
-			EngineHost.Run(1f);
+			run.Run("tap rotateCar 2", "wait 1");
 			Vector3 expected = k == 0 ? center + new Vector3(0f, -0.5f, 2f) : center;
 			Assert.True((Camera.main.transform.position - expected).magnitude < 0.01f);
 			Assert.Equal(k == 1, GameObject.Find("addCPButton").GetComponent<GUI3DButton>().isEnabled);

@@ -13,7 +13,7 @@ public sealed class InProcess : IDisposable
 	[System.Runtime.CompilerServices.ModuleInitializer]
 	internal static void Snapshot()
 	{
-		fresh = typeof(MainClass).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters)
+		fresh = typeof(MainClass).Assembly.GetTypes().Append(typeof(ComponentController)).Where(t => !t.ContainsGenericParameters)
 			.SelectMany(t => t.GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
 			.Where(f => !f.IsLiteral && !f.IsInitOnly && (f.FieldType.IsValueType || f.FieldType == typeof(string) || typeof(Delegate).IsAssignableFrom(f.FieldType)))
 			.Select(f => (f, typeof(Delegate).IsAssignableFrom(f.FieldType) ? null : f.GetValue(null))).ToArray();

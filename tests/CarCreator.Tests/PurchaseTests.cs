@@ -1,5 +1,5 @@
 // Buying (issue 7) in the factory: with coins, with too little CP (the warning, then a CP pack that the store can't
-// sell), with too few coins (the no-coin dialog); in the process, InGameTransaction's price rules and the free-CP offer.
+// sell), with too few coins (the no-coin dialog), the free-CP offer; in the process, InGameTransaction's price rules.
 using System;
 using System.IO;
 using System.Linq;
@@ -82,13 +82,16 @@ public class PurchaseTests
 		Assert.Equal(12, t.totalCPPrice());
 	}
 
-	// The earn-free button is there only with the offer wall on (a remote switch that stays off here).
+	// The status service switches the offer wall on: the Garage's Buy CP and the factory's +CP offer "Earn free CP", which
+	// can't reach Tapjoy.
 	[Fact]
 	public void EarnFreeCPCannotReachTapjoy()
 	{
-		using var run = new InProcess();
-		ComponentController.IsOn_OfferWall = true;
-		run.Run("load CreateCar", "tap addCPButton", "tap buyWarningGetFreeCoinButton");
-		Assert.Equal("Fail to connect to TapJoy", GameObject.Find("messageDialogLabel").GetComponent<TextMesh>().text);
+		using var run = new PlayerRun();
+		string[] shows = PlayerRun.Shows(run.Run("tap btn_buyCP", "show", "tap buyWarningCancelButton", "tap btn_create", "tap addCPButton",
+			"tap buyWarningGetFreeCoinButton", "show"));
+		Assert.Equal("Earn free CP", PlayerRun.TextOf(shows[0], "buyWarningGetFreeCoinButton"));
+		Assert.Equal(new[] { "Cannot Process", "Fail to connect to TapJoy" },
+			new[] { PlayerRun.TextOf(shows[1], "messageDialogTitle"), PlayerRun.TextOf(shows[1], "messageDialogLabel") });
 	}
 }

@@ -21,9 +21,10 @@ public class RaceTests
 	public void RaceTrack1InOrderToTheFinishForTheRewardAndABestTime()
 	{
 		using var run = new PlayerRun();
-		string[] s = PlayerRun.Shows(run.Run(Cmds(PlayerRun.MakeCar, "tap btn_lap", "tap btn_info", "show", "tap track_1", "show", "wait 2",
+		string[] s = PlayerRun.Shows(run.Run(Cmds(PlayerRun.MakeCar, "tap btn_lap", "tap btn_info", "tap track_2", "show", "tap track_1", "show", "wait 2",
 			"contact CheckPt#3", "contact CheckPt#2", "show", "contact CheckPt#1", "contact CheckPt#2", "show", "contact CheckPt#3", "contact CheckPt#1", "show",
 			Lap, Lap, "wait 3", "show", "tap TopScores", "show", "tap Confirm", "show")));
+		Assert.Contains("scene: FreeModeSelection", s[0]);                  // track 2 is covered at level 1
 		Assert.Contains("touch: lock_2", s[0]);
 		Assert.StartsWith("Race the laps", PlayerRun.TextOf(s[0], "InfoPanel"));
 		Assert.Contains("scene: MG_3", s[1]);
@@ -114,6 +115,7 @@ public class RaceTests
 	{
 		using var game = new InProcess();
 		string[] s = PlayerRun.Shows(game.Run("load FreeModeSelection", "show"));
+		Assert.Contains("scene: FreeModeSelection", s[0]);                  // track 2 is covered at level 1
 		Assert.Contains("touch: lock_2", s[0]);
 		MainClass.sharedInstance.minigameUpdate(0, 0, 0, 1000);
 		s = PlayerRun.Shows(game.Run("wait 1.5", "show", "tap OK", "show"));
@@ -157,6 +159,7 @@ public class RaceTests
 		RacingItemBoost pad = (RacingItemBoost)UnityEngine.Object.FindObjectOfType(typeof(RacingItemBoost));
 		game.Run("wait 1.5", "contact Boost");
 		Assert.True(car.isBoosting() && !pad.renderer.enabled);
+		Assert.True(car.getWheel(WheelPosition.RL).motorTorque > car.netCarSpecModifier.maxWheelTorque);
 		game.Run("wait 10");
 		Assert.True(pad.renderer.enabled);
 		Transform body = car.getCarBody().transform;

@@ -53,26 +53,28 @@ public class TutorialTests
 		Assert.Contains("scene: Garage", LastShow(o));
 	}
 
-	// The ad switches are off (no status server): the Garage asks the boot scene's ad controller for an ad each visit,
-	// the Tutorial's Tapjoy banner starts, and nothing shows.
+	// The status service switches the ads on a frame after the start: the Garage's listener asks the boot scene's ad
+	// controller for an ad too (as each visit does), the Tutorial's Tapjoy banner starts, and nothing shows.
 	[Fact]
 	public void AdsShowNothing()
 	{
 		using var run = new PlayerRun();
 		string o = run.Run("load Tutorial", "show", "load Garage");
-		Assert.Equal(2, o.Split('\n').Count(l => l.StartsWith("log: showAD")));
+		Assert.Contains("log: Garage: showAd", o);
+		Assert.Equal(3, o.Split('\n').Count(l => l.StartsWith("log: showAD")));
 		Assert.DoesNotContain("Exception", o);
 		Assert.DoesNotContain("touch: OK", o);
 	}
 
-	// Player 1 is picked (no name yet: the name popup), the name is typed and saved in "CreatePlayer", shown back in
+	// The hidden confirm does nothing; player 1 is picked (no name yet: the name popup), the name is typed and saved in "CreatePlayer", shown back in
 	// "SelectPlayer", deleted there; Back returns to "TitleScreen".
 	[Fact]
 	public void LegacyScreensNameAndDeletePlayerOne()
 	{
 		using var run = new PlayerRun();
-		string o = run.Run("load SelectPlayer", "show", "tap player", "tap cancel", "tap back",
+		string o = run.Run("load SelectPlayer", "tap confirm", "show", "tap player", "tap cancel", "tap back",
 			"load CreatePlayer", "type Ann", "tap save", "load SelectPlayer", "show");
+		Assert.Contains("scene: SelectPlayer", o.Substring(0, o.IndexOf("> tap player")));   // the hidden confirm does nothing
 		Assert.Equal("Empty", PlayerRun.TextOf(o.Substring(0, o.IndexOf("> tap player")), "playername"));
 		Assert.Equal("Ann", PlayerRun.TextOf(o, "playername"));
 		Assert.Equal("Ann", Prefs(run, "player1"));

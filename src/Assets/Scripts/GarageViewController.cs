@@ -630,8 +630,9 @@ public class GarageViewController : UIViewController {
 
 	public void goToCommerical () {
 		if (inputMode != InputMode.Normal) return;
-		if (mainClass.getTemplateIndexAt (currentSelectedCar) >= 0)
-        loadLevel("Tour");
+		if (mainClass.getTemplateIndexAt (currentSelectedCar) >= 0) {
+			loadLevel("Tour");
+		}
 	}
 	
 	/***********************************

@@ -1,14 +1,12 @@
 using UnityEngine;
 
-// A 3-D button with two states (on / off), each with its own label and material; a tap or toggle() switches it.
+// A 3-D button with two states (on / off), each with its own label; a tap or toggle() switches it.
 // The option screen's control toggle shows CarControlMode names: onLabel "Touch", offLabel "Acc", toggleOnTouch false.
 public class GUI3D_ToggleButton : GUI3D_Button
 {
 	public TextMesh text;
 	public string onLabel = "On";
 	public string offLabel = "Off";
-	public Material onMaterial;
-	public Material offMaterial;
 	public bool toggleOnTouch = true;
 	public bool isOn = true;
 
@@ -34,10 +32,6 @@ public class GUI3D_ToggleButton : GUI3D_Button
 	{
 		if (text != null) {
 			text.text = isOn ? onLabel : offLabel;
-		}
-		Material material = isOn ? onMaterial : offMaterial;
-		if (material != null && renderer != null) {
-			renderer.material = material;
 		}
 	}
 }

@@ -1,12 +1,11 @@
 using UnityEngine;
 
-// The "earn free CP" button of the buy-CP warning: hidden (renderers off) until the offer wall is on.
+// The "earn free CP" button of the buy-CP warning: hidden (renderer off) until the offer wall is on; its dialog may be
+// closed then.
 public class EarnFreeCPButton : MonoBehaviour
 {
 	public void showButton()
 	{
-		foreach (Renderer r in GetComponentsInChildren<Renderer>()) {
-			r.enabled = true;
-		}
+		renderer.enabled = true;
 	}
 }
