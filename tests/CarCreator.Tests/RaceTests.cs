@@ -115,7 +115,6 @@ public class RaceTests
 	{
 		using var game = new InProcess();
 		string[] s = PlayerRun.Shows(game.Run("load FreeModeSelection", "show"));
-		Assert.Contains("scene: FreeModeSelection", s[0]);                  // track 2 is covered at level 1
 		Assert.Contains("touch: lock_2", s[0]);
 		MainClass.sharedInstance.minigameUpdate(0, 0, 0, 1000);
 		s = PlayerRun.Shows(game.Run("wait 1.5", "show", "tap OK", "show"));

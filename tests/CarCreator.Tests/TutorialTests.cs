@@ -66,16 +66,17 @@ public class TutorialTests
 		Assert.DoesNotContain("touch: OK", o);
 	}
 
-	// The hidden confirm does nothing; player 1 is picked (no name yet: the name popup), the name is typed and saved in "CreatePlayer", shown back in
-	// "SelectPlayer", deleted there; Back returns to "TitleScreen".
+	// The hidden confirm does nothing; player 1 is picked (no name yet: the name popup), the name is typed and saved in
+	// "CreatePlayer", shown back in "SelectPlayer", deleted there; Back returns to "TitleScreen".
 	[Fact]
 	public void LegacyScreensNameAndDeletePlayerOne()
 	{
 		using var run = new PlayerRun();
 		string o = run.Run("load SelectPlayer", "tap confirm", "show", "tap player", "tap cancel", "tap back",
 			"load CreatePlayer", "type Ann", "tap save", "load SelectPlayer", "show");
-		Assert.Contains("scene: SelectPlayer", o.Substring(0, o.IndexOf("> tap player")));   // the hidden confirm does nothing
-		Assert.Equal("Empty", PlayerRun.TextOf(o.Substring(0, o.IndexOf("> tap player")), "playername"));
+		string first = o.Substring(0, o.IndexOf("> tap player"));
+		Assert.Contains("scene: SelectPlayer", first);   // the hidden confirm does nothing
+		Assert.Equal("Empty", PlayerRun.TextOf(first, "playername"));
 		Assert.Equal("Ann", PlayerRun.TextOf(o, "playername"));
 		Assert.Equal("Ann", Prefs(run, "player1"));
 		o = run.Run("load SelectPlayer", "tap delete", "tap confirm", "show", "tap back", "show");
