@@ -40,6 +40,18 @@ public class OptionTests
 		Assert.Equal(new[] { "Fastest", "Fastest" }, new[] { PlayerRun.TextOf(o, "Graphic"), Prefs(run, "QualityLevel") });
 	}
 
+	// A slider laid along y (axis index 1) follows the finger too: three quarters up is sensitivity 1.25.
+	[Fact]
+	public void AVerticalSliderSetsTheSensitivity()
+	{
+		using var run = new InProcess();
+		GameObject track = SceneKit.Make("track"), knob = SceneKit.Make("knob", track.transform);
+		SceneKit.Add<GUI3D_SliderButton>(track, new { slider = knob, startPt = new Vector3(0f, -2f, 0f), endPt = new Vector3(0f, 2f, 0f), defaultValue = 1, minValue = 0.5, maxValue = 1.5, axisIndex = 1 });
+		run.Run("wait 0.1");
+		track.SendMessage("FingerEnd", new FingerTouch { hitPt = new Vector3(0f, 1f, 0f) });
+		Assert.Equal(1.25f, CarControlSetting.GetControlSensitivity());
+	}
+
 	[Fact]
 	public void ResetGameAfterBuildingACarEmptiesTheSlotAndForgetsTheNames()
 	{

@@ -3,6 +3,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Xml.Linq;
 using UnityEngine;
 using Xunit;
@@ -93,5 +94,19 @@ public class PurchaseTests
 		Assert.Equal("Earn free CP", PlayerRun.TextOf(shows[0], "buyWarningGetFreeCoinButton"));
 		Assert.Equal(new[] { "Cannot Process", "Fail to connect to TapJoy" },
 			new[] { PlayerRun.TextOf(shows[1], "messageDialogTitle"), PlayerRun.TextOf(shows[1], "messageDialogLabel") });
+		Assert.DoesNotContain("Exception", run.Run("load GameInitialization", "wait 1"));   // the answer skips the left Garage's dialogs
+	}
+
+	// Tapjoy reports the points owned: the same 5 reported twice before the popup are 5 CP, not 10.
+	[Fact]
+	public void TapjoyPointsReportedTwiceAreCreditedOnce()
+	{
+		using var run = new InProcess();
+		var report = (Action<int>)typeof(TapjoyManager).GetField("tapPointsReceived", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+		report(5);
+		report(5);
+		int before = MainClass.sharedInstance.currentSaveData.carPoint;
+		run.Run("wait 2");
+		Assert.Equal(before + 5, MainClass.sharedInstance.currentSaveData.carPoint);
 	}
 }

@@ -577,7 +577,7 @@ public class GarageViewController : UIViewController {
 			Racing_GameScene.setRacingTrack (Racing_GameScene.RacingTrackType.createACar3D_RacingTrackType_4);
 			FlurryController.LogEvent ("Play Free Drive Tracks", "Track Index", Racing_GameScene.racingTrackType.ToString());
 			LoadScene.FadeInTransition ();
-			LoadScene.LoadLevel ("MG_3");
+			loadLevel ("MG_3");
 		}
 	}
 	

@@ -157,6 +157,7 @@ public class MainClass : MonoBehaviour {
 	}
 	
 	protected void Update() {
+		currentGameTime = previousGameTime + Time.time - startGameTime;
 		if (Input.GetKeyUp (KeyCode.Escape)) {
 			EtceteraAndroid.showAlert("Quit", "Are you sure you want to quit?",  "Quit", "Cancel");
 		}
@@ -558,7 +559,7 @@ public class MainClass : MonoBehaviour {
 			if(bodyColors[i])
 			{
                 currentSaveData.carPartStatusArray[(int)CarPartType.Body].carItemStatusArray[0].isColorPurchasedArray[i] = false;
-				currentSaveData.coins += textureCoinPrice(CarPartType.Body, 0, i);
+				currentSaveData.carPoint += colorCPPrice(i);
                 currentSaveData.carPartStatusArray[(int)CarPartType.Body].carItemStatusArray[0].previousColor = 0;
 			}
 		}
@@ -778,7 +779,7 @@ public class MainClass : MonoBehaviour {
 	void tapPointsReceived(int count) {
 		tapjoyState = TapjoyState.Ready;
 		if(count > 0){
-			tapjoyPoints+=count;
+			tapjoyPoints=count;
 		}
 	}
 

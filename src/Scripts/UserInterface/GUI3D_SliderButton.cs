@@ -69,6 +69,9 @@ public class GUI3D_SliderButton : MonoBehaviour
         if (axisIndex == 0) {
             percentage = Mathf.Max(Mathf.Min((touchPos.x - startPt.x) / diff.x, 1.0f), 0.0f);
         }
+        else if (axisIndex == 1) {
+            percentage = Mathf.Max(Mathf.Min((touchPos.y - startPt.y) / diff.y, 1.0f), 0.0f);
+        }
 
         slider.transform.position = new Vector3(startPt.x + diff.x * percentage, startPt.y + diff.y * percentage, startPt.z + diff.z * percentage);
     }

@@ -20,7 +20,7 @@ public class AnimationLoop : MonoBehaviour {
 	
 	// Use this for initialization
 	private void Start () {
-		_lastClipName = (numClips-1).ToString();
+		_lastClipName = animationClipPrefix + (numClips-1);
 		if(playAtWake){
 			startAnimations();
 		}

@@ -80,9 +80,9 @@ public class SpeedTest : MonoBehaviour {
 		camFocus.parent = _carObject.bones[0];
 		camFocus.localPosition = pt_carCamFocus;
 		
-		tm_numBoostsLeft.text = getNumBoostLeftString();
-
 		numBoosts = 3;
+
+		tm_numBoostsLeft.text = getNumBoostLeftString();
 
 		_mgResult = GameObject.FindWithTag("MG_Result").GetComponent<MG_Result>();
 		changeState(SpeedTestState.Start);

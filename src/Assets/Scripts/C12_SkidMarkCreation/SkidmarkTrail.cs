@@ -24,6 +24,7 @@ public class SkidmarkTrail : MonoBehaviour
 			renderer.material.color.a - Time.deltaTime * fadeSpeed);
 		}
 		if (renderer.material.color.a <= 0) {
+			Destroy (renderer.material);
 			Destroy (gameObject);
 		}
 		

@@ -70,6 +70,7 @@ public class SP_PopUpControl : MonoBehaviour {
 
 				// Very important to reset the scale before doing any shake, otherwise the
 				// icon scale will keep growing during shake
+				GameObject icon = usingIcon;
 				usingIcon.transform.localScale = Vector3.zero;
 				
 				// Prepare shake amount
@@ -93,8 +94,8 @@ public class SP_PopUpControl : MonoBehaviour {
 				
 				// Need to stop previous iTween animation if any, so that this shrink animation
 				// can take effect
-				iTween.Stop(usingIcon);
-				iTween.ScaleTo(usingIcon, _scaleHash);
+				iTween.Stop(icon);
+				iTween.ScaleTo(icon, _scaleHash);
 		}
 	
 		private void disableIcon (int disabletype) {

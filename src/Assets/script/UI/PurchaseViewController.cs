@@ -84,6 +84,10 @@ public class PurchaseViewController : MonoBehaviour
 		endPurchase();
 	}
 	
+	void OnDestroy() {
+		ComponentController.StatusFetched -= onComponentStatusFetched;
+	}
+	
 	private void didHideAllDialog() {
 		if (controllerDelegate != null ) {
 			controllerDelegate.SendMessage("purchaseDialogDidHideAllDialog", SendMessageOptions.DontRequireReceiver);

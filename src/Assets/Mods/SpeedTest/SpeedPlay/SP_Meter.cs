@@ -59,7 +59,7 @@ public class SP_Meter : MonoBehaviour {
 	
 	public void shakeMeter(float amount, float time){
 		_shakeHash["x"] = _shakeHash["z"] = _shakeHash["y"] = amount;
-		_shakeHash["time"] = 0.5f;
+		_shakeHash["time"] = time;
 		foreach(GameObject go in shakeObjects){
 			iTween.ShakePosition(go,_shakeHash);
 		}

@@ -159,13 +159,14 @@ public class CarAudioController : MonoBehaviour {
 				_currentSpeed = maxGearSpeed;
 			}
 			
-			if(currentSpeed > _currentSpeed){
+			float _previousSpeed = currentSpeed;
+			currentSpeed = _currentSpeed;
+			if(_previousSpeed > _currentSpeed){
 				speedDown();
 			}
-			else if(currentSpeed != _currentSpeed){
+			else if(_previousSpeed != _currentSpeed){
 				speedUp();
 			}
-			currentSpeed = _currentSpeed;
 					
 	
 			//Linear scaling for volume value

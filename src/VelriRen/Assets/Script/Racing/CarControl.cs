@@ -392,6 +392,7 @@ public class CarControl : MonoBehaviour {
 			_driftHash["from"] = carBody.transform.eulerAngles.y;
 			_driftHash["to"] = carBody.transform.eulerAngles.y + (_startDriftAngle < 0 ? -50 : 50);
 			iTween.Stop(gameObject);
+			iTween.ValueTo(gameObject, _driftHash);
         } else if(cms == CarDriftState.Normal) {
 			_extraSteerAngle = 0;
 			netCarSpecModifier.maxWheelYAngles = _originalWheelMaxRotate;
@@ -446,9 +447,9 @@ public class CarControl : MonoBehaviour {
 	}
 
 	private void applyDownwardForce() {
-		float _downWardForce = carBody.mass * 10;
+		float _downWardForce = carBody.mass * -10;
 		float _downForce2 = getSpeed() * -3;
-		if(_downForce2 > _downWardForce) {
+		if(_downForce2 < _downWardForce) {
 			_downForce2 = _downWardForce;
 		}
 		carBody.AddForceAtPosition(new Vector3(0, _downForce2,  0), carBody.transform.position);
@@ -523,7 +524,7 @@ public class CarControl : MonoBehaviour {
 			carBody.AddForceAtPosition(wheelL.transform.up * -_antiRollForce * wheelL.suspensionSpring.spring, wheelL.transform.position);
 		}
         if(_groundedR) {
-			carBody.AddForceAtPosition(wheelR.transform.up * _antiRollForce * wheelL.suspensionSpring.spring, wheelR.transform.position);
+			carBody.AddForceAtPosition(wheelR.transform.up * _antiRollForce * wheelR.suspensionSpring.spring, wheelR.transform.position);
         }
 	}
 

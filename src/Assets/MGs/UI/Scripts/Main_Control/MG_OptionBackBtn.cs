@@ -35,7 +35,8 @@ public class MG_OptionBackBtn : MonoBehaviour {
 			racingGameScene.resetControl();
 		}
 
-		FingerManager fingerManager = GameObject.FindWithTag("fingerManager").GetComponent<FingerManager>();
+		GameObject fingerManagerObject = GameObject.FindWithTag("fingerManager");
+		FingerManager fingerManager = fingerManagerObject != null ? fingerManagerObject.GetComponent<FingerManager>() : null;
 
 		if(fingerManager != null)
 		{

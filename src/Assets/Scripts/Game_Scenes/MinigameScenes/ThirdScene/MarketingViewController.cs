@@ -472,17 +472,18 @@ public class MarketingViewController : UIViewController
 			
 			MarketingPlanConstant mpc = mainClass.getMPC(index);
 			
+			time.text = string.Empty;
 			if (mpc.hour > 0)
 			{
-				time.text = mpc.hour + " hr";
+				time.text += mpc.hour + " hr ";
 			}
 			if (mpc.min > 0)
 			{
-				time.text = mpc.min + " min";
+				time.text += mpc.min + " min ";
 			}
 			if (mpc.sec > 0)
 			{
-				time.text = mpc.sec + " sec";
+				time.text += mpc.sec + " sec";
 			}
 			
 			carName.text = "";
@@ -536,8 +537,8 @@ public class MarketingViewController : UIViewController
 			
 			if (mainClass.isMarketingPlanLevelUnlocked(i))
 			{
-				price.SetActiveRecursively(true);
-				icons.SetActiveRecursively(true);
+				price.SetActiveRecursively(!isDisplayingUsedMCMenu[i]);
+				icons.SetActiveRecursively(!isDisplayingUsedMCMenu[i]);
 				Transform levelLock = menuButton.transform.Find("level lock");
 				if (levelLock != null)
 				{

@@ -605,7 +605,7 @@ public class CreateCarViewController : UIViewController
 			}
 			else if (this.inputMode == InputMode.Normal)
 			{
-				if (!this.pvc.dialogManager.isShowingDialog() || Popup3DManager.IsShowingPopup())
+				if (!(this.pvc.dialogManager.isShowingDialog() || Popup3DManager.IsShowingPopup()))
 				{
 					if (Time.time - this.firstTouchPreviousEndTime < CreateCarViewController.doubleTapTimeThreshold)
 					{
@@ -1356,7 +1356,7 @@ public class CreateCarViewController : UIViewController
 			this.changeToPage(CNTPageType.TexturePage);
 			return;
 		}
-		if (Mathf.Abs(this.carItemScrollBarController.movingDistant) < CreateCarViewController.scrollSpeedTheoshold)
+		if (Mathf.Abs(this.cntScrollBarController.movingDistant) < CreateCarViewController.scrollSpeedTheoshold)
 		{
 			GameObject gameObject = button.transform.parent.gameObject;
 			int num = Array.IndexOf<GameObject>(this.cntMenuButtons, gameObject);

@@ -139,6 +139,7 @@ public class FreeDriveHighScorePanel : MonoBehaviour {
 	public void stopRecordSectionScore() {
 		scoreMesh_personalBest.transform.localScale = _originalPersonalBestScoreMeshScale;
 		iTween.Stop(scoreMesh_personalBest.gameObject);
+		_isScoreMeshScaling = false;
 		iTween.ColorTo(scoreMesh.gameObject, _finishScoreRecordBreakHash);
 
 		if(_newOnlineScoreRecord != 0) {
