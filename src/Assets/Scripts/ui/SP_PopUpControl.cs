@@ -68,9 +68,10 @@ public class SP_PopUpControl : MonoBehaviour {
 	
 		public IEnumerator shakeIcon(float amount, Vector3 sAmount, float shTime, float scTime) {
 
+				GameObject icon = usingIcon;
+
 				// Very important to reset the scale before doing any shake, otherwise the
 				// icon scale will keep growing during shake
-				GameObject icon = usingIcon;
 				usingIcon.transform.localScale = Vector3.zero;
 				
 				// Prepare shake amount
