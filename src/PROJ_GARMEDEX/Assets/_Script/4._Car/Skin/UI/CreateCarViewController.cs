@@ -106,7 +106,7 @@ public class CreateCarViewController : UIViewController
 
 	public static int referencingScreenWidth = 960;
 
-	public static float draggingGestureThreshold = 10f / (float)CreateCarViewController.referencingScreenWidth;
+	public static float draggingGestureThreshold = 10f / CreateCarViewController.referencingScreenWidth;
 
 	public static float doubleTapTimeThreshold = 0.3f;
 
@@ -150,9 +150,9 @@ public class CreateCarViewController : UIViewController
 
 	public static int cntScrollItemCountPerPage = 4;
 
-	public static float cntMenuBarWidth = 200f / (float)CreateCarViewController.referencingScreenWidth2D;
+	public static float cntMenuBarWidth = 200f / CreateCarViewController.referencingScreenWidth2D;
 
-	public static float cntCarModeWidth = 700f / (float)CreateCarViewController.referencingScreenWidth2D;
+	public static float cntCarModeWidth = 700f / CreateCarViewController.referencingScreenWidth2D;
 
 	public CarObject currentCar;
 
@@ -266,7 +266,7 @@ public class CreateCarViewController : UIViewController
 
 	private Vector2 posFrom2DTo3D(Vector2 pos)
 	{
-		return pos / (float)Screen.width;
+		return pos / Screen.width;
 	}
 
 	protected void Awake()
@@ -531,7 +531,7 @@ public class CreateCarViewController : UIViewController
 				switch (this.inputMode)
 				{
 				case InputMode.Normal:
-					if (Mathf.Abs(touch.deltaPosition.magnitude) > CreateCarViewController.draggingGestureThreshold * (float)Screen.width)
+					if (Mathf.Abs(touch.deltaPosition.magnitude) > CreateCarViewController.draggingGestureThreshold * Screen.width)
 					{
 						switch (this.displayMode)
 						{
@@ -548,7 +548,7 @@ public class CreateCarViewController : UIViewController
 					}
 					break;
 				case InputMode.RotateCar:
-					this._rotateCarSpeed = touch.deltaPosition.x * this.manualRotateSensitiviey * (float)Screen.width / 480f;
+					this._rotateCarSpeed = touch.deltaPosition.x * this.manualRotateSensitiviey * Screen.width / 480f;
 					this._isTouchMoving = true;
 					break;
 				case InputMode.DragCarItemMenu:
@@ -595,7 +595,7 @@ public class CreateCarViewController : UIViewController
 			else if (this.inputMode == InputMode.RotateCar)
 			{
 				this._isTouchMoving = false;
-				this._rotateCarSpeed = touch.deltaPosition.x * this.manualRotateSensitiviey * (float)Screen.width / 480f;
+				this._rotateCarSpeed = touch.deltaPosition.x * this.manualRotateSensitiviey * Screen.width / 480f;
 				this.inputMode = InputMode.Normal;
 			}
 			else if (this.inputMode == InputMode.EnlargeCar)
@@ -1473,7 +1473,7 @@ public class CreateCarViewController : UIViewController
 		iTween.MoveTo(this.panels[(int)pt].gameObject, iTween.Hash(new object[]
 		{
 			"position",
-			(!isSecond) ? (this.panelFirstPoss[(int)pt] * 1.5f / ((float)Screen.width / (float)Screen.height)) : (this.panelSecondPoss[(int)pt] * 1.5f / ((float)Screen.width / (float)Screen.height)),
+			(!isSecond) ? (this.panelFirstPoss[(int)pt] * 1.5f / ((float)Screen.width / Screen.height)) : (this.panelSecondPoss[(int)pt] * 1.5f / ((float)Screen.width / Screen.height)),
 			"islocal",
 			true,
 			"time",
