@@ -702,17 +702,17 @@ public class CreateCarViewController : UIViewController
 
 	private void generatePageIcon()
 	{
-		float num = (float)Screen.width / (float)Screen.height * 10f;
-		float num2 = num / (float)CreateCarViewController.numOfPage;
-		float num3 = 0.5f * num2;
+		float guiWidth = (float)Screen.width / Screen.height * CreateCarViewController.gui3DScreenHeight;
+		float buttonSpacing = guiWidth / CreateCarViewController.numOfPage;
+		float buttonX = 0.5f * buttonSpacing;
 		for (int i = 0; i < CreateCarViewController.numOfPage; i++)
 		{
 			this.menuButtons[i] = (GameObject)Object.Instantiate(Resources.Load("prefab/Icon/CarItemPageButton"));
-			CarItemPageButton component = this.menuButtons[i].GetComponent<CarItemPageButton>();
-			component.disableTypeIcon(i);
+			CarItemPageButton pageButton = this.menuButtons[i].GetComponent<CarItemPageButton>();
+			pageButton.disableTypeIcon(i);
 			this.menuButtons[i].transform.parent = this.menuItemBar;
-			this.menuButtons[i].transform.localPosition = new Vector3(num3 - num * 0.5f, 0f, 0f);
-			num3 += num2;
+			this.menuButtons[i].transform.localPosition = new Vector3(buttonX - guiWidth * 0.5f, 0f, 0f);
+			buttonX += buttonSpacing;
 		}
 	}
 
