@@ -658,15 +658,15 @@ public class CreateCarViewController : UIViewController
 			this.setCurrentCarItem(CarPartType.Body, 0, 0);
 			this.setCurrentCarItem(CarPartType.Wheel, 0, 0);
 		}
-		for (int i = 0; i < 8; i++)
+		for (int i = 0; i < this.currentCar.itemIndexes.Length; i++)
 		{
 			CarPartType carPartType = (CarPartType)i;
-			int num = this.currentCar.itemIndexes[i];
-			if (num != -1)
+			int itemIndex = this.currentCar.itemIndexes[i];
+			if (itemIndex != -1)
 			{
-				int num2 = this.currentCar.itemColorIndexes[i];
-				int num3 = this.currentCar.itemTextures[i];
-				this.updatePreviousData(carPartType, num, num2, num3);
+				int colorIndex = this.currentCar.itemColorIndexes[i];
+				int textureIndex = this.currentCar.itemTextures[i];
+				this.updatePreviousData(carPartType, itemIndex, colorIndex, textureIndex);
 			}
 		}
 		this.currentCar.bones[0].rigidbody.isKinematic = true;
