@@ -676,13 +676,12 @@ public class CreateCarViewController : UIViewController
 		this.selectPage(0);
 	}
 
-	private void setCurrentCarBodyTransparent(bool f)
+	private void setCurrentCarBodyTransparent(bool isTransparent)
 	{
-		GameObject gameObject = (GameObject)this.currentCar.partObjectArray[0][0];
-		Renderer[] componentsInChildren = gameObject.GetComponentsInChildren<Renderer>();
-		foreach (Renderer renderer in componentsInChildren)
+		GameObject bodyObject = (GameObject)this.currentCar.partObjectArray[(int)CarPartType.Body][0];
+		foreach (Renderer renderer in bodyObject.GetComponentsInChildren<Renderer>())
 		{
-			renderer.enabled = !f;
+			renderer.enabled = !isTransparent;
 		}
 	}
 
