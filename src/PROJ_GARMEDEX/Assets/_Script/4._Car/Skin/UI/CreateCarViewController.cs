@@ -736,14 +736,14 @@ public class CreateCarViewController : UIViewController
 				Object.Destroy(carItemButton.gameObject);
 			}
 		}
-		if (this.currentPage >= 0 && this.currentPage < 8)
+		if (this.currentPage >= 0 && this.currentPage < CreateCarViewController.numOfPage)
 		{
 			this.deselectItemPage();
 		}
 		this.pvc.transaction.clearPurchase();
 		this.currentPage = pageIndex;
 		this.currentCarPartType = this.getCarPartType(this.currentPage);
-		if (pageIndex < 8)
+		if (pageIndex < CreateCarViewController.numOfPage)
 		{
 			this.selectItemPage();
 		}
@@ -1167,7 +1167,7 @@ public class CreateCarViewController : UIViewController
 			{
 				return;
 			}
-			if (this.currentPage < 8)
+			if (this.currentPage < CreateCarViewController.numOfPage)
 			{
 				this.selectCarItem(i);
 			}
