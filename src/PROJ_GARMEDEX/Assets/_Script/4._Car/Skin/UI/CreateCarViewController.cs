@@ -723,11 +723,11 @@ public class CreateCarViewController : UIViewController
 		}
 		if (this.currentPage >= 0)
 		{
-			CarItemPageButton component = this.menuButtons[this.currentPage].GetComponent<CarItemPageButton>();
-			component.disableTypeIcon(this.currentPage);
+			CarItemPageButton previousPageButton = this.menuButtons[this.currentPage].GetComponent<CarItemPageButton>();
+			previousPageButton.disableTypeIcon(this.currentPage);
 		}
-		CarItemPageButton component2 = this.menuButtons[pageIndex].GetComponent<CarItemPageButton>();
-		component2.enableTypeIcon(pageIndex);
+		CarItemPageButton pageButton = this.menuButtons[pageIndex].GetComponent<CarItemPageButton>();
+		pageButton.enableTypeIcon(pageIndex);
 		this.clickingUI = false;
 		if (this.itemButtons != null)
 		{
@@ -751,17 +751,17 @@ public class CreateCarViewController : UIViewController
 
 	private void resetItemPageScrollBar(int itemCount)
 	{
-		float num = 15f;
+		float length = 15f;
 		float left = 0f;
-		float k = 0.625f;
+		float frameWidth = 0.625f;
 		if (Screen.width >= 1024)
 		{
 			CreateCarViewController.itemScrollBarItemCountPerPage = 5;
 			left = 1f;
-			k = 2.2f;
+			frameWidth = 2.2f;
 		}
-		this.carItemScrollBarController.setup(left, num, CreateCarViewController.scrollBarSensitivity, CreateCarViewController.itemScrollBarItemCountPerPage, itemCount, true, true);
-		this.carItemScrollBarController.additionalFrameWidth(k);
+		this.carItemScrollBarController.setup(left, length, CreateCarViewController.scrollBarSensitivity, CreateCarViewController.itemScrollBarItemCountPerPage, itemCount, true, true);
+		this.carItemScrollBarController.additionalFrameWidth(frameWidth);
 	}
 
 	private void restoreIfItemUnpurchased()
@@ -794,8 +794,8 @@ public class CreateCarViewController : UIViewController
 		}
 		else if (this.currentItemIndex != -1 && CarObject.canSetColorAndTexture(this.currentCarPartType))
 		{
-			int num = this.currentCar.itemColorIndexes[(int)this.currentCarPartType];
-			if (!CreateCarViewController.mainClass.isColorPurchased(this.currentCarPartType, this.currentItemIndex, num))
+			int colorIndex = this.currentCar.itemColorIndexes[(int)this.currentCarPartType];
+			if (!CreateCarViewController.mainClass.isColorPurchased(this.currentCarPartType, this.currentItemIndex, colorIndex))
 			{
 				Debug.Log(string.Concat(new object[]
 				{
@@ -804,12 +804,12 @@ public class CreateCarViewController : UIViewController
 					" ",
 					this.restoringItemIndex,
 					" ",
-					num
+					colorIndex
 				}));
 				this.currentCar.setItemColor(this.currentCarPartType, this.restoringColorIndex);
 			}
-			int num2 = this.currentCar.itemTextures[(int)this.currentCarPartType];
-			if (num2 != -1 && !CreateCarViewController.mainClass.isTexturePurchased(this.currentCarPartType, this.currentItemIndex, num2))
+			int textureIndex = this.currentCar.itemTextures[(int)this.currentCarPartType];
+			if (textureIndex != -1 && !CreateCarViewController.mainClass.isTexturePurchased(this.currentCarPartType, this.currentItemIndex, textureIndex))
 			{
 				Debug.Log(string.Concat(new object[]
 				{
@@ -818,7 +818,7 @@ public class CreateCarViewController : UIViewController
 					" ",
 					this.restoringItemIndex,
 					" ",
-					num2
+					textureIndex
 				}));
 				this.currentCar.setItemTexture(this.currentCarPartType, this.restoringTextureIndex);
 			}
@@ -836,13 +836,13 @@ public class CreateCarViewController : UIViewController
 		{
 			this.restoringItemIndex = this.currentCar.itemIndexes[(int)this.currentCarPartType];
 			this.restoringPlaceIndex = this.currentCar.itemPlaceIndexes[(int)this.currentCarPartType];
-			int num = this.currentCar.itemColorIndexes[(int)this.currentCarPartType];
-			if (CreateCarViewController.mainClass.isColorPurchased(this.currentCarPartType, this.currentItemIndex, num))
+			int colorIndex = this.currentCar.itemColorIndexes[(int)this.currentCarPartType];
+			if (CreateCarViewController.mainClass.isColorPurchased(this.currentCarPartType, this.currentItemIndex, colorIndex))
 			{
-				this.restoringColorIndex = num;
+				this.restoringColorIndex = colorIndex;
 			}
-			int num2 = this.currentCar.itemTextures[(int)this.currentCarPartType];
-			if (num2 == -1 || CreateCarViewController.mainClass.isTexturePurchased(this.currentCarPartType, this.currentItemIndex, num2))
+			int textureIndex = this.currentCar.itemTextures[(int)this.currentCarPartType];
+			if (textureIndex == -1 || CreateCarViewController.mainClass.isTexturePurchased(this.currentCarPartType, this.currentItemIndex, textureIndex))
 			{
 				this.restoringTextureIndex = this.currentCar.itemTextures[(int)this.currentCarPartType];
 			}
@@ -861,12 +861,12 @@ public class CreateCarViewController : UIViewController
 
 	private void selectItemPage()
 	{
-		int num = AssignItem.sharedInstance.getItemCount(this.currentCarPartType);
+		int itemCount = AssignItem.sharedInstance.getItemCount(this.currentCarPartType);
 		if (this.currentCarPartType != CarPartType.Body && this.currentCarPartType != CarPartType.Wheel)
 		{
-			num++;
+			itemCount++;
 		}
-		this.resetItemPageScrollBar(num);
+		this.resetItemPageScrollBar(itemCount);
 		this.createItemIcon();
 		this.currentItemIndex = -2;
 		this.currentItemPlaceIndex = this.currentCar.itemPlaceIndexes[(int)this.currentCarPartType];
@@ -950,11 +950,11 @@ public class CreateCarViewController : UIViewController
 
 	private void createItemIcon()
 	{
-		int num = AssignItem.sharedInstance.getItemCount(this.currentCarPartType);
+		int itemCount = AssignItem.sharedInstance.getItemCount(this.currentCarPartType);
 		InGameTransaction inGameTransaction = new InGameTransaction();
-		this.itemButtons = new CarItemButton[num];
-		int num2 = 0;
-		for (int i = -1; i < num; i++)
+		this.itemButtons = new CarItemButton[itemCount];
+		int listIndex = 0;
+		for (int i = -1; i < itemCount; i++)
 		{
 			if (i == -1)
 			{
@@ -964,59 +964,59 @@ public class CreateCarViewController : UIViewController
 					continue;
 				}
 			}
-			GameObject gameObject = (GameObject)Object.Instantiate(Resources.Load("prefab/Icon/CarItemButton"));
-			CarItemButton component = gameObject.GetComponent<CarItemButton>();
+			GameObject buttonObject = (GameObject)Object.Instantiate(Resources.Load("prefab/Icon/CarItemButton"));
+			CarItemButton itemButton = buttonObject.GetComponent<CarItemButton>();
 			if (i == -1)
 			{
-				component.icon.tag = "delete";
-				component.setIcon(this.emptyItem);
-				component.levelUnlock();
-				component.disablePrice();
+				itemButton.icon.tag = "delete";
+				itemButton.setIcon(this.emptyItem);
+				itemButton.levelUnlock();
+				itemButton.disablePrice();
 			}
 			else
 			{
 				SDItem sDItem = AssignItem.sharedInstance.getSDItem(this.currentCarPartType, i);
 				Texture2D icon = (Texture2D)Resources.Load(sDItem.uiItemPath);
-				component.setIcon(icon);
+				itemButton.setIcon(icon);
 				if (!CreateCarViewController.mainClass.isItemPurchased(this.currentCarPartType, i))
 				{
 					inGameTransaction.setCarItem(this.currentCarPartType, i);
-					component.enablePrice();
-					component.cpText.text = sDItem.carPoint.ToString();
-					component.coinText.text = sDItem.coins.ToString();
+					itemButton.enablePrice();
+					itemButton.cpText.text = sDItem.carPoint.ToString();
+					itemButton.coinText.text = sDItem.coins.ToString();
 					if (!inGameTransaction.canBePurchasedWithCoin())
 					{
-						component.disableCoinIcon();
+						itemButton.disableCoinIcon();
 					}
 					if (!inGameTransaction.canBePurchasedWithCP())
 					{
-						component.disableCPIcon();
+						itemButton.disableCPIcon();
 					}
 				}
 				else
 				{
-					component.disablePrice();
+					itemButton.disablePrice();
 				}
 			}
-			int num3 = 5;
-			int num4 = 0;
+			int slotCount = 5;
+			int placeCount = 0;
 			if (i != -1)
 			{
-				num4 = this.currentCar.carTemplate.itemPlaceCounts[this.currentCarPartType];
+				placeCount = this.currentCar.carTemplate.itemPlaceCounts[this.currentCarPartType];
 			}
-			for (int j = num4; j < num3; j++)
+			for (int j = placeCount; j < slotCount; j++)
 			{
-				component.partsSlot[j].gameObject.active = false;
+				itemButton.partsSlot[j].gameObject.active = false;
 			}
-			this.carItemScrollBarController.insertItemAt(gameObject, num2);
-			num2++;
+			this.carItemScrollBarController.insertItemAt(buttonObject, listIndex);
+			listIndex++;
 			if (i == -1)
 			{
-				this.deleteButton = component;
+				this.deleteButton = itemButton;
 			}
 			else
 			{
-				this.itemButtons[i] = component;
+				this.itemButtons[i] = itemButton;
 			}
 		}
 		this.updateItemIcon();
@@ -1079,10 +1079,10 @@ public class CreateCarViewController : UIViewController
 				this.pvc.transaction.setCarItem(this.currentCarPartType, itemIndex);
 				if (CarObject.canSetColorAndTexture(this.currentCarPartType))
 				{
-					int num = this.currentCar.itemColorIndexes[(int)this.currentCarPartType];
-					int num2 = this.currentCar.itemTextures[(int)this.currentCarPartType];
-					this.pvc.transaction.setItemColor(num);
-					this.pvc.transaction.setItemTexture(num2);
+					int colorIndex = this.currentCar.itemColorIndexes[(int)this.currentCarPartType];
+					int textureIndex = this.currentCar.itemTextures[(int)this.currentCarPartType];
+					this.pvc.transaction.setItemColor(colorIndex);
+					this.pvc.transaction.setItemTexture(textureIndex);
 				}
 				this.updateCarInfo();
 				this.updateItemInfo();
@@ -1136,32 +1136,32 @@ public class CreateCarViewController : UIViewController
 
 	private void carItemGUI3DButtonPressEnd(GameObject button)
 	{
-		GameObject gameObject = button.transform.parent.gameObject;
-		CarItemButton component = gameObject.GetComponent<CarItemButton>();
-		int i = -1;
+		GameObject buttonParent = button.transform.parent.gameObject;
+		CarItemButton itemButton = buttonParent.GetComponent<CarItemButton>();
+		int itemIndex = -1;
 		for (int j = 0; j < this.itemButtons.Length; j++)
 		{
-			if (component == this.itemButtons[j])
+			if (itemButton == this.itemButtons[j])
 			{
-				i = j;
+				itemIndex = j;
 				break;
 			}
 		}
-		int num = -1;
+		int pageIndex = -1;
 		for (int k = 0; k < this.menuButtons.Length; k++)
 		{
-			if (this.menuButtons[k] == gameObject)
+			if (this.menuButtons[k] == buttonParent)
 			{
-				num = k;
+				pageIndex = k;
 				break;
 			}
 		}
-		if (num != -1)
+		if (pageIndex != -1)
 		{
-			this.selectPage(num);
+			this.selectPage(pageIndex);
 			return;
 		}
-		if (i != -1)
+		if (itemIndex != -1)
 		{
 			if (Mathf.Abs(this.carItemScrollBarController.movingDistant) > CreateCarViewController.scrollSpeedTheoshold)
 			{
@@ -1169,10 +1169,10 @@ public class CreateCarViewController : UIViewController
 			}
 			if (this.currentPage < CreateCarViewController.numOfPage)
 			{
-				this.selectCarItem(i);
+				this.selectCarItem(itemIndex);
 			}
 		}
-		else if (component == this.deleteButton)
+		else if (itemButton == this.deleteButton)
 		{
 			this.deleteCarItem();
 		}
