@@ -915,20 +915,20 @@ public class CreateCarViewController : UIViewController
 			case CNTPageType.ColorPage:
 				if (this.currentColor != -1)
 				{
-					ColorIconType component = this.cntMenuButtons[this.currentColor].GetComponent<ColorIconType>();
+					ColorIconType colorIcon = this.cntMenuButtons[this.currentColor].GetComponent<ColorIconType>();
 					if (CreateCarViewController.mainClass.isColorPurchased(this.currentCarPartType, this.currentItemIndex, this.currentColor))
 					{
-						component.disablePrice();
+						colorIcon.disablePrice();
 					}
 				}
 				break;
 			case CNTPageType.TexturePage:
 				if (this.currentTexture != -1)
 				{
-					ColorIconType component2 = this.cntMenuButtons[this.currentTexture + 1].GetComponent<ColorIconType>();
+					ColorIconType textureIcon = this.cntMenuButtons[this.currentTexture + 1].GetComponent<ColorIconType>();
 					if (CreateCarViewController.mainClass.isTexturePurchased(this.currentCarPartType, this.currentItemIndex, this.currentTexture))
 					{
-						component2.disablePrice();
+						textureIcon.disablePrice();
 					}
 				}
 				break;
@@ -1207,10 +1207,9 @@ public class CreateCarViewController : UIViewController
 	{
 		if (this.cntMenuButtons != null)
 		{
-			GameObject[] array = this.cntMenuButtons;
-			foreach (GameObject gameObject in array)
+			foreach (GameObject cntMenuButton in this.cntMenuButtons)
 			{
-				Object.Destroy(gameObject);
+				Object.Destroy(cntMenuButton);
 			}
 			GC.Collect();
 		}
@@ -1231,8 +1230,8 @@ public class CreateCarViewController : UIViewController
 		this.cntPageType = type;
 		InGameTransaction inGameTransaction = new InGameTransaction();
 		inGameTransaction.setCarItem(this.currentCarPartType, this.currentItemIndex);
-		int num = 0;
-		int num2 = 0;
+		int coinPrice = 0;
+		int cpPrice = 0;
 		switch (type)
 		{
 		case CNTPageType.ColorPage:
@@ -1242,26 +1241,26 @@ public class CreateCarViewController : UIViewController
 			{
 				Material material = this.cntMenuButtons[i].transform.Find("btn").renderer.material;
 				material.color = MainClass.colors[i];
-				ColorIconType component = this.cntMenuButtons[i].GetComponent<ColorIconType>();
+				ColorIconType colorIcon = this.cntMenuButtons[i].GetComponent<ColorIconType>();
 				inGameTransaction.setItemColor(i);
 				if (inGameTransaction.getCoinPrice(ProcductComponentType.ItemColor) > 0)
 				{
-					num = inGameTransaction.getCoinPrice(ProcductComponentType.ItemColor);
+					coinPrice = inGameTransaction.getCoinPrice(ProcductComponentType.ItemColor);
 				}
 				else
 				{
-					component.disableCoin();
+					colorIcon.disableCoin();
 				}
 				if (inGameTransaction.getCPPrice(ProcductComponentType.ItemColor) > 0)
 				{
-					num2 = inGameTransaction.getCPPrice(ProcductComponentType.ItemColor);
+					cpPrice = inGameTransaction.getCPPrice(ProcductComponentType.ItemColor);
 				}
 				else
 				{
-					component.disableCP();
+					colorIcon.disableCP();
 				}
-				component.updateCoinPrice(num);
-				component.updateCPPrice(num2);
+				colorIcon.updateCoinPrice(coinPrice);
+				colorIcon.updateCPPrice(cpPrice);
 			}
 			break;
 		case CNTPageType.TexturePage:
@@ -1270,41 +1269,41 @@ public class CreateCarViewController : UIViewController
 			int count = sDItem.textures.Count;
 			this.cntScrollBarController.setup(0.56f, CreateCarViewController.gui3DScreenHeight - 0.93f - 0.56f, CreateCarViewController.scrollBarSensitivity_vertical, CreateCarViewController.cntScrollItemCountPerPage, count, false, false);
 			this.createCNTPageIcons(count + 1, "prefab/icon/StickerMenuButton");
-			Material material2 = this.cntMenuButtons[0].transform.Find("btn").renderer.material;
-			material2.SetTexture("_MainTex", this.emptyItem);
-			ColorIconType component2 = this.cntMenuButtons[0].GetComponent<ColorIconType>();
-			component2.disablePrice();
+			Material textureMaterial = this.cntMenuButtons[0].transform.Find("btn").renderer.material;
+			textureMaterial.SetTexture("_MainTex", this.emptyItem);
+			ColorIconType textureIcon = this.cntMenuButtons[0].GetComponent<ColorIconType>();
+			textureIcon.disablePrice();
 			for (int j = 1; j < this.cntMenuButtons.Length; j++)
 			{
-				material2 = this.cntMenuButtons[j].transform.Find("btn").renderer.material;
-				material2.SetTexture("_MainTex", (Texture2D)Resources.Load(sDItem.textures[j - 1].uiFilePath));
-				component2 = this.cntMenuButtons[j].GetComponent<ColorIconType>();
+				textureMaterial = this.cntMenuButtons[j].transform.Find("btn").renderer.material;
+				textureMaterial.SetTexture("_MainTex", (Texture2D)Resources.Load(sDItem.textures[j - 1].uiFilePath));
+				textureIcon = this.cntMenuButtons[j].GetComponent<ColorIconType>();
 				if (j == 0)
 				{
-					component2.disablePrice();
+					textureIcon.disablePrice();
 				}
 				else
 				{
 					inGameTransaction.setItemTexture(j - 1);
 					if (inGameTransaction.getCoinPrice(ProcductComponentType.ItemTexture) > 0)
 					{
-						num = inGameTransaction.getCoinPrice(ProcductComponentType.ItemTexture);
+						coinPrice = inGameTransaction.getCoinPrice(ProcductComponentType.ItemTexture);
 					}
 					else
 					{
-						component2.disableCoin();
+						textureIcon.disableCoin();
 					}
 					if (inGameTransaction.getCPPrice(ProcductComponentType.ItemTexture) > 0)
 					{
-						num2 = inGameTransaction.getCPPrice(ProcductComponentType.ItemTexture);
+						cpPrice = inGameTransaction.getCPPrice(ProcductComponentType.ItemTexture);
 					}
 					else
 					{
-						component2.disableCP();
+						textureIcon.disableCP();
 					}
 				}
-				component2.updateCoinPrice(num);
-				component2.updateCPPrice(num2);
+				textureIcon.updateCoinPrice(coinPrice);
+				textureIcon.updateCPPrice(cpPrice);
 			}
 			break;
 		}
@@ -1317,9 +1316,9 @@ public class CreateCarViewController : UIViewController
 		this.cntMenuButtons = new GameObject[itemCount];
 		for (int i = 0; i < itemCount; i++)
 		{
-			GameObject gameObject = (GameObject)Object.Instantiate(Resources.Load(prefabName));
-			this.cntMenuButtons[i] = gameObject;
-			this.cntScrollBarController.insertItemAt(gameObject, i);
+			GameObject cntMenuButton = (GameObject)Object.Instantiate(Resources.Load(prefabName));
+			this.cntMenuButtons[i] = cntMenuButton;
+			this.cntScrollBarController.insertItemAt(cntMenuButton, i);
 		}
 	}
 
@@ -1357,27 +1356,27 @@ public class CreateCarViewController : UIViewController
 		}
 		if (Mathf.Abs(this.cntScrollBarController.movingDistant) < CreateCarViewController.scrollSpeedTheoshold)
 		{
-			GameObject gameObject = button.transform.parent.gameObject;
-			int num = Array.IndexOf<GameObject>(this.cntMenuButtons, gameObject);
+			GameObject buttonParent = button.transform.parent.gameObject;
+			int buttonIndex = Array.IndexOf<GameObject>(this.cntMenuButtons, buttonParent);
 			switch (this.cntPageType)
 			{
 			case CNTPageType.ColorPage:
-				if (num >= 0)
+				if (buttonIndex >= 0)
 				{
-					this.currentColor = num;
-					this.currentCar.setItemColor(this.currentCarPartType, num);
-					this.pvc.transaction.setItemColor(num);
+					this.currentColor = buttonIndex;
+					this.currentCar.setItemColor(this.currentCarPartType, buttonIndex);
+					this.pvc.transaction.setItemColor(buttonIndex);
 					this.updatePreviousData(this.currentCarPartType, this.currentItemIndex, this.currentColor, this.currentCar.itemTextures[(int)this.currentCarPartType]);
-					if (this._isInTutorialMaskMode && CreateCarViewController.CurrentTutorialMaskState == TutorialMaskState.Color && num > 0)
+					if (this._isInTutorialMaskMode && CreateCarViewController.CurrentTutorialMaskState == TutorialMaskState.Color && buttonIndex > 0)
 					{
 						CreateCarViewController.OnTutorialMaskStateEnd();
 					}
 				}
 				break;
 			case CNTPageType.TexturePage:
-				if (num >= 0)
+				if (buttonIndex >= 0)
 				{
-					this.currentTexture = num - 1;
+					this.currentTexture = buttonIndex - 1;
 					this.currentCar.setItemTexture(this.currentCarPartType, this.currentTexture);
 					this.pvc.transaction.setItemTexture(this.currentTexture);
 					this.updatePreviousData(this.currentCarPartType, this.currentItemIndex, this.restoringColorIndex, this.currentTexture);
