@@ -300,8 +300,8 @@ public class CreateCarViewController : UIViewController
 	private void initPanelsPos()
 	{
 		this.panelSecondPoss[1] = this.panels[1].localPosition;
-		FactoryRightPanel component = this.panels[1].GetComponent<FactoryRightPanel>();
-		this.panelFirstPoss[1] = component.computeAdaptedPos(component.exposedPortionWidth_lengthed);
+		FactoryRightPanel rightPanel = this.panels[1].GetComponent<FactoryRightPanel>();
+		this.panelFirstPoss[1] = rightPanel.computeAdaptedPos(rightPanel.exposedPortionWidth_lengthed);
 	}
 
 	private void registerListeners()
@@ -401,7 +401,7 @@ public class CreateCarViewController : UIViewController
 			if (this.displayMode == DisplayMode.CarItem)
 			{
 				this.setDisplayMode(DisplayMode.ColorAndTexture);
-				string[] array = new string[]
+				string[] partIconNames = new string[]
 				{
 					"Body",
 					"Wheel",
@@ -413,8 +413,8 @@ public class CreateCarViewController : UIViewController
 					"Pipe_Item",
 					"Background"
 				};
-				Texture2D value = (Texture2D)Resources.Load("texture/MenuIcon/" + array[(int)this.currentCarPartType] + "_on");
-				this.paintButtonIcon.renderer.material.SetTexture("_MainTex", value);
+				Texture2D partIcon = (Texture2D)Resources.Load("texture/MenuIcon/" + partIconNames[(int)this.currentCarPartType] + "_on");
+				this.paintButtonIcon.renderer.material.SetTexture("_MainTex", partIcon);
 				if (this._isInTutorialMaskMode && CreateCarViewController.CurrentTutorialMaskState == TutorialMaskState.ColorGroup)
 				{
 					CreateCarViewController.OnTutorialMaskStateEnd();
@@ -1406,15 +1406,15 @@ public class CreateCarViewController : UIViewController
 	private void lockIcon()
 	{
 		this.buyButton.transform.localScale = this._buyButtonOrgScale;
-		GUI3D_Button[] componentsInChildren = this.itemScrollBar.GetComponentsInChildren<GUI3D_Button>();
-		foreach (GUI3D_Button gui3D_Button in componentsInChildren)
+		GUI3D_Button[] buttons = this.itemScrollBar.GetComponentsInChildren<GUI3D_Button>();
+		foreach (GUI3D_Button button in buttons)
 		{
-			gui3D_Button.useSoundEffect = false;
+			button.useSoundEffect = false;
 		}
-		componentsInChildren = this.colorScrollBar.GetComponentsInChildren<GUI3D_Button>();
-		foreach (GUI3D_Button gui3D_Button2 in componentsInChildren)
+		buttons = this.colorScrollBar.GetComponentsInChildren<GUI3D_Button>();
+		foreach (GUI3D_Button button in buttons)
 		{
-			gui3D_Button2.useSoundEffect = false;
+			button.useSoundEffect = false;
 		}
 		this.buyButton.GetComponent<GUI3DButton>().isEnabled = false;
 		this.addCPButton.GetComponent<GUI3DButton>().isEnabled = false;
@@ -1423,15 +1423,15 @@ public class CreateCarViewController : UIViewController
 	private void unlockIcon()
 	{
 		this.buyButton.transform.localScale = this._buyButtonOrgScale;
-		GUI3D_Button[] componentsInChildren = this.itemScrollBar.GetComponentsInChildren<GUI3D_Button>();
-		foreach (GUI3D_Button gui3D_Button in componentsInChildren)
+		GUI3D_Button[] buttons = this.itemScrollBar.GetComponentsInChildren<GUI3D_Button>();
+		foreach (GUI3D_Button button in buttons)
 		{
-			gui3D_Button.useSoundEffect = true;
+			button.useSoundEffect = true;
 		}
-		componentsInChildren = this.colorScrollBar.GetComponentsInChildren<GUI3D_Button>();
-		foreach (GUI3D_Button gui3D_Button2 in componentsInChildren)
+		buttons = this.colorScrollBar.GetComponentsInChildren<GUI3D_Button>();
+		foreach (GUI3D_Button button in buttons)
 		{
-			gui3D_Button2.useSoundEffect = true;
+			button.useSoundEffect = true;
 		}
 		this.updateItemIcon();
 		this.buyButton.GetComponent<GUI3DButton>().isEnabled = true;
@@ -1447,15 +1447,15 @@ public class CreateCarViewController : UIViewController
 
 	private void enableButtonBounce(GameObject BounceObject, Vector3 orgScale)
 	{
-		Vector3 vector = new Vector3(this.buttonBounceScale, this.buttonBounceScale, this.buttonBounceScale);
+		Vector3 bounceScale = new Vector3(this.buttonBounceScale, this.buttonBounceScale, this.buttonBounceScale);
 		Hashtable args = iTween.Hash(new object[]
 		{
 			"x",
-			orgScale.x * vector.x,
+			orgScale.x * bounceScale.x,
 			"y",
-			orgScale.y * vector.y,
+			orgScale.y * bounceScale.y,
 			"z",
-			orgScale.z * vector.z,
+			orgScale.z * bounceScale.z,
 			"time",
 			this.bounceTime,
 			"looptype",
@@ -1528,12 +1528,12 @@ public class CreateCarViewController : UIViewController
 		}
 		this.cameraMoveState = CameraMoveState.ChangePos;
 		base.CancelInvoke("resumeCameraMoveState");
-		Vector3 vector = this.cameraPoss[(int)cpo] - this.cameraPoss[(int)this.previousCPO];
+		Vector3 moveAmount = this.cameraPoss[(int)cpo] - this.cameraPoss[(int)this.previousCPO];
 		this.camOffset = this.cameraPoss[(int)cpo] - this.cameraPoss[0];
 		iTween.MoveBy(Camera.mainCamera.gameObject, iTween.Hash(new object[]
 		{
 			"amount",
-			vector,
+			moveAmount,
 			"space",
 			Space.World,
 			"time",
@@ -1555,10 +1555,10 @@ public class CreateCarViewController : UIViewController
 			return;
 		}
 		this.cameraMoveState = CameraMoveState.ChangeDis;
-		float num = this.touchDistant / this.previousTouchDistant;
-		this.camDisScale *= num;
-		float num2 = (Mathf.Clamp(this.camDisScale, 1f, this.scaleTocamDisRadio) - 1f) / (this.scaleTocamDisRadio - 1f);
-		Camera.main.transform.position = Vector3.Lerp(this.camFarPos, this.camNearPos, num2) + this.camOffset;
+		float pinchRatio = this.touchDistant / this.previousTouchDistant;
+		this.camDisScale *= pinchRatio;
+		float zoom = (Mathf.Clamp(this.camDisScale, 1f, this.scaleTocamDisRadio) - 1f) / (this.scaleTocamDisRadio - 1f);
+		Camera.main.transform.position = Vector3.Lerp(this.camFarPos, this.camNearPos, zoom) + this.camOffset;
 		this.cameraMoveState = CameraMoveState.None;
 	}
 
@@ -1739,27 +1739,27 @@ public class CreateCarViewController : UIViewController
 
 	private void showPrice(InGameTransaction transaction)
 	{
-		int num = this.pvc.transaction.totalCoinPrice();
-		int num2 = this.pvc.transaction.totalCPPrice();
+		int coinPrice = this.pvc.transaction.totalCoinPrice();
+		int cpPrice = this.pvc.transaction.totalCPPrice();
 		this.priceLabelCoin.text = string.Empty;
 		this.priceLabelCP.text = string.Empty;
-		if (num > 0)
+		if (coinPrice > 0)
 		{
-			this.priceLabelCoin.text += num.ToString();
+			this.priceLabelCoin.text += coinPrice.ToString();
 		}
-		if (num2 > 0)
+		if (cpPrice > 0)
 		{
-			this.priceLabelCP.text += num2.ToString();
+			this.priceLabelCP.text += cpPrice.ToString();
 		}
-		if (num > 0 || num2 > 0)
+		if (coinPrice > 0 || cpPrice > 0)
 		{
 			this.buyPanel.SetActiveRecursively(true);
 			this.totalBar.SetActiveRecursively(true);
-			if (num <= 0)
+			if (coinPrice <= 0)
 			{
 				this.totalCoin.SetActiveRecursively(false);
 			}
-			if (num2 <= 0)
+			if (cpPrice <= 0)
 			{
 				this.totalCP.SetActiveRecursively(false);
 			}
