@@ -163,8 +163,8 @@ public class MainClass : MonoBehaviour {
 		}
 	}
 	
-	private void alertButtonClickedEvent( string n ) {
-		if(n == "Quit") {
+	private void alertButtonClickedEvent( string buttonText ) {
+		if(buttonText == "Quit") {
 			StartCoroutine("quitGame");
 		}
 	}
@@ -192,8 +192,7 @@ public class MainClass : MonoBehaviour {
 				for(int i=0;i<lines.Length;i++) 
 				{
 					string[] parts = lines[i].Split(new Char[] {'\t'});
-					Color color = new Color(float.Parse(parts[0]),float.Parse(parts[1]),float.Parse(parts[2]),1.0f);
-					_colors[i] = color;
+					_colors[i] = new Color(float.Parse(parts[0]),float.Parse(parts[1]),float.Parse(parts[2]),1.0f);
 				}
 			}
 			return _colors;
@@ -218,13 +217,13 @@ public class MainClass : MonoBehaviour {
 
 	public int getTemplateIndexAt(int slot)
 	{
-        return currentSdcarcomponent.sdcarpart[slot].itemID[0];
+        return currentSdcarcomponent.sdcarpart[slot].itemID[(int)CarPartType.Body];
 	}
 
 	public int getNumSlotsUsed(){
 		int total = 0;
 		for (int i=0; i<currentSaveData.ownCarSlot; ++i) {
-			if(currentSdcarcomponent.sdcarpart[i].itemID[0] !=-1 )
+			if(currentSdcarcomponent.sdcarpart[i].itemID[(int)CarPartType.Body] !=-1 )
 				++total;
 		}
 		return total;
@@ -342,7 +341,7 @@ public class MainClass : MonoBehaviour {
 
 	public bool isCarSlotEmpty(int slotIndex)
 	{
-        return currentSdcarcomponent.sdcarpart[slotIndex].itemID[0] < 0;
+        return currentSdcarcomponent.sdcarpart[slotIndex].itemID[(int)CarPartType.Body] < 0;
 	}
 
 	public bool areAllCarSlotsEmpty() {
@@ -408,15 +407,14 @@ public class MainClass : MonoBehaviour {
 		saveUserDataFile ();
 	}
 	
-	public void playerLevelExp(int playerExp) {
+	public void addPlayerExp(int playerExp) {
 		currentSaveData.playerExp += playerExp;
 		updateProfileBar ();
 	}
 	
 	public void saveCarName(int slotIndex, string name)
 	{
-        SDCarPart sdcarpart = currentSdcarcomponent.sdcarpart[slotIndex];
-        sdcarpart.carName = name;
+        currentSdcarcomponent.sdcarpart[slotIndex].carName = name;
 		
 		saveCarsDataFile ();
 	}
@@ -485,7 +483,7 @@ public class MainClass : MonoBehaviour {
 		currentSaveData.oil -= oil;
 	}
 
-	public void refuseOil()
+	public void refuelOil()
 	{
 		currentSaveData.oil = 100;
 	}
@@ -584,7 +582,7 @@ public class MainClass : MonoBehaviour {
 		playDamage (damage);
 		addCarPoint (coin);
 		addAnnualRacingIncome (coin);
-		playerLevelExp (exp);
+		addPlayerExp (exp);
 		saveUserDataFile ();
 	}
 
@@ -681,7 +679,7 @@ public class MainClass : MonoBehaviour {
 			boughtItem(transaction.carPartType, transaction.carItemIndex, transaction.colorIndex, transaction.textureIndex);
 			break;
 		case PurchaseType.Oil:
-			refuseOil();
+			refuelOil();
 			break;
 		case PurchaseType.RepairDamage:
 			repairDamage();
@@ -706,16 +704,12 @@ public class MainClass : MonoBehaviour {
 
 	public int boughtItemExp(InGameTransaction transaction)
 	{
-		SDItem sditem = assignItem.getSDItem(transaction.carPartType, transaction.carItemIndex);
-		int itemExp = sditem.itemExp;
-		
-		return itemExp;
+		return assignItem.getSDItem(transaction.carPartType, transaction.carItemIndex).itemExp;
 	}
 
 	public int boughtBuildingExp(InGameTransaction transaction)
 	{
-		int index = transaction.buildingModelType;
-		return assignItem.buildingConstant.buildingModelConstants[index].itemExp;
+		return assignItem.buildingConstant.buildingModelConstants[transaction.buildingModelType].itemExp;
 	}
 
 	public bool isGetBuildingExp(InGameTransaction transaction)
@@ -725,8 +719,7 @@ public class MainClass : MonoBehaviour {
 
 	public bool isGetItemExp(InGameTransaction transaction)
 	{
-        SDCarItemStatus sdcarstatus = currentSaveData.carPartStatusArray[(int)transaction.carPartType].carItemStatusArray[transaction.carItemIndex];
-		return sdcarstatus.isPurchased;
+		return currentSaveData.carPartStatusArray[(int)transaction.carPartType].carItemStatusArray[transaction.carItemIndex].isPurchased;
 	}
 	
 	public void buyCarPoint(int value)
@@ -751,9 +744,7 @@ public class MainClass : MonoBehaviour {
 		TapjoyController.init (CurrentPlatformSetting.tapjoyID, CurrentPlatformSetting.tapjoySKey);
 		TapjoyController.rotateToOrientation (DeviceOrientation.LandscapeLeft);
 		
-		float interval = 10.0f;
-
-		InvokeRepeating ("checkTapjoyPoint", 3, interval);
+		InvokeRepeating ("checkTapjoyPoint", 3, 10.0f);
 	}
 	
 	void checkTapjoyPoint()
@@ -980,11 +971,10 @@ public class MainClass : MonoBehaviour {
 	}
 	
 	public void updateProfileBar() {
-		string levelName = Application.loadedLevelName;
-		if (levelName == "CreateCar") {
+		if (Application.loadedLevelName == "CreateCar") {
 			_carName.text = getCarNameAt(currentSlot);
 		} else {
-            if (currentSdcarcomponent.sdcarpart[currentSlot].itemID[0] >= 0) {
+            if (currentSdcarcomponent.sdcarpart[currentSlot].itemID[(int)CarPartType.Body] >= 0) {
 				_carName.text = getCarNameAt(currentSlot);
 			} else {
 				_carName.text = string.Empty;
@@ -1016,11 +1006,11 @@ public class MainClass : MonoBehaviour {
         StoreKitController.stopBillingService();
 	}
 	
-	void OnApplicationPause(bool b)
+	void OnApplicationPause(bool isPaused)
 	{
 		currentSaveData.previousGameTime = currentGameTime;
 		saveUserDataFile();
-		if(b)
+		if(isPaused)
         {
             FlurryController.onEndSession();
         }
@@ -1242,40 +1232,32 @@ public class MainClass : MonoBehaviour {
 
 	public int getAnnualBonus()
 	{
-		int annualBonus = 0;
-		annualBonus = (int)Mathf.Round ((100 - _previousYearRanking) / 100f * 10f * annualBonusValue);
-		return annualBonus;
+		return (int)Mathf.Round ((100 - _previousYearRanking) / 100f * 10f * annualBonusValue);
 	}
 
 	int getTotalSales()
 	{
-		int ttSales = _ttSales + getAnnualSales(); 
-		return ttSales;
+		return _ttSales + getAnnualSales();
 	}
 
 	int getTotalUnits()
 	{
-		int ttUnitsSold = _ttUnitsSold + getAnnualUnits ();
-		return ttUnitsSold;
+		return _ttUnitsSold + getAnnualUnits ();
 	}
 
 	int getAnnualSales()
 	{
-		int annualSales = annualMarketingIncome * salesValue;
-		return annualSales;
+		return annualMarketingIncome * salesValue;
 	}
 
 	int getAnnualUnits()
 	{
-		int annualUnitsSold = annualMarketingIncome * unitsValue;
-		return annualUnitsSold;
+		return annualMarketingIncome * unitsValue;
 	}
 
 	int getAnnualEmployees()
 	{
-		int annualEmployees = (100 - previousRanking) * employeesValue;
-		
-		return annualEmployees;
+		return (100 - previousRanking) * employeesValue;
 	}
 
 	int getAnnualRankingExp()
@@ -1590,24 +1572,21 @@ public class MainClass : MonoBehaviour {
 	
 	int getMarketingProfit(int mct)
 	{
-        int carIndex = getMarketingChoiceCarIndex(mct);
-        SDItem carProperty = getCarProperty(carIndex);
+        SDItem carProperty = getCarProperty(getMarketingChoiceCarIndex(mct));
 		MarketingPlanConstant mp = assignItem.marketingConst.plans[mct];
 		float carFactor = mp.powerCoef * carProperty.power + mp.appearanceCoef * carProperty.appearance + mp.creativityCoef * carProperty.creativity;
 		carFactor /= 800.0f;
 		
-		float levelFactor = (float)getPlayerLevel()/(float)getPlayerLevelMax();
+		float levelFactor = (float)getPlayerLevel()/getPlayerLevelMax();
 		
-		int result = (int)(mp.gainFactor * (1+carFactor+levelFactor));
-		return result;
+		return (int)(mp.gainFactor * (1+carFactor+levelFactor));
 	}
 	
 	void resetMarketingChoiceEndTime(int mct)
 	{
 		MarketingPlanConstant mp = getMPC (mct);
 		
-		DateTime dt = DateTime.Now.AddHours(mp.hour).AddMinutes(mp.min).AddSeconds(mp.sec); 
-        setMarketingChoiceTimeLeft(mct, dt);
+        setMarketingChoiceTimeLeft(mct, DateTime.Now.AddHours(mp.hour).AddMinutes(mp.min).AddSeconds(mp.sec));
 	}
 	
 	void setMarketing(int slotIndex, int mct)
@@ -1645,13 +1624,12 @@ public class MainClass : MonoBehaviour {
 	{
         for (int mct = 0; mct < marketingChoiceCount(); ++mct)
 		{
-			int marketingChoiceIndex = mct;
-            if (getMarketingChoiceCarIndex(marketingChoiceIndex) != -1)
+            if (getMarketingChoiceCarIndex(mct) != -1)
             {
-                if (getMarketingChoiceTimeLeft(marketingChoiceIndex).TotalSeconds == 0)
+                if (getMarketingChoiceTimeLeft(mct).TotalSeconds == 0)
                 {
-                    showMarketingPopup(marketingChoiceIndex);
-                    resolveMarketing(marketingChoiceIndex);
+                    showMarketingPopup(mct);
+                    resolveMarketing(mct);
                     if (MarketingViewController.IsInCancelInstantAttempt)
                     {
 						PurchaseViewController.sharedInstance.hideAllDialog ();
@@ -1674,8 +1652,7 @@ public class MainClass : MonoBehaviour {
 		
 		int profit = getMarketingProfit (mct);
 		string choiceName = getMPC (mct).name;
-        int carIndex = getMarketingChoiceCarIndex(mct);
-        string carName = getCarNameAt(carIndex);
+        string carName = getCarNameAt(getMarketingChoiceCarIndex(mct));
 
 		Popup3DManager.GetInstance (Popup3DTemplateType.MarketingPlanEnd, string.Empty+profit, string.Empty+profit, choiceName, carName);
 		AudioController.PlayOneShot (AudioController.Sound.MarketingPlansEnd);
@@ -1770,7 +1747,7 @@ public class MainClass : MonoBehaviour {
 	public void reportScore(int score, string categoryID)
 	{
 		if (Application.platform == RuntimePlatform.IPhonePlayer) {
-			GameCenterBinding.reportScore ((long)score, categoryID);
+			GameCenterBinding.reportScore (score, categoryID);
 		}
 	}
 #endregion
