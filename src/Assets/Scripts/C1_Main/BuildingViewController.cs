@@ -44,8 +44,7 @@ public class BuildingViewController : UIViewController {
 		initDialog();
 		initNormalUI();
 		initMenuPage();
-		int index = mainClass.getCurrentBuildingIndex();
-		CreatePlayerBuilding.sharedInstance.createBuilding(index);
+		CreatePlayerBuilding.sharedInstance.createBuilding(mainClass.getCurrentBuildingIndex());
 		FlurryController.LogEvent("Scene Visit", "Scene", "Building View");
 	}
 
@@ -129,9 +128,9 @@ public class BuildingViewController : UIViewController {
     #endregion
 
     #region PanelChange
-    void setPanelToSecondPos(int pt, bool isSecond)
+    void setPanelToSecondPos(int panelIndex, bool isSecond)
 	{
-        iTween.MoveTo(panels[pt].gameObject, iTween.Hash("position",isSecond?panelSecondPoss[pt]:Vector3.zero, "islocal",true,"time",changeDMAnimationDuration));
+        iTween.MoveTo(panels[panelIndex].gameObject, iTween.Hash("position",isSecond?panelSecondPoss[panelIndex]:Vector3.zero, "islocal",true,"time",changeDMAnimationDuration));
     }
     #endregion
 
@@ -341,8 +340,7 @@ public class BuildingViewController : UIViewController {
 	}
 	void menuViewDidShow()
 	{
-		int index = mainClass.getCurrentBuildingIndex();
-		selectBuildingButton(index); 
+		selectBuildingButton(mainClass.getCurrentBuildingIndex()); 
 		scrollBarController.resetScrolling();       
 	}
 	void menuViewDidHide()
@@ -417,8 +415,7 @@ public class BuildingViewController : UIViewController {
             displayingLevel = mainClass.getPlayerLevel();
             for (int i = 0; i < mainClass.buildingCount(); i++)
             {
-                GameObject button = menuButtons[i];
-                Transform lockImage = button.transform.Find("lock");
+                Transform lockImage = menuButtons[i].transform.Find("lock");
                 if (lockImage != null)
                 {
                     GameObject.Destroy(lockImage.gameObject);
@@ -437,8 +434,8 @@ public class BuildingViewController : UIViewController {
     void selectBuildingButton(int index)
     {
         buildingModeType = index;
-		GameObject gate = menuButtons[index];
-		GameObject background = gate.transform.Find("bk off").gameObject;
+		GameObject button = menuButtons[index];
+		GameObject background = button.transform.Find("bk off").gameObject;
 		background.SetActiveRecursively(false);
         pvc.transaction.setBuilding(index);
 	}
