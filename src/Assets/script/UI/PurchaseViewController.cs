@@ -113,8 +113,7 @@ public class PurchaseViewController : MonoBehaviour
 	private void updateEarnBtn() {
 		if(ComponentController.IsOn_OfferWall) {
 			buyWarningCPButton.transform.localPosition = new Vector3(buyWarningCPButton.transform.localPosition.x, yPos_enableFreeEarnFreeBtn_buyCP, buyWarningCPButton.transform.localPosition.z);
-			EarnFreeCPButton earnFreeCPButton = buyWarningGetFreeCoinButton.GetComponent<EarnFreeCPButton>();
-			earnFreeCPButton.showButton();
+			buyWarningGetFreeCoinButton.GetComponent<EarnFreeCPButton>().showButton();
 			
 			if(buyWarningGetFreeCoinButton.GetComponent<BoxCollider>()==null)  buyWarningGetFreeCoinButton.AddComponent<BoxCollider>();
 		}
@@ -401,9 +400,7 @@ public class PurchaseViewController : MonoBehaviour
 	}
 	
 	private void issuePurchase(CurrencyType ct) {
-		bool result = mainClass.issuePurchase(transaction, ct);
-
-		if(result) {
+		if(mainClass.issuePurchase(transaction, ct)) {
 			transaction.completePurchase();
 			didPurchaseSuccess();
 			
