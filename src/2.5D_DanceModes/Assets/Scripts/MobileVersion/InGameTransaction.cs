@@ -68,7 +68,7 @@ public class InGameTransaction {
 			}
 
 
-			if(i == 1 && coinPrices[0] != 0) {
+			if(i == (int)ProcductComponentType.ItemColor && coinPrices[(int)ProcductComponentType.Item] != 0) {
 				// if the first price is set, skip the second charge
 			}
 			else {
@@ -89,7 +89,7 @@ public class InGameTransaction {
 			}
 			
 			
-			if(i == 1 && cpPrices[0] != 0) {
+			if(i == (int)ProcductComponentType.ItemColor && cpPrices[(int)ProcductComponentType.Item] != 0) {
 				// if the first price is set, skip the second charge
 			}
 			else {
@@ -124,8 +124,8 @@ public class InGameTransaction {
 			break;
 		}
 
-		coinPrices[0] = coinPrice;
-		cpPrices[0] = cpPrice;
+		coinPrices[(int)ProcductComponentType.Item] = coinPrice;
+		cpPrices[(int)ProcductComponentType.Item] = cpPrice;
 	}
 
 	public void clearPurchase() {
@@ -163,17 +163,14 @@ public class InGameTransaction {
 			setPrice(ProcductComponentType.Item, 0, 0);
 		}
 		else {
-			SDItem di = mainClass.getSDItem(cpt, itemIndex);
+			SDItem sdItem = mainClass.getSDItem(cpt, itemIndex);
 
 			if(mainClass.isItemPurchased(cpt, itemIndex)) {
 
 				setPrice(ProcductComponentType.Item, 0, 0);
 			}
 			else {
-				int coinPrice = di.coins;
-				int cpPrice = di.carPoint;
-
-				setPrice(ProcductComponentType.Item, coinPrice, cpPrice);
+				setPrice(ProcductComponentType.Item, sdItem.coins, sdItem.carPoint);
 			}
 		}
 	}
@@ -217,9 +214,7 @@ public class InGameTransaction {
 		marketingTargetCarSlot = slotIndex;
 		marketingChoiceType = mct;
 
-		int coinPrice = mainClass.getMarketingCoinPrice(mct);
-		int cpPrice = mainClass.getMarketingCPPrice(mct);
-		setPrice(ProcductComponentType.Item, coinPrice, cpPrice);
+		setPrice(ProcductComponentType.Item, mainClass.getMarketingCoinPrice(mct), mainClass.getMarketingCPPrice(mct));
 	}
 
 
