@@ -10,12 +10,12 @@ public class TutorialMask : MonoBehaviour {
 		EnableTutorialMaskMode(false);
 	}
 	
-	public static void EnableTutorialMaskMode(bool f)
+	public static void EnableTutorialMaskMode(bool isEnabled)
 	{
-		IsTutorialMaskModeEnabled = f;
+		IsTutorialMaskModeEnabled = isEnabled;
 
-        PlayerPrefs.SetInt("IsTutorialMaskModeStarted", f ? 1 : 0);
-        PlayerPrefs.SetInt("IsTutorialMaskModeCompleted", f ? 0 : 1);
+        PlayerPrefs.SetInt("IsTutorialMaskModeStarted", isEnabled ? 1 : 0);
+        PlayerPrefs.SetInt("IsTutorialMaskModeCompleted", isEnabled ? 0 : 1);
 	}
 	
 	public static string DefaultResourcesPath = "prefab/UI/TutorialMask";
@@ -57,25 +57,25 @@ public class TutorialMask : MonoBehaviour {
 			return null;
 		}
 			
-		var t = ((GameObject)Instantiate(Resources.Load(DefaultResourcesPath))).transform;
-		var tm = t.GetComponent<TutorialMask>();
+		var maskTransform = ((GameObject)Instantiate(Resources.Load(DefaultResourcesPath))).transform;
+		var tm = maskTransform.GetComponent<TutorialMask>();
 		
 		var cam = fingerManager.cam;
-		t.parent = cam.transform;
+		maskTransform.parent = cam.transform;
 		
 		float widthPerPixel = (tm.xRight - tm.xLeft) / Screen.width;
 		float heightPerPixel = (tm.yTop - tm.yBottom) / Screen.height;
 		
 		//location relative to camera, so that it is seen at the location on screen
-		t.localPosition = new Vector3(screenRect.x * widthPerPixel + tm.xLeft,
+		maskTransform.localPosition = new Vector3(screenRect.x * widthPerPixel + tm.xLeft,
 			                          (Screen.height - screenRect.y) * heightPerPixel + tm.yBottom,
 			                          1);
 		tm.container_arrow.parent = null;
-		t.localScale = new Vector3(screenRect.z * widthPerPixel, screenRect.w * heightPerPixel, 1);
-		tm.container_arrow.parent = t;	
+		maskTransform.localScale = new Vector3(screenRect.z * widthPerPixel, screenRect.w * heightPerPixel, 1);
+		tm.container_arrow.parent = maskTransform;	
 		tm.textMesh_text.text = txt;
 		
-		ComputeAssetsPosition(tm, t, cam.transform);
+		ComputeAssetsPosition(tm, maskTransform, cam.transform);
 		
 		return tm;
 	}
@@ -89,17 +89,17 @@ public class TutorialMask : MonoBehaviour {
 			return null;
 		}
 			
-		var t = ((GameObject)Instantiate(Resources.Load(DefaultResourcesPath))).transform;
-		var tm = t.GetComponent<TutorialMask>();
+		var maskTransform = ((GameObject)Instantiate(Resources.Load(DefaultResourcesPath))).transform;
+		var tm = maskTransform.GetComponent<TutorialMask>();
 		
 		var cam = fingerManager.cam;
-		t.position = worldPosition;
+		maskTransform.position = worldPosition;
 		tm.container_arrow.parent = null;
-		t.localScale = worldSize;
-		tm.container_arrow.parent = t;	
+		maskTransform.localScale = worldSize;
+		tm.container_arrow.parent = maskTransform;	
 		tm.textMesh_text.text = txt;
 		
-		ComputeAssetsPosition(tm, t, cam.transform);
+		ComputeAssetsPosition(tm, maskTransform, cam.transform);
 		
 		return tm;
 	}
@@ -164,8 +164,7 @@ public class TutorialMask : MonoBehaviour {
 		Destroy(tm.gameObject);
     }
     public void setLayer(int layer) {
-        Transform[] children = this.GetComponentsInChildren<Transform>();
-        foreach (Transform item in children) {
+        foreach (Transform item in this.GetComponentsInChildren<Transform>()) {
             item.gameObject.layer = layer;
         }
         this.container_arrow.gameObject.layer = layer;
