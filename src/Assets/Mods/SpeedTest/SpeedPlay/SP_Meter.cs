@@ -39,11 +39,11 @@ public class SP_Meter : MonoBehaviour {
 	
 	// return position of needle. If not on a known point, return -1.
 	public int checkMeterSection(){
-		for(var a=meterSectionAngles.Length-1; a>=0; a--){
-			if(meterNeedle.localEulerAngles.z >= meterSectionAngles[a]){
-				indicators[a].transform.position = meterNeedlePoint.position + indicatorOffset;
-				indicators[a].Emit();
-				return a+1;
+		for(var sectionIndex=meterSectionAngles.Length-1; sectionIndex>=0; sectionIndex--){
+			if(meterNeedle.localEulerAngles.z >= meterSectionAngles[sectionIndex]){
+				indicators[sectionIndex].transform.position = meterNeedlePoint.position + indicatorOffset;
+				indicators[sectionIndex].Emit();
+				return sectionIndex+1;
 			}
 		}
 		return -1;
