@@ -10,12 +10,12 @@ public class ItemPageIcon : MonoBehaviour {
 	
 	public void enableTypeIcon(int typeicon)
 	{
-		pageicon.texture = typeIconOn[(int)typeicon];
+		pageicon.texture = typeIconOn[typeicon];
 	}
 	
 	public void disableTypeIcon(int typeicon)
 	{
-		pageicon.texture = typeIconOff[(int)typeicon];
+		pageicon.texture = typeIconOff[typeicon];
 	}
 
 	void Start () {
