@@ -26,7 +26,7 @@ public class DefaultAudioInfo : MonoBehaviour {
 		DontDestroyOnLoad(gameObject);
 		
 		defaultCarTypeAudioInfo = new CarTypeAudioInfo[3];
-		for(int i = 0; i < 3; i++) {
+		for(int i = 0; i < defaultCarTypeAudioInfo.Length; i++) {
 			defaultCarTypeAudioInfo[i] = new CarTypeAudioInfo();
 			assignCarDefaultAudio(i);
 		}
