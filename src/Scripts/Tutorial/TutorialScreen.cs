@@ -14,8 +14,7 @@ public class TutorialScreen : MonoBehaviour
     [ContextMenu("Assign Text to TextBox")]
     public void assignText()
     {
-        int textLength = tutorialText.Length;
-        for (int i = 0; i < textLength; i++)
+        for (int i = 0; i < tutorialText.Length; i++)
         {
             textbox[i].text = tutorialText[i];
             textbox[i].gameObject.transform.localScale = new Vector3(scaleSize, scaleSize, scaleSize);
