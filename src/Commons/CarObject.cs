@@ -20,7 +20,7 @@ public class CarObject : MonoBehaviour
 	public static CarObject create()
 	{
 		CarObject co = new GameObject().AddComponent<CarObject>();
-		for (int i = 0; i < 8; i++) {
+		for (int i = 0; i < co.partObjectArray.Length; i++) {
 			co.partObjectArray[i] = new ArrayList();
 		}
 		return co;
@@ -71,7 +71,7 @@ public class CarObject : MonoBehaviour
 			if (cpt == CarPartType.Body) {
 				// a new body: its markers make the template, and the fitted parts move to them
 				carTemplate = new CarTemplate(getPartObject(cpt, 0).GetComponentsInChildren<CarItemPlace>());
-				for (int i = 1; i < 8; i++) {
+				for (int i = 1; i < itemIndexes.Length; i++) {
 					if (itemIndexes[i] != -1) {
 						placeItem(i, itemPlaceIndexes[i]);
 					}
