@@ -32,7 +32,7 @@ public class SmoothFollow : MonoBehaviour
 		transform.position = pos;
 
 		// the target is straight ahead, `distance` away: look down at it
-		float pitch = (float)System.Math.Atan2(currentHeight - target.position.y, distance) * 57.29578f;
+		float pitch = (float)System.Math.Atan2(currentHeight - target.position.y, distance) * Mathf.Rad2Deg;
 		transform.rotation = Quaternion.Euler(pitch, currentAngle, zRotation);
 	}
 }
