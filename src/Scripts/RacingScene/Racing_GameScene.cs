@@ -210,37 +210,37 @@ public class Racing_GameScene : MonoBehaviour
 		racingState = RacingState.RacingState_Intro;
 		_mgResult = GameObject.FindWithTag("MG_Result").GetComponent<MG_Result>();
 		
-		GameObject o;
+		GameObject racingTrack;
 		switch(racingTrackType){
 			case RacingTrackType.createACar3D_RacingTrackType_1:	
 				RenderSettings.ambientLight = Color.white;
-				o = (GameObject)Instantiate((GameObject)Resources.Load("prefab/Environment/LapEnvironment/RacingTrack_1"));			
+				racingTrack = (GameObject)Instantiate((GameObject)Resources.Load("prefab/Environment/LapEnvironment/RacingTrack_1"));			
 				break;
 			case RacingTrackType.createACar3D_RacingTrackType_2:
 				RenderSettings.ambientLight = new Color32(234, 179, 128, 129);
 				RenderSettings.skybox = skyboxSunset;
-				o = (GameObject) Instantiate((GameObject)Resources.Load("prefab/Environment/LapEnvironment/RacingTrack_2"));
+				racingTrack = (GameObject) Instantiate((GameObject)Resources.Load("prefab/Environment/LapEnvironment/RacingTrack_2"));
 				break;
 			case RacingTrackType.createACar3D_RacingTrackType_3:
 				RenderSettings.ambientLight = Color.white;
-				o = (GameObject) Instantiate((GameObject)Resources.Load("prefab/Environment/LapEnvironment/RacingTrack_3"));
+				racingTrack = (GameObject) Instantiate((GameObject)Resources.Load("prefab/Environment/LapEnvironment/RacingTrack_3"));
 				break;
 			default:
-				o = (GameObject) Instantiate((GameObject)Resources.Load("prefab/Environment/LapEnvironment/RacingTrack_4"));
+				racingTrack = (GameObject) Instantiate((GameObject)Resources.Load("prefab/Environment/LapEnvironment/RacingTrack_4"));
 				Debug.Log("Wrong racingTrackType");
 				break;				
 		}
 		
-		ColliderCallback[] ccArray = o.GetComponentsInChildren<ColliderCallback>();
+		ColliderCallback[] ccArray = racingTrack.GetComponentsInChildren<ColliderCallback>();
 		foreach (ColliderCallback cc in ccArray) {
 			cc.colliderDelegate = this;
 		}
-		racingCheckPtArray = o.GetComponentsInChildren<RacingCheckPt>();
+		racingCheckPtArray = racingTrack.GetComponentsInChildren<RacingCheckPt>();
 		totalCheckPt = racingCheckPtArray.Length;
 		
 		followCarCamera = GameObject.FindWithTag("MainCamera").GetComponent<SmoothFollow>();
 		
-		trackProperty = o.GetComponent<TrackProperty>();
+		trackProperty = racingTrack.GetComponent<TrackProperty>();
 		
 		totalLap = trackProperty.totalLaps;
 		lapTimeArray = new float[totalLap];
@@ -363,10 +363,10 @@ public class Racing_GameScene : MonoBehaviour
 				followCarCamera.zRotation = -touchCarControl.getCurWheelAngleInPercentage() * 50;
 			
 			//TurnCarCondition
-			float curZAngle = carBody.transform.eulerAngles.x % 360;
-			float curXAngle = carBody.transform.eulerAngles.z % 360;
-			if((Mathf.Abs(curXAngle) >= TURN_CAR_ANGLE && Mathf.Abs(curXAngle) <= 300 ) 
-				|| (Mathf.Abs(curZAngle) >= TURN_CAR_ANGLE && Mathf.Abs(curZAngle) <= 300)){
+			float curPitchAngle = carBody.transform.eulerAngles.x % 360;
+			float curRollAngle = carBody.transform.eulerAngles.z % 360;
+			if((Mathf.Abs(curRollAngle) >= TURN_CAR_ANGLE && Mathf.Abs(curRollAngle) <= 300 ) 
+				|| (Mathf.Abs(curPitchAngle) >= TURN_CAR_ANGLE && Mathf.Abs(curPitchAngle) <= 300)){
 				if(carControl.getSpeed() <= TURN_CAR_SPEED){
 					if(curTrunCarTime >= TURN_CAR_TIME){
 						whiteScreen.fadeIn();
@@ -466,42 +466,42 @@ public class Racing_GameScene : MonoBehaviour
 	private void updateHighScores(){
 		if(_EnableFreeMode && highJumpScorePanel._canRecordScore){
 			//High Jump
-			int score = Mathf.RoundToInt(carBody.transform.position.y);
-			score = Mathf.Clamp(score, 0, 9999);
+			int highJumpScore = Mathf.RoundToInt(carBody.transform.position.y);
+			highJumpScore = Mathf.Clamp(highJumpScore, 0, 9999);
 			
-			if(score > highJumpScorePanel._thisScoreSessionHighestScore){
-				highJumpScorePanel.setSectionHighestScore(score);
+			if(highJumpScore > highJumpScorePanel._thisScoreSessionHighestScore){
+				highJumpScorePanel.setSectionHighestScore(highJumpScore);
 			}
 			
-			if(score > highJumpScorePanel._highestScoreReached){
-				highJumpScorePanel.setPersonalHighestScore(score);
+			if(highJumpScore > highJumpScorePanel._highestScoreReached){
+				highJumpScorePanel.setPersonalHighestScore(highJumpScore);
 				highJumpScorePanel.startBreakRecordEffect();
 			}
 			
-			if(_fdLeaderboard != null && score > _fdLeaderboard.highJumpScore){
-				_fdLeaderboard.highJumpScore = score;
-				highJumpScorePanel.setNewOnlineHighestScore(score);
+			if(_fdLeaderboard != null && highJumpScore > _fdLeaderboard.highJumpScore){
+				_fdLeaderboard.highJumpScore = highJumpScore;
+				highJumpScorePanel.setNewOnlineHighestScore(highJumpScore);
 			}
 			
 			
 			//Long Jump
 			Vector3 jumpPt = carBody.transform.position - _longJumpStartPt;
 			jumpPt = new Vector3(jumpPt.x , 0, jumpPt.z);		
-			int score2 = Mathf.RoundToInt(jumpPt.magnitude);
-			score2 = Mathf.Clamp(score2, 0, 9999);
+			int longJumpScore = Mathf.RoundToInt(jumpPt.magnitude);
+			longJumpScore = Mathf.Clamp(longJumpScore, 0, 9999);
 			
-			if(score2 > longJumpScorePanel._thisScoreSessionHighestScore){
-				longJumpScorePanel.setSectionHighestScore(score2);
+			if(longJumpScore > longJumpScorePanel._thisScoreSessionHighestScore){
+				longJumpScorePanel.setSectionHighestScore(longJumpScore);
 			}
 			
-			if(score2 > longJumpScorePanel._highestScoreReached){
-				longJumpScorePanel.setPersonalHighestScore(score2);
+			if(longJumpScore > longJumpScorePanel._highestScoreReached){
+				longJumpScorePanel.setPersonalHighestScore(longJumpScore);
 				longJumpScorePanel.startBreakRecordEffect();
 			}
 			
-			if(_fdLeaderboard != null && score2 > _fdLeaderboard.longJumpScore){
-				_fdLeaderboard.longJumpScore = score2;
-				longJumpScorePanel.setNewOnlineHighestScore(score2);
+			if(_fdLeaderboard != null && longJumpScore > _fdLeaderboard.longJumpScore){
+				_fdLeaderboard.longJumpScore = longJumpScore;
+				longJumpScorePanel.setNewOnlineHighestScore(longJumpScore);
 			}
 		}
 		
@@ -542,10 +542,9 @@ public class Racing_GameScene : MonoBehaviour
 						
 						curLap++;
 						if(curLap > totalLap){//no difference between putting this line here or after "endGame();"
-							string s;
 							if((bestTime > 0.01 && curTime < bestTime) || bestTime < 0.01){
 								bNewRecord = true;
-								bestTimerShadowMesh.text = bestTimerMesh.text = s = timerMesh.text;
+								bestTimerShadowMesh.text = bestTimerMesh.text = timerMesh.text;
 								PlayerPrefs.SetFloat(racingTrackType.ToString()+"_BestTime", curTime);							
 								mainClass.reportScore(int.Parse(TopScore3D.floatToTimerText2(curTime)), _LeaderboardID);							
 							}
