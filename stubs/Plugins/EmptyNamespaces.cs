@@ -1,11 +1,6 @@
-// Stand-ins for the namespaces of HOTween (Holoville.HOTween) and EasyILoveStore: the game only imports them. A namespace
-// reaches another assembly only through a type, so each holds one internal placeholder that nothing uses.
+// Stand-in for the namespace of HOTween (Holoville.HOTween): the game only imports it. A namespace reaches another
+// assembly only through a type, so it holds one internal placeholder that nothing uses.
 namespace Holoville.HOTween
-{
-	internal static class Placeholder { }
-}
-
-namespace EasyILoveStore
 {
 	internal static class Placeholder { }
 }
