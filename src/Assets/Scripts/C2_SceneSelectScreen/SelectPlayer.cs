@@ -178,7 +178,7 @@ public class SelectPlayer : MonoBehaviour
 	void typeInPlayerName ()
 	{
 		if (creatingPlayer) {
-			username = GUI.TextField (new Rect ((float)(Screen.width / 5), (float)(Screen.height / 7 * 2), (float)(Screen.width / 5 * 3), (float)(Screen.height / 14)), username, 25);
+			username = GUI.TextField (new Rect (Screen.width / 5, Screen.height / 7 * 2, Screen.width / 5 * 3, Screen.height / 14), username, 25);
 		} else {
 			username = GUI.TextField (new Rect (0, 0, 0, 0), username, 25);
 		}
