@@ -24,7 +24,7 @@ public class SP_PopUpControl : MonoBehaviour {
 		Hashtable _scaleHash = new Hashtable();
 	
 		public void Start () {	
-			disableIcon(0);
+			showOnlyIcon(0);
 			excellentScale = excellentIcon.transform.localScale;
 			goodScale = goodIcon.transform.localScale;
 			oKScale = oKIcon.transform.localScale;
@@ -33,37 +33,37 @@ public class SP_PopUpControl : MonoBehaviour {
 		}
 	
 		public void getExcellent() {
-				disableIcon(1);
+				showOnlyIcon(1);
 				usingIcon = excellentIcon;
 				StartCoroutine(shakeIcon(shakeAmount,excellentScale, shakeTime, scaleTime));
 		}
 	
 	public void getGood() {
-			disableIcon(2);
+			showOnlyIcon(2);
 			usingIcon = goodIcon;
 			StartCoroutine(shakeIcon(shakeAmount,goodScale, shakeTime, scaleTime));
 	}
 	
 	public void getOK() {
-			disableIcon(3);
+			showOnlyIcon(3);
 			usingIcon = oKIcon;
 			StartCoroutine(shakeIcon(shakeAmount,oKScale, shakeTime, scaleTime));
 	}
 	
 	public void getPoor() {
-			disableIcon(4);
+			showOnlyIcon(4);
 			usingIcon = poorIcon;
 			StartCoroutine(shakeIcon(shakeAmount,poorScale, shakeTime, scaleTime));
 	}
 	
 	public void enablefinishedGame() {
-			disableIcon(5);
+			showOnlyIcon(5);
 			usingIcon = finishedIcon;
 			StartCoroutine(shakeIcon(0,finishedScale, 3, scaleTime));
 	}
 	
 	public void disablefinishedGame() {
-			disableIcon(0);
+			showOnlyIcon(0);
 	}
 	
 		public IEnumerator shakeIcon(float amount, Vector3 sAmount, float shTime, float scTime) {
@@ -99,8 +99,8 @@ public class SP_PopUpControl : MonoBehaviour {
 				iTween.ScaleTo(icon, _scaleHash);
 		}
 	
-		private void disableIcon (int disabletype) {
-				switch(disabletype){
+		private void showOnlyIcon (int iconIndex) {
+				switch(iconIndex){
 				case 0:
 					excellentIcon.active = false;
 					goodIcon.active = false;
