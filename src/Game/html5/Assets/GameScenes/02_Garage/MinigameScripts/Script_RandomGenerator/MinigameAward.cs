@@ -5,9 +5,9 @@ public class MinigameAward{
 	public int coin;
 	public float exp;
 					
-	public MinigameAward(int c, int e)
+	public MinigameAward(int coin, int exp)
 	{
-		coin = c;
-		exp = e;
+		this.coin = coin;
+		this.exp = exp;
 	}
 }
