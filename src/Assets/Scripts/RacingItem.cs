@@ -5,16 +5,16 @@ public class RacingItem : MonoBehaviour
 	public ColliderCallback colliderCallback;
 	
 	bool bRegen = false;
-	float curTime = 0;
+	float regenTimeLeft = 0;
 	public int reGenTime = -1;
 	
 	void Update () 
 	{
 		if(bRegen)
 		{	
-			curTime -= Time.deltaTime;
+			regenTimeLeft -= Time.deltaTime;
 			
-			if(curTime <= 0)
+			if(regenTimeLeft <= 0)
 			{
 				bRegen = false;
 				gameObject.renderer.enabled = true;
@@ -27,7 +27,7 @@ public class RacingItem : MonoBehaviour
 		if(!bRegen && reGenTime != -1)
 		{
 			bRegen = true;
-			curTime = reGenTime;
+			regenTimeLeft = reGenTime;
 			
 			gameObject.renderer.enabled = false;
 		}
