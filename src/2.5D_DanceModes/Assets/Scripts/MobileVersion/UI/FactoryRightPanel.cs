@@ -11,7 +11,7 @@ public class FactoryRightPanel : MonoBehaviour {
 	}
 	
 	public Vector3 computeAdaptedPos(float expectedWidth) {
-		float ratio = (float)Screen.width/(float)Screen.height; // this ratio is equal to the Width/Height.
+		float ratio = (float)Screen.width/Screen.height; // this ratio is equal to the Width/Height.
 		
 		float finalX = ratio*5-expectedWidth;
 		
