@@ -352,9 +352,9 @@ public class CarControl : MonoBehaviour {
 
 	private void startBrake() {
 		foreach(KeyValuePair<WheelType, List<Wheel>> _wheel in _wheels) {
-			List<Wheel> _wheels = _wheel.Value;
-			for(int _idx = 0; _idx < _wheels.Count; _idx++) {
-				_wheels[_idx].applyBrake(netCarSpecModifier.brakeTorque);
+			List<Wheel> _typeWheels = _wheel.Value;
+			for(int _idx = 0; _idx < _typeWheels.Count; _idx++) {
+				_typeWheels[_idx].applyBrake(netCarSpecModifier.brakeTorque);
 			}
 		}
 	}
@@ -374,16 +374,16 @@ public class CarControl : MonoBehaviour {
 
 	private void stopBrake() {
 		foreach(KeyValuePair<WheelType, List<Wheel>> _wheel in _wheels) {
-			List<Wheel> _wheels = _wheel.Value;
-			for(int _idx = 0; _idx < _wheels.Count; _idx++) {
-				_wheels[_idx].releaseBrake();
+			List<Wheel> _typeWheels = _wheel.Value;
+			for(int _idx = 0; _idx < _typeWheels.Count; _idx++) {
+				_typeWheels[_idx].releaseBrake();
 			}
 		}
 	}
 
-	private void changeDriftState(CarDriftState cms) {
-		_carDriftState = cms;
-		if(cms == CarDriftState.Drift) {
+	private void changeDriftState(CarDriftState state) {
+		_carDriftState = state;
+		if(state == CarDriftState.Drift) {
 			_startDriftAngle = currentWheelYAngle;
 			netCarSpecModifier.maxWheelYAngles = _driftMaxYAngle;
 			netCarSpecModifier.minWheelYAngles = -_driftMaxYAngle;
@@ -393,7 +393,7 @@ public class CarControl : MonoBehaviour {
 			_driftHash["to"] = carBody.transform.eulerAngles.y + (_startDriftAngle < 0 ? -50 : 50);
 			iTween.Stop(gameObject);
 			iTween.ValueTo(gameObject, _driftHash);
-        } else if(cms == CarDriftState.Normal) {
+        } else if(state == CarDriftState.Normal) {
 			_extraSteerAngle = 0;
 			netCarSpecModifier.maxWheelYAngles = _originalWheelMaxRotate;
 			netCarSpecModifier.minWheelYAngles = _originalWheelMinRotate;
@@ -409,9 +409,9 @@ public class CarControl : MonoBehaviour {
     }
 
     void onDriftAngleUpdate(float v) {
-        float __v = v - carBody.transform.eulerAngles.y;
+        float _deltaYAngle = v - carBody.transform.eulerAngles.y;
 		carBody.transform.eulerAngles = new Vector3(carBody.transform.eulerAngles.x, v, carBody.transform.eulerAngles.z);
-		_extraSteerAngle -= __v * 0.2f;
+		_extraSteerAngle -= _deltaYAngle * 0.2f;
     }
 
     public void toggleDriftMode() {
@@ -432,8 +432,8 @@ public class CarControl : MonoBehaviour {
 				if(carBody.velocity.y > 0) {
 					carBody.velocity = new Vector3(carBody.velocity.x, carBody.velocity.y * 0.5f, carBody.velocity.z);
 				}
-				Vector3 __lav = carBody.transform.InverseTransformDirection(carBody.angularVelocity);
-				if(__lav.z > 0) {
+				Vector3 _localAngularVelocity = carBody.transform.InverseTransformDirection(carBody.angularVelocity);
+				if(_localAngularVelocity.z > 0) {
 					carBody.AddForce(0, -1000 * 1000, 0);
 				}
 			}
@@ -447,19 +447,18 @@ public class CarControl : MonoBehaviour {
 	}
 
 	private void applyDownwardForce() {
-		float _downWardForce = carBody.mass * -10;
-		float _downForce2 = getSpeed() * -3;
-		if(_downForce2 < _downWardForce) {
-			_downForce2 = _downWardForce;
+		float _downForceLimit = carBody.mass * -10;
+		float _downForce = getSpeed() * -3;
+		if(_downForce < _downForceLimit) {
+			_downForce = _downForceLimit;
 		}
-		carBody.AddForceAtPosition(new Vector3(0, _downForce2,  0), carBody.transform.position);
-		applyDownWardForceForFlying(_downForce2);
+		carBody.AddForceAtPosition(new Vector3(0, _downForce,  0), carBody.transform.position);
+		applyDownWardForceForFlying(_downForce);
 	}
 
 	private void applyDownWardForceForFlying(float _downWardForce) {
 		if(isCarOffGround()) {
-			Vector3 __targetAngleVelocity = new Vector3(0, 1000, 0);
-			carBody.AddForceAtPosition(__targetAngleVelocity, carBody.transform.TransformPoint(new Vector3(0, 0, 3)));
+			carBody.AddForceAtPosition(new Vector3(0, 1000, 0), carBody.transform.TransformPoint(new Vector3(0, 0, 3)));
 		}
 	}
 
@@ -471,23 +470,23 @@ public class CarControl : MonoBehaviour {
 		} else {
 			carAudioController.stopSkidSound();
 		}
-		foreach(Wheel _body in _ownedWheels) {
-			_body.enableSkid(b);
+		foreach(Wheel _wheel in _ownedWheels) {
+			_wheel.enableSkid(b);
         }
     }
 
 	public void enableSkidSmoke(bool b) {
-		foreach(Wheel _body in _ownedWheels) {
-			if(_body.wheelPosition == WheelPosition.RL || _body.wheelPosition == WheelPosition.RR) {
-				_body.enableSkidSmoke(b);
+		foreach(Wheel _wheel in _ownedWheels) {
+			if(_wheel.wheelPosition == WheelPosition.RL || _wheel.wheelPosition == WheelPosition.RR) {
+				_wheel.enableSkidSmoke(b);
 			}
         }
 	}
 
     public void enableWheelFlame(bool b) {
-		foreach(Wheel _body in _ownedWheels) {
-			if(_body.wheelPosition == WheelPosition.RL || _body.wheelPosition == WheelPosition.RR) {
-				_body.enableFlame(b);
+		foreach(Wheel _wheel in _ownedWheels) {
+			if(_wheel.wheelPosition == WheelPosition.RL || _wheel.wheelPosition == WheelPosition.RR) {
+				_wheel.enableFlame(b);
 			}
         }
     }
@@ -495,8 +494,7 @@ public class CarControl : MonoBehaviour {
 	public bool isCarOffGround() {
         WheelHit _hit = new WheelHit();
         foreach(KeyValuePair<WheelPosition, WheelCollider> _wc in _wheelsByPos) {
-            bool __on = _wc.Value.GetGroundHit(out _hit);
-            if(__on) {
+            if(_wc.Value.GetGroundHit(out _hit)) {
                 return false;
             }
         }
@@ -530,9 +528,9 @@ public class CarControl : MonoBehaviour {
 
 	public void enableWheelsSimulation(bool f) {
 		foreach(KeyValuePair<WheelType, List<Wheel>> _wheel in _wheels) {
-			List<Wheel> _wheels = _wheel.Value;
-			for(int _idx = 0; _idx < _wheels.Count; _idx++) {
-				_wheels[_idx].enableDummyWheelsRotation(f);
+			List<Wheel> _typeWheels = _wheel.Value;
+			for(int _idx = 0; _idx < _typeWheels.Count; _idx++) {
+				_typeWheels[_idx].enableDummyWheelsRotation(f);
 			}
 		}
 	}
