@@ -152,7 +152,7 @@ public class CarAudioController : MonoBehaviour {
 	//***********************************************//
 	//    Detect and update the speed 
 	//***********************************************//
-	public void getCurrentSpeed(float _currentSpeed) { 
+	public void updateCurrentSpeed(float _currentSpeed) { 
 		
 		if(Application.loadedLevelName == "MG_3") {			
 			if( _currentSpeed >= maxGearSpeed) {

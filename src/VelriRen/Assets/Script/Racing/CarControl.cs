@@ -544,7 +544,7 @@ public class CarControl : MonoBehaviour {
 	}
 
 	private void playCarAudio() {
-		carAudioController.getCurrentSpeed(getSpeed ());
+		carAudioController.updateCurrentSpeed(getSpeed ());
 
         // if car is offground, silence the skidding sound
         if (isCarOffGround())
