@@ -22,7 +22,7 @@ public class CarAudioController : MonoBehaviour {
 	
 	private bool _isTweeningPitchUp;
 	private bool _isTweeningPitchDown;
-	private float _isTweeningPitchTo;
+	private float _pitchTweenTarget;
 	private float _targetPitch;
 	
 	private AudioSourceController _engineASController;
@@ -79,9 +79,9 @@ public class CarAudioController : MonoBehaviour {
 			
 			_targetPitch = currentPitch = maxPitch;
 			
-			getPitchRange();
-			getPitchPerSpeed();
-			increasePitch();
+			computePitchRange();
+			computePitchPerSpeed();
+			updateTargetPitch();
 			
 			yield return new WaitForSeconds(0.5f);
 			AudioController.PlayMusic(_engineASController.audioSource, _engineASController.audioSource.clip);
@@ -119,22 +119,22 @@ public class CarAudioController : MonoBehaviour {
 	public void Update() {	
 		if( Application.loadedLevelName == "MG_3") {
 			if(_isTweeningPitchUp){
-				if(currentPitch <= _isTweeningPitchTo){
+				if(currentPitch <= _pitchTweenTarget){
 					
 					currentPitch += (Time.deltaTime* 0.25f);
-					if(currentPitch >= _isTweeningPitchTo){
-						currentPitch = _isTweeningPitchTo;
+					if(currentPitch >= _pitchTweenTarget){
+						currentPitch = _pitchTweenTarget;
 						_isTweeningPitchUp = false;
 					}
 				}
 				
 			}
 			else if(_isTweeningPitchDown) {
-				if(currentPitch >= _isTweeningPitchTo){
+				if(currentPitch >= _pitchTweenTarget){
 					
 					currentPitch -= (Time.deltaTime* 0.25f);
-					if(currentPitch <= _isTweeningPitchTo){
-						currentPitch = _isTweeningPitchTo;
+					if(currentPitch <= _pitchTweenTarget){
+						currentPitch = _pitchTweenTarget;
 						_isTweeningPitchDown = false;
 					}
 				}
@@ -179,7 +179,7 @@ public class CarAudioController : MonoBehaviour {
 		if(currentSpeed > maxGearSpeed) {
 			currentSpeed = maxGearSpeed;
 		}
-		increasePitch();
+		updateTargetPitch();
 	}
 	
 	public void speedDown(){
@@ -192,22 +192,22 @@ public class CarAudioController : MonoBehaviour {
 	//***********************************************//
 	//    Pitch
 	//***********************************************//
-	public void getPitchPerSpeed(){				
+	public void computePitchPerSpeed(){				
 		pitchPerSpeed = pitchRange / maxGearSpeed;
 	}
 	
-	public void getPitchRange(){
+	public void computePitchRange(){
 		pitchRange = maxPitch - minPitch;
 	}
 	
-	public void increasePitch(){
+	public void updateTargetPitch(){
 		_targetPitch = (currentSpeed / maxGearSpeed) * maxPitch + minPitch;
 		_targetPitch = Mathf.Clamp(_targetPitch, minPitch, maxPitch);
 		checkGear();
 	}
 	
 	public void decreasePitch(){
-		increasePitch();
+		updateTargetPitch();
 	}
 	
 	//***********************************************//
@@ -232,7 +232,7 @@ public class CarAudioController : MonoBehaviour {
 	}
 	private void setGearUpPitchSettings() {
 		float tweenTo = (currentPitch - pitchRange * 0.4f);
-		_isTweeningPitchTo = tweenTo < 0.3f ? 0.3f : tweenTo;
+		_pitchTweenTarget = tweenTo < 0.3f ? 0.3f : tweenTo;
 		_isTweeningPitchDown = true;
 	}
 	
