@@ -65,7 +65,7 @@ public class SpeedTest : MonoBehaviour {
 	private float _nextReuseRoadDist = 20;
 	private Queue<Transform> _reusableRoads = new Queue<Transform>();
 	
-	private float abc;
+	private float _accumulatedTorque;
 	
 	private void Start(){
 		mainClass = MainClass.sharedInstance;
@@ -101,10 +101,10 @@ public class SpeedTest : MonoBehaviour {
 	
 	private void instantiateRoads(int f){
 		for(int i=0;i<numInitialRoads;i++){
-			Transform obj = Instantiate(p_road, _nextRoadPos, Quaternion.identity) as Transform;
-			_reusableRoads.Enqueue(obj);
+			Transform road = Instantiate(p_road, _nextRoadPos, Quaternion.identity) as Transform;
+			_reusableRoads.Enqueue(road);
 			_nextRoadPos = _nextRoadPos + new Vector3(0,0,roadLength);
-			obj.parent = road_container;
+			road.parent = road_container;
 		}
 	}
 	
@@ -237,8 +237,8 @@ public class SpeedTest : MonoBehaviour {
 	}
 	
 	private IEnumerator accelerateCar(float multiplyer){
-		abc = abc + (multiplyer * (_carControl.netCarSpecModifier.maxWheelTorque/numBoosts));
-		_carControl.setWheelTorque(abc);
+		_accumulatedTorque = _accumulatedTorque + (multiplyer * (_carControl.netCarSpecModifier.maxWheelTorque/numBoosts));
+		_carControl.setWheelTorque(_accumulatedTorque);
 		decayTorqueSpeed = false;
 		yield return null;
 		decayTorqueSpeed = true;
