@@ -545,7 +545,7 @@ public class Racing_GameScene : MonoBehaviour
 								bNewRecord = true;
 								bestTimerShadowMesh.text = bestTimerMesh.text = timerMesh.text;
 								PlayerPrefs.SetFloat(racingTrackType.ToString()+"_BestTime", curTime);							
-								mainClass.reportScore(int.Parse(TopScore3D.floatToTimerText2(curTime)), _LeaderboardID);							
+								mainClass.reportScore(int.Parse(TopScore3D.floatToTimerDigits(curTime)), _LeaderboardID);							
 							}
 							
 							AudioController.PlayMusic(5);//game_win

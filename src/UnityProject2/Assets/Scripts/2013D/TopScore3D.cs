@@ -57,7 +57,7 @@ public class TopScore3D: MonoBehaviour
 		return timerText;
 	}
 
-	public static string floatToTimerText2(float time) {
+	public static string floatToTimerDigits(float time) {
 		string timerText = string.Empty;
 		int hr = (int)time/3600;
 		int min = (int)(time-hr*3600)/60;
