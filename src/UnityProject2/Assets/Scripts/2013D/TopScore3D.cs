@@ -24,8 +24,7 @@ public class TopScore3D: MonoBehaviour
 	
 	public static void addRecord(int lapIndex, TopScoreRecord topScoreRecord)
 	{
-		MainClass mainClass = MainClass.sharedInstance;
-		mainClass.setTopScoreRecord(lapIndex, topScoreRecord);
+		MainClass.sharedInstance.setTopScoreRecord(lapIndex, topScoreRecord);
 	}
 
 	public static string floatToTimerText(float time) {
