@@ -55,16 +55,16 @@ public class Tour_Credit:MonoBehaviour
 	{
 		gameObject.SetActiveRecursively(true);
 
-		Color tmp;
+		Color color;
 
-		tmp = tm_companyName.renderer.material.color;
-		tm_companyName.renderer.material.color = new Color(tmp.r, tmp.g, tmp.b, 0f);
+		color = tm_companyName.renderer.material.color;
+		tm_companyName.renderer.material.color = new Color(color.r, color.g, color.b, 0f);
 
-		tmp = tm_carName.renderer.material.color;
-		tm_carName.renderer.material.color = new Color(tmp.r, tmp.g, tmp.b, 0f);
+		color = tm_carName.renderer.material.color;
+		tm_carName.renderer.material.color = new Color(color.r, color.g, color.b, 0f);
 
-		tmp = background.renderer.material.color;
-		background.renderer.material.color = new Color(tmp.r, tmp.g, tmp.b, 0f);
+		color = background.renderer.material.color;
+		background.renderer.material.color = new Color(color.r, color.g, color.b, 0f);
 
 		iTween.ColorTo(background, _bgFadeInHash);
 		iTween.ColorTo(tm_companyName.gameObject, _companyNameFadeInHash);
