@@ -311,7 +311,7 @@ public class Racing_GameScene : MonoBehaviour
 			Debug.LogWarning("Cannot fetch online high score " + www.error);
 			StartCoroutine(getOnlineScores());//if get no result, retry fetching result
 		}else if(www.text.Length >= 22 && www.text.Substring(0, 22) == "<FreeDriveLeaderboard>"){
-			_fdLeaderboard = XMLSerializer.DeserializeObject2<FreeDriveLeaderboard>(www.text);
+			_fdLeaderboard = XMLSerializer.DeserializeObjectFromText<FreeDriveLeaderboard>(www.text);
 			highJumpScorePanel.setOnlineHighestScore(_fdLeaderboard.highJumpScore);
 			longJumpScorePanel.setOnlineHighestScore(_fdLeaderboard.longJumpScore);
 			ringScorePanel.setOnlineHighestScore(_fdLeaderboard.ringScore);

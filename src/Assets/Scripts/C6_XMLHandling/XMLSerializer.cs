@@ -20,7 +20,7 @@ public static class XMLSerializer
 		}
 	}
 
-	public static T DeserializeObject2<T>(string xmlText)
+	public static T DeserializeObjectFromText<T>(string xmlText)
 	{
 		using (StringReader reader = new StringReader(xmlText)) {
 			return (T)new XmlSerializer(typeof(T)).Deserialize(reader);

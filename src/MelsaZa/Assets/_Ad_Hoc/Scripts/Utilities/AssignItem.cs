@@ -28,23 +28,23 @@ public class AssignItem : MonoBehaviour {
 		
 		for (int i=0; i<itemTypeCount; i++){
 			TextAsset txtAsset = (TextAsset)Resources.Load( "XML/type"+i );
-			loaditem[i] = XMLSerializer.DeserializeObject2<SDItemComponent>(txtAsset.text);
+			loaditem[i] = XMLSerializer.DeserializeObjectFromText<SDItemComponent>(txtAsset.text);
 		}
 		TextAsset txtWheelAsset = (TextAsset)Resources.Load( "XML/wheel" );
-		loadwheel = XMLSerializer.DeserializeObject2<SDWheelComponent>(txtWheelAsset.text);
+		loadwheel = XMLSerializer.DeserializeObjectFromText<SDWheelComponent>(txtWheelAsset.text);
 		
 		TextAsset txtMarketingAsset = (TextAsset)Resources.Load( "XML/marketing" );
-		marketingConst = XMLSerializer.DeserializeObject2<MarketingConstant>(txtMarketingAsset.text);
+		marketingConst = XMLSerializer.DeserializeObjectFromText<MarketingConstant>(txtMarketingAsset.text);
 		
 		TextAsset txtLevelAsset = (TextAsset)Resources.Load( "XML/level" );
-		levelConst = XMLSerializer.DeserializeObject2<LevelConstant>(txtLevelAsset.text);
+		levelConst = XMLSerializer.DeserializeObjectFromText<LevelConstant>(txtLevelAsset.text);
 		
 		
 		TextAsset txtRankingAsset = (TextAsset)Resources.Load( "XML/ranking" );
-		rankingConst = XMLSerializer.DeserializeObject2<RankingConstant>(txtRankingAsset.text);
+		rankingConst = XMLSerializer.DeserializeObjectFromText<RankingConstant>(txtRankingAsset.text);
 		
 		TextAsset txtBuildingAsset = (TextAsset)Resources.Load( "XML/building" );
-		buildingConstant = XMLSerializer.DeserializeObject2<BuildingConstant>(txtBuildingAsset.text);
+		buildingConstant = XMLSerializer.DeserializeObjectFromText<BuildingConstant>(txtBuildingAsset.text);
 	}
 	
 	public int getItemCount(CarPartType cpt) {
