@@ -110,7 +110,7 @@ public class DefaultItem{
 		sd.totalPlayRace = 0;
 		
 		SDCarPartStatus[] carPartStatus = new SDCarPartStatus[8];
-		for(int i=0;i< 8;i++)
+		for(int i=0;i< carPartStatus.Length;i++)
 		{
 			int itemCount = mainClass.assignItem.getItemCount((CarPartType)i);
 			carPartStatus[i] = new SDCarPartStatus();
@@ -175,7 +175,7 @@ public class DefaultItem{
 		sd.buildingStatus[0].isPurchased = true;	
 		
 		List<TopScoreRecord>[] newTopScoreRecordArray = new List<TopScoreRecord>[3];
-		for(int i=0; i<3; i++)
+		for(int i=0; i<newTopScoreRecordArray.Length; i++)
 		{
 			newTopScoreRecordArray[i] = new List<TopScoreRecord>();
 			
@@ -187,9 +187,7 @@ public class DefaultItem{
 		
 		sd.topScoreRecordArray = newTopScoreRecordArray;
 		
-		SDItem item0 = assignItem.getSDItem(CarPartType.Body, 0);
-		
-		sd.carPartStatusArray[0].carItemStatusArray[0].isColorPurchasedArray[item0.defaultColor] = true;
+		sd.carPartStatusArray[(int)CarPartType.Body].carItemStatusArray[0].isColorPurchasedArray[assignItem.getSDItem(CarPartType.Body, 0).defaultColor] = true;
 		return sd;
 	}
 	
