@@ -124,8 +124,7 @@ public class GarageViewController : UIViewController {
 		createSavedCar ();
 		editOrCreate(currentSelectedCar);
 		_movecar ();
-		int buildingIndex = mainClass.getCurrentBuildingIndex ();
-		CreatePlayerBuilding.sharedInstance.createBuilding (buildingIndex);
+		CreatePlayerBuilding.sharedInstance.createBuilding (mainClass.getCurrentBuildingIndex ());
 		mainClass.updateProfileBar ();
 		mainClass.showProfileBar ();
 		mainClass.showCarNameBar ();
@@ -261,14 +260,14 @@ public class GarageViewController : UIViewController {
 	            currentCars [i] = (GameObject) Instantiate (emptycar);
             }
             currentCars [i].transform.eulerAngles = new Vector3 (0, 315, 0);
-            int current = currentSelectedCar - 1;
-            if (current < 0) {
-                current = numOfCar - 1;
+            int prevcar = currentSelectedCar - 1;
+            if (prevcar < 0) {
+                prevcar = numOfCar - 1;
             }
-            if (current > numOfCar - 1) {
-                current = 0;
+            if (prevcar > numOfCar - 1) {
+                prevcar = 0;
             }
-            if (i == current) {
+            if (i == prevcar) {
                 currentCars [i].transform.position = new Vector3 (cardistance, 0f, 0f);
             } else {
                 currentCars [i].transform.position = new Vector3 (camStart * cardistance+ watchPage * cardistance - cardistance * (i), 0f, 0f);
@@ -439,11 +438,11 @@ public class GarageViewController : UIViewController {
 			if (i == nextcar) {
 				currentCars [i].transform.localPosition = new Vector3(cardistance * (watchPage - 1), 0 , 0);
 			}
-			int current = currentSelectedCar-1;
-            if (current < 0) {
-                current = numOfCar - 1;
+			int prevcar = currentSelectedCar-1;
+            if (prevcar < 0) {
+                prevcar = numOfCar - 1;
             }
-            if (i == current) {
+            if (i == prevcar) {
 				currentCars [i].transform.localPosition = new Vector3(cardistance * (watchPage + 1), 0 , 0);
 			}
 			if (i == currentSelectedCar){
@@ -455,8 +454,7 @@ public class GarageViewController : UIViewController {
 	private void ownslot(int currentpage) {
 		if (currentpage >= owncarslot) {
 			unlockByLevel.gameObject.active = true;
-			string str = "Unlock By \n Level " + MainClass.slotUnlock[currentpage];
-			unlockByLevel.text = str;
+			unlockByLevel.text = "Unlock By \n Level " + MainClass.slotUnlock[currentpage];
 		}
 		else {
 			unlockByLevel.gameObject.active = false;
@@ -464,9 +462,9 @@ public class GarageViewController : UIViewController {
 	}
 	
 	private void editOrCreate(int page){
-		int templateExist = mainClass.getTemplateIndexAt (page);
+		int templateIndex = mainClass.getTemplateIndexAt (page);
 		
-		if (templateExist < 0) {
+		if (templateIndex < 0) {
 			toCreateCar.text = "Create";
 			lockDelete.active = true;
 			lockRacing.active = true;
@@ -508,8 +506,7 @@ public class GarageViewController : UIViewController {
 	}
 	
 	private void purchaseViewGui3DButtonPressEnd(GameObject button) {
-		PurchaseViewController purchaseVC = PurchaseViewController.sharedInstance;
-		purchaseVC.dialogGUI3DButtonPressEnd (button);
+		PurchaseViewController.sharedInstance.dialogGUI3DButtonPressEnd (button);
 	}
 	
 	
@@ -528,9 +525,7 @@ public class GarageViewController : UIViewController {
 	public void goToFactory() {
 		if (inputMode != InputMode.Normal) return;
 		// To the car setting page
-		int si = currentSelectedCar;
-		
-		if (mainClass.getTemplateIndexAt (si) >= 0) {
+		if (mainClass.getTemplateIndexAt (currentSelectedCar) >= 0) {
 			loadLevel (factoryPath);
 		} else if (currentSelectedCar < owncarslot) {
 			createNewCar();
