@@ -153,27 +153,24 @@ public class FreeDrive_GameScene : MonoBehaviour
 	#region take coin
 	void initTakeCoin()
 	{
-		int num = 3;
-		for(int i = 0; i < num; i++)
+		int coinCount = 3;
+		for(int i = 0; i < coinCount; i++)
 		{
 			GameObject newObj = (GameObject)Instantiate(coinPrefab);
 			newObj.collider.isTrigger = true;
 			
-			ColliderCallback newCallback = newObj.AddComponent<ColliderCallback>();
-			newCallback.colliderDelegate = this;
+			newObj.AddComponent<ColliderCallback>().colliderDelegate = this;
 			
 			newObj.name = "coin";
 			
 			bool gotPos = false;
-			int checkTime = coinPosWrapper.childCount;
+			int posCount = coinPosWrapper.childCount;
 			while(!gotPos)
 			{
-				int index = Random.Range(0, checkTime);
+				int index = Random.Range(0, posCount);
 				Transform pos = coinPosWrapper.GetChild(index);
 				
-				int childCount = pos.childCount;
-				
-				if(childCount == 0)
+				if(pos.childCount == 0)
 				{
 					gotPos = true;
 					
