@@ -2,11 +2,11 @@ using UnityEngine;
 
 public class CarFactory : MonoBehaviour
 {
-	public static WheelPosition getWheelPosition (CarSlotType cst2)
+	public static WheelPosition getWheelPosition (CarSlotType cst)
 	{
 		WheelPosition wp = WheelPosition.FL;
 
-		switch (cst2) {
+		switch (cst) {
 		case CarSlotType.FLWheel:
 			wp = WheelPosition.FL;
 			break;
@@ -78,23 +78,20 @@ public class CarFactory : MonoBehaviour
 
 		Object.Destroy(oriBone.gameObject);
 
-		for (int i = 0; i < CarObject.carPartComponentCount[1]; i++) {
+		for (int i = 0; i < CarObject.carPartComponentCount[(int)CarPartType.Wheel]; i++) {
 			// assign wheel position
-			CarSlotType cst2 = CarObject.getCarSlotType(CarPartType.Wheel, i);
-			GameObject wb = co.getPartObject(CarPartType.Wheel, i);
-
-			Wheel wheelControl = (Wheel) wb.GetComponent<Wheel>();
-			wheelControl.wheelPosition = getWheelPosition(cst2);
+			CarSlotType cst = CarObject.getCarSlotType(CarPartType.Wheel, i);
+			Wheel wheelControl = co.getPartObject(CarPartType.Wheel, i).GetComponent<Wheel>();
+			wheelControl.wheelPosition = getWheelPosition(cst);
 		}
 
-		for (int j = 0; j < 8; j++) {
+		for (int j = 0; j < co.itemIndexes.Length; j++) {
 			int itemIndex = co.itemIndexes[j];
 
 			if (itemIndex != -1) {
 				for (int k = 0; k < CarObject.carPartComponentCount[j]; k++) {
-					GameObject go = co.getPartObject((CarPartType) j, k);
-					CarSpecModifier csm = go.GetComponent<CarSpecModifier>() as CarSpecModifier;
-					SDItem sdItem = (SDItem) AssignItem.sharedInstance.getSDItem((CarPartType) j, itemIndex);
+					CarSpecModifier csm = co.getPartObject((CarPartType) j, k).GetComponent<CarSpecModifier>();
+					SDItem sdItem = AssignItem.sharedInstance.getSDItem((CarPartType) j, itemIndex);
 
 					// item spec is final so use direct assignment
 					csm.wheelTorqueAcc = sdItem.wheelTorqueAcceleration;
@@ -114,33 +111,32 @@ public class CarFactory : MonoBehaviour
 			}
 		}
 
-		int wheelItemIndex = co.itemIndexes[1];
+		int wheelItemIndex = co.itemIndexes[(int)CarPartType.Wheel];
 
 		SDWheel sdwheel = AssignItem.sharedInstance.loadwheel.components[wheelItemIndex];
 
-		for (int i = 0; i < CarObject.carPartComponentCount[1]; i++) {
+		for (int i = 0; i < CarObject.carPartComponentCount[(int)CarPartType.Wheel]; i++) {
 
-			GameObject wb = co.getPartObject(CarPartType.Wheel, i);
-			Wheel wheelControl = (Wheel) wb.GetComponent<Wheel>();
+			Wheel wheelControl = co.getPartObject(CarPartType.Wheel, i).GetComponent<Wheel>();
 
 			wheelControl.wc.suspensionDistance = sdwheel.suspensionDistance;
 			wheelControl.wc.mass = sdwheel.mass;
 
-			JointSpring temp = wheelControl.wc.suspensionSpring;
-			temp.spring = sdwheel.suspensionSpring;
+			JointSpring spring = wheelControl.wc.suspensionSpring;
+			spring.spring = sdwheel.suspensionSpring;
 
-			wheelControl.wc.suspensionSpring = temp;
+			wheelControl.wc.suspensionSpring = spring;
 
-			WheelFrictionCurve temp2 = wheelControl.wc.forwardFriction;
+			WheelFrictionCurve friction = wheelControl.wc.forwardFriction;
 
-			temp2.extremumValue = sdwheel.forwardFrictionExtremumValue;
-			temp2.asymptoteValue = sdwheel.forwardFrictionAsymptoteValue;
-			wheelControl.wc.forwardFriction = temp2;
+			friction.extremumValue = sdwheel.forwardFrictionExtremumValue;
+			friction.asymptoteValue = sdwheel.forwardFrictionAsymptoteValue;
+			wheelControl.wc.forwardFriction = friction;
 
-			temp2 = wheelControl.wc.sidewaysFriction;
-			temp2.extremumValue = sdwheel.sidewaysFrictionExtremumValue;
-			temp2.asymptoteValue = sdwheel.sidewaysFrictionAsymptoteValue;
-			wheelControl.wc.sidewaysFriction = temp2;
+			friction = wheelControl.wc.sidewaysFriction;
+			friction.extremumValue = sdwheel.sidewaysFrictionExtremumValue;
+			friction.asymptoteValue = sdwheel.sidewaysFrictionAsymptoteValue;
+			wheelControl.wc.sidewaysFriction = friction;
 		}
 
 		CarControl cc = co.gameObject.AddComponent<CarControl>();
