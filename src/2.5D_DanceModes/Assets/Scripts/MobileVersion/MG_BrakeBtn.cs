@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class MG_BrakeBtn : MonoBehaviour {
-	public delegate void MG_BrakeBtn_EventHandler(bool bAccStart);
+	public delegate void MG_BrakeBtn_EventHandler(bool bBrakeStart);
 	public static event MG_BrakeBtn_EventHandler MG_BrakeBtn_Clicked;
 	private bool _isBrakeOn = false;
 	
