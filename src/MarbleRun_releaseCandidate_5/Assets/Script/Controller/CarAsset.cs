@@ -3,8 +3,7 @@ using UnityEngine;
 public class CarAsset : MonoBehaviour {
 	private void Awake () {
 		gameObject.layer = LayerMask.NameToLayer("CarAsset");
-		Collider[] cs = GetComponentsInChildren<Collider>();
-		foreach (Collider c in cs) {
+		foreach (Collider c in GetComponentsInChildren<Collider>()) {
 			c.gameObject.layer = LayerMask.NameToLayer("CarAsset");
 		}
 	}
