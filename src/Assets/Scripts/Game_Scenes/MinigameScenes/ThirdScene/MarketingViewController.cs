@@ -380,7 +380,7 @@ public class MarketingViewController : UIViewController
 			TextMesh popularityGain = newItem.transform.Find("btn/profit/earn price").GetComponent<TextMesh>();
 			
 			coinText.text = "" + transaction.totalCoinPrice();
-			popularityGain.text = "" + Mathf.Floor((float)mainClass.getMarketingGainFactor(choiceID)) + "+";
+			popularityGain.text = "" + Mathf.Floor(mainClass.getMarketingGainFactor(choiceID)) + "+";
 			
 			if (transaction.totalCPPrice()<0)
 			{
@@ -397,20 +397,17 @@ public class MarketingViewController : UIViewController
 			
 			if(mpc.powerCoef > 0)
 			{
-			Material TexturePowerMat = newItem.transform.Find("btn/relateIcon/power icon").renderer.material;
-			TexturePowerMat.SetTexture("_MainTex", powerOnTex);
+			newItem.transform.Find("btn/relateIcon/power icon").renderer.material.SetTexture("_MainTex", powerOnTex);
 			}
 			
 			if(mpc.creativityCoef > 0)
 			{
-			Material TextureCreativityMat = newItem.transform.Find("btn/relateIcon/creativity icon").renderer.material;
-			TextureCreativityMat.SetTexture("_MainTex", creativityOnTex);
+			newItem.transform.Find("btn/relateIcon/creativity icon").renderer.material.SetTexture("_MainTex", creativityOnTex);
 			}
 			
 			if(mpc.appearanceCoef > 0)
 			{
-			Material TextureLookMat = newItem.transform.Find("btn/relateIcon/look icon").renderer.material;
-			TextureLookMat.SetTexture("_MainTex", lookOnTex); 
+			newItem.transform.Find("btn/relateIcon/look icon").renderer.material.SetTexture("_MainTex", lookOnTex); 
 			}
 			
 			//Level lock Function below
