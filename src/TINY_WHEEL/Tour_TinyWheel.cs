@@ -155,9 +155,7 @@ public class Tour:MonoBehaviour
 
 	private void mg_TakePhotoBtn_Clicked ()
 	{
-		bool achiment = checkPhotoWithAchievement();
-
-		if (achiment) {
+		if (checkPhotoWithAchievement()) {
 			Debug.Log("Achievement");
 		}
 	}
@@ -242,9 +240,7 @@ public class Tour:MonoBehaviour
 
 	private void fetchWheelSize ()
 	{
-		int index = mainClass.getItemIndexAt(mainClass.currentSlot, CarPartType.Wheel);
-
-		if (index == 1) {
+		if (mainClass.getItemIndexAt(mainClass.currentSlot, CarPartType.Wheel) == 1) {
 			_isBigWheel = true;
 		}
 	}
@@ -340,7 +336,7 @@ public class Tour:MonoBehaviour
 		_achievementItems = new List<Achievement_BeingSnapped>();
 
 		for (int i = 0; i < _achLength; i++) {
-			_achievementItems.Add(items[i] as Achievement_BeingSnapped);
+			_achievementItems.Add(items[i]);
 		}
 	}
 
