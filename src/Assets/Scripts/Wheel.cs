@@ -36,9 +36,7 @@ public class Wheel : MonoBehaviour
         DestroyImmediate(gameObject.GetComponent<Rigidbody>());
 
         CarBody carBodyScript = carBody.GetComponent<CarBody>();
-        EngineDriveLayout edLayout = carBodyScript.engineDriveLayout;
-
-        switch (edLayout) {
+        switch (carBodyScript.engineDriveLayout) {
 			case EngineDriveLayout.YYPP:
 				switch (wheelPosition) {
 					case WheelPosition.FL:
@@ -111,13 +109,13 @@ public class Wheel : MonoBehaviour
 
 
     private void createSkidmark() {
-        GameObject goWheel = Instantiate(prefab_skidRenderer) as GameObject;
-        goWheel.transform.parent = pt_skidRenderer;
-        goWheel.transform.rotation = pt_skidRenderer.rotation;
-        goWheel.transform.position = pt_skidRenderer.position
-                                     + new Vector3(0, UnityEngine.Random.Range(0.0f, 0.1f), 0);
+        GameObject goSkidmark = Instantiate(prefab_skidRenderer) as GameObject;
+        goSkidmark.transform.parent = pt_skidRenderer;
+        goSkidmark.transform.rotation = pt_skidRenderer.rotation;
+        goSkidmark.transform.position = pt_skidRenderer.position
+                                        + new Vector3(0, UnityEngine.Random.Range(0.0f, 0.1f), 0);
 
-        _skidRenderer = goWheel.GetComponent<TrailRenderer>();
+        _skidRenderer = goSkidmark.GetComponent<TrailRenderer>();
     }
 
     private void detachSkid() {
