@@ -44,8 +44,7 @@ public class OptionScreenManager : MonoBehaviour
 		//Check if the current scene is Garage screen
 		if(Application.loadedLevelName!="Garage")
 		{
-			GameObject gui3D_btn_resetGame = GameObject.Find("panel_normal/gui3D_btn_resetGame");
-			gui3D_btn_resetGame.SetActiveRecursively(false);
+			GameObject.Find("panel_normal/gui3D_btn_resetGame").SetActiveRecursively(false);
 		}
 			
 	}
