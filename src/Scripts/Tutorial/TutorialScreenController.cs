@@ -50,27 +50,27 @@ public class TutorialScreenController : MonoBehaviour
             Debug.Log("no more next page");
         }
 
-        TutorialScreen script = pageOfTutor[currentTutorialPage].GetComponent<TutorialScreen>();
+        TutorialScreen tutorialScreen = pageOfTutor[currentTutorialPage].GetComponent<TutorialScreen>();
         pageOfTutor[currentTutorialPage].SetActiveRecursively(true);
 
-        if (!script.preSence)
+        if (!tutorialScreen.preSence)
         {
             previousSence.SetActiveRecursively(false);
         }
-        if (!script.playGame)
+        if (!tutorialScreen.playGame)
         {
             playGameSence.SetActiveRecursively(false);
         }
-        if (!script.skip)
+        if (!tutorialScreen.skip)
         {
             skipIcon.SetActiveRecursively(false);
         }
-        if (!script.ntPage)
+        if (!tutorialScreen.ntPage)
         {
             nextPage.SetActiveRecursively(false);
 
         }
-        if (!script.prePage)
+        if (!tutorialScreen.prePage)
         {
             previousPage.SetActiveRecursively(false);
         }
