@@ -1,4 +1,4 @@
-// Scene "Tour" (Tour, from Tour_TinyWheel.cs): the car on a path in an environment, looked at by an orbit camera (tour)
+// Scene "Tour" (the Tour script): the car on a path in an environment, looked at by an orbit camera (tour)
 // or by the path's own camera with the closing credits (commercial). Also the prefabs Tour loads: the environment
 // prefab/Environment/env_0, the paths prefab/CarPath/carPath_c_0 and carPath_t_0 (the CarPath_* markers; CarPathInfo on
 // the commercial one) and the car's shadow prefab/carShadow. The buttons and credits are seen by a UI camera (layer 5).
