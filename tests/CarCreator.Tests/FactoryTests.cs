@@ -1,4 +1,4 @@
-// The factory "CreateCar" (issue 6), from the Garage's Factory button: fit, buy, paint, save and name a car; leave
+// The factory "CreateCar", from the Garage's Factory button: fit, buy, paint, save and name a car; leave
 // without saving; level locks; the next place and the empty item; in the process, the double tap and the drag on the car.
 using System.Linq;
 using System.Xml.Linq;

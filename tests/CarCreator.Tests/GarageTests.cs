@@ -1,5 +1,5 @@
-// The start into the Garage (issue 3), the Garage's car slots, factory, naming, deleting and exits (issue 5) and the
-// marketing plans (issue 8), each through the player. A car is made as a player makes one: Create → CreateCar → Back →
+// The start into the Garage, the Garage's car slots, factory, naming, deleting and exits and the
+// marketing plans, each through the player. A car is made as a player makes one: Create → CreateCar → Back →
 // Save → the Garage asks for its name.
 using System.IO;
 using System.Linq;

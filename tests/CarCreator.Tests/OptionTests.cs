@@ -1,4 +1,4 @@
-// Options (issue 14), prefab/UI/Option3D: music and sound switches kept over a restart; graphics and control settings;
+// Options, prefab/UI/Option3D: music and sound switches kept over a restart; graphics and control settings;
 // reset game from the Garage; time stops while the screen is open.
 using System.Linq;
 using System.Xml.Linq;

@@ -1,4 +1,4 @@
-// Buying (issue 7) in the factory: with coins, with too little CP (the warning, then a CP pack that the store can't
+// Buying in the factory: with coins, with too little CP (the warning, then a CP pack that the store can't
 // sell), with too few coins (the no-coin dialog), the free-CP offer; in the process, InGameTransaction's price rules.
 using System;
 using System.IO;

@@ -1,4 +1,4 @@
-// Lap mode and the race (issues 11, 12), free drive (13) and level up (10). A car is made as a player makes one
+// Lap mode and the race, free drive and level up. A car is made as a player makes one
 // (Garage → Create → Back → Save → name); the lap race goes Garage → Lap → a track. The car's contacts with checkpoints,
 // pads and volumes, and its jumps, are the player's contact / move / ground commands. What no text shows (the wheels'
 // steer angle, a hidden pad, the car's place) is read in the process, through the same start.

@@ -1,4 +1,4 @@
-// The speed test and the older free drive (issue 16), opened with `load` once a car is made as a player makes one. The
+// The speed test and the older free drive, opened with `load` once a car is made as a player makes one. The
 // speed test's touches land in the middle of their windows: GO 2.2-2.5 s after the load; then each session waits 0.5 s
 // and the needle sweeps 0°→120° in 1.15 s (sections of 20°) and back. What no text shows in the free drive (steer angles, torque, the
 // car's place, time scale) is read in the process, through the same start.

@@ -1,4 +1,4 @@
-// The title screen (issue 4: name the player, enter the office, company report) and the office building shop (issue 9),
+// The title screen (name the player, enter the office, company report) and the office building shop,
 // each through the player. The Garage's Back opens "TitleScreen".
 using System.Linq;
 using System.Xml.Linq;

@@ -1,4 +1,4 @@
-// Commercial and tour mode (issue 15). A car is made as a player makes one (Garage → Create → Back → Save → name); the
+// Commercial and tour mode. A car is made as a player makes one (Garage → Create → Back → Save → name); the
 // Garage's Commercial plays it on its path; `load Tour` opens the tour, where the orbit camera shows in the screen point
 // at which the billboard beside the car is touched.
 using System.Linq;

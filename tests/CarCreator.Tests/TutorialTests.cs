@@ -1,4 +1,4 @@
-// Issue 17, each through the player: the tutorial pages ("Tutorial"), the help button, the Android back key, ads, and
+// Each through the player: the tutorial pages ("Tutorial"), the help button, the Android back key, ads, and
 // the legacy player screens ("SelectPlayer", "CreatePlayer").
 using System.Linq;
 using Xunit;
